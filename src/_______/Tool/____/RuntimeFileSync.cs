@@ -37,7 +37,7 @@ public static class RuntimeFileSync
         Directory.CreateDirectory(ridRoot);
         // The trailing separator makes the prefix check reject sibling folders whose names merely
         // start with the package key.
-        var ridRootPrefix = Path.TrimEndingDirectorySeparator(Path.GetFullPath(ridRoot)) + Path.DirectorySeparatorChar;
+        var ridRootPrefix = Path.GetFullPath(ridRoot).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
 
         var state = LoadState(statePath);
         if (!string.Equals(state.ManifestSha256, api.ManifestSha256, StringComparison.OrdinalIgnoreCase) ||
@@ -274,11 +274,11 @@ public static class RuntimeFileSync
 
     private static async Task<string> ComputeFileSha256HexAsync(string path, CancellationToken cancellationToken)
     {
-        await using (var fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read, 1024 * 1024, FileOptions.SequentialScan))
+        using (var fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read, 1024 * 1024, FileOptions.SequentialScan))
         {
             using (var sha = System.Security.Cryptography.SHA256.Create())
             {
-                var hash = await sha.ComputeHashAsync(fs, cancellationToken).ConfigureAwait(false);
+                var hash = await Task.Run(() => sha.ComputeHash(fs), cancellationToken).ConfigureAwait(false);
                 var sb = new StringBuilder(hash.Length * 2);
                 foreach (var b in hash)
                 {
