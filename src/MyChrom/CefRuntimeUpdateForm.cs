@@ -255,7 +255,7 @@ namespace MyChrom
                 {
                     try
                     {
-                        int value = Math.Clamp(pct, 0, 100);
+                        int value = Math.Max(0, Math.Min(100, pct));
                         if (_processBar.Value != value)
                             _processBar.Value = value;
 
@@ -272,7 +272,7 @@ namespace MyChrom
             {
                 try
                 {
-                    int value = Math.Clamp(pct, 0, 100);
+                    int value = Math.Max(0, Math.Min(100, pct));
                     if (_processBar.Value != value)
                         _processBar.Value = value;
 
