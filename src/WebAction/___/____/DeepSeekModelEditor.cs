@@ -27,9 +27,10 @@ namespace WebAction.实体类.数据获取
             {
                 using (DeepSeekApi api = new DeepSeekApi())
                 {
-                    // Blocking wait on the account's model query; the API client is disposed even
-                    // if the call throws.
-                    models = api.GetAvailableModelsAsync().GetAwaiter().GetResult();
+                    // Blocking wait on the account's model query, run off the UI thread so its
+                    // continuations don't wait for the blocked UI thread; the API client is
+                    // disposed even if the call throws.
+                    models = Task.Run(() => api.GetAvailableModelsAsync()).GetAwaiter().GetResult();
                 }
             }
             catch

@@ -152,9 +152,9 @@ namespace 网页自动化助手.插件.Ai
     /// <summary>
     /// 余额不足异常
     /// </summary>
-    public class InsufficientBalanceException : Exception
+    public class InsufficientBalanceException : DeepSeekException
     {
-        public InsufficientBalanceException(string message) : base(message) { }
+        public InsufficientBalanceException(string message) : base(message, "INSUFFICIENT_BALANCE") { }
     }
 
     /// <summary>
@@ -416,7 +416,7 @@ namespace 网页自动化助手.插件.Ai
 
                 // 发送请求
                 var response = await _httpClient.PostAsync(
-                    "https://api.deepseek.com/v1/chat/completions", content, cancellationToken);
+                    $"{_config.BaseUrl}/v1/chat/completions", content, cancellationToken);
 
                 var responseContent = await response.Content.ReadAsStringAsync();
 
@@ -520,7 +520,7 @@ namespace 网页自动化助手.插件.Ai
 
             try
             {
-                var response = await _httpClient.GetAsync("https://api.deepseek.com/user/balance", cancellationToken);
+                var response = await _httpClient.GetAsync($"{_config.BaseUrl}/user/balance", cancellationToken);
                 var responseContent = await response.Content.ReadAsStringAsync();
 
                 if (response.IsSuccessStatusCode)
@@ -620,6 +620,7 @@ namespace 网页自动化助手.插件.Ai
             return new DeepSeekConfig
             {
                 ApiKey = _config.ApiKey,
+                BaseUrl = _config.BaseUrl,
                 Timeout = _config.Timeout,
                 UserAgent = _config.UserAgent,
                 ProxyUrl = _config.ProxyUrl,
@@ -681,6 +682,7 @@ namespace 网页自动化助手.插件.Ai
             {
                 // 从配置文件加载
                 var savedApiKey = 网页自动化助手.Tool.IniConfig.IniReadValue("deepseekapi", "apikey");
+                var savedBaseUrl = 网页自动化助手.Tool.IniConfig.IniReadValue("deepseekapi", "baseurl");
 
                 _config = new DeepSeekConfig
                 {
@@ -690,6 +692,8 @@ namespace 网页自动化助手.插件.Ai
                     MaxRetries = 3,
                     EnableStatistics = true
                 };
+                if (!string.IsNullOrEmpty(savedBaseUrl))
+                    _config.BaseUrl = savedBaseUrl;
             }
             catch
             {
@@ -786,7 +790,7 @@ namespace 网页自动化助手.插件.Ai
             if (string.IsNullOrEmpty(_config.ApiKey))
                 throw new InvalidApiKeyException("API Key未配置", "INVALID_API_KEY");
 
-            var response = await _httpClient.GetAsync("https://api.deepseek.com/v1/models", cancellationToken);
+            var response = await _httpClient.GetAsync($"{_config.BaseUrl}/v1/models", cancellationToken);
             var responseContent = await response.Content.ReadAsStringAsync();
 
             if (response.IsSuccessStatusCode)
@@ -900,6 +904,7 @@ namespace 网页自动化助手.插件.Ai
     public class DeepSeekConfig
     {
         public string ApiKey { get; set; }
+        public string BaseUrl { get; set; } = "https://api.deepseek.com";
         public TimeSpan Timeout { get; set; } = TimeSpan.FromMinutes(2);
         public string UserAgent { get; set; } = "DeepSeek-API-Client/1.0";
         public string ProxyUrl { get; set; }

@@ -1,0 +1,104 @@
+using System.Net.Http;
+using AiServer;
+using MyChrom.Tool.Ai;
+using WebAction.实体类.数据获取;
+using 网页自动化助手.Tool;
+using 网页自动化助手.插件.Ai;
+
+namespace WebAutomationHelper.Tests
+{
+    public class AiTests : IDisposable
+    {
+        private const string 密钥 = "sk-standin-0001";
+        private readonly AiStandInServer _服务 = new AiStandInServer(密钥, "ds-a", "ds-b");
+        private readonly string _目录 = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        private readonly string _原路径 = IniConfig.path;
+
+        public AiTests()
+        {
+            Directory.CreateDirectory(Path.Combine(_目录, "Data"));
+            // 与程序相同的 Windows 写法：Data\Config.ini
+            new IniConfig(Path.Combine(_目录, @"Data\Config.ini"));
+            IniConfig.IniWriteValue("deepseekapi", "baseurl", _服务.Url);
+            Environment.SetEnvironmentVariable("OLLAMA_HOST", _服务.Url);
+        }
+
+        public void Dispose()
+        {
+            _服务.Dispose();
+            IniConfig.path = _原路径;
+            Environment.SetEnvironmentVariable("OLLAMA_HOST", null);
+            Directory.Delete(_目录, true);
+        }
+
+        [Fact]
+        public void IniConfig写入后读回()
+        {
+            IniConfig.IniWriteValue("deepseekapi", "apikey", "sk-old");
+            IniConfig.IniWriteValue("其他", "键", "值");
+            IniConfig.IniWriteValue("DeepSeekApi", "ApiKey", "sk-new");
+            Assert.Equal("sk-new", IniConfig.IniReadValue("deepseekapi", "apikey"));
+            Assert.Equal(_服务.Url, IniConfig.IniReadValue("deepseekapi", "baseurl"));
+            Assert.Equal("值", IniConfig.IniReadValue("其他", "键"));
+            Assert.Equal("", IniConfig.IniReadValue("其他", "无此键"));
+            Assert.True(File.Exists(Path.Combine(_目录, "Data", "Config.ini")));
+        }
+
+        [Fact]
+        public async Task DeepSeek按提示词作答并列出模型()
+        {
+            IniConfig.IniWriteValue("deepseekapi", "apikey", 密钥);
+            using var api = new DeepSeekApi();
+            Assert.Equal("ds-b:界世 好你", await api.SendMessageAsync("你好 世界", "ds-b"));
+            Assert.Equal(new[] { "ds-a", "ds-b" }, await api.GetAvailableModelsAsync());
+        }
+
+        [Fact]
+        public async Task DeepSeek无密钥时报密钥无效()
+        {
+            using var api = new DeepSeekApi();
+            var ex = await Assert.ThrowsAsync<InvalidApiKeyException>(() => api.SendMessageAsync("你好", "ds-a"));
+            Assert.Equal("API Key无效，请检查并更新您的API密钥", ex.Message);
+        }
+
+        [Fact]
+        public async Task DeepSeek余额不足不被包装()
+        {
+            IniConfig.IniWriteValue("deepseekapi", "apikey", 密钥);
+            _服务.Balance = 0;
+            using var api = new DeepSeekApi();
+            await Assert.ThrowsAsync<InsufficientBalanceException>(() => api.SendMessageAsync("你好", "ds-a"));
+        }
+
+        [Fact]
+        public void 模型选择器列出替身的模型()
+        {
+            IniConfig.IniWriteValue("deepseekapi", "apikey", 密钥);
+            object deepSeek = null, 本地 = null;
+            var 界面 = new Thread(() =>
+            {
+                // 属性网格在界面线程上调用编辑器；定时器替用户按下对话框的确定
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                using var 定时器 = new System.Windows.Forms.Timer { Interval = 200 };
+                定时器.Tick += (s, e) => Application.OpenForms.Cast<Form>().ToList().ForEach(f => f.DialogResult = DialogResult.OK);
+                定时器.Start();
+                deepSeek = new DeepSeekModelEditor().EditValue(null, null, "ds-b");
+                本地 = new OllamaModelEditor().EditValue(null, null, "");
+            }) { IsBackground = true };
+            界面.SetApartmentState(ApartmentState.STA);
+            界面.Start();
+            Assert.True(界面.Join(20000));
+            Assert.Equal("ds-b", deepSeek);
+            Assert.Equal("ds-a", 本地);
+        }
+
+        [Fact]
+        public async Task 本地AI列出模型并作答()
+        {
+            Assert.Equal(new[] { "ds-a", "ds-b" }, await AiHelper.GetInstalledOllamaModelNames());
+            Assert.Equal("ds-a:cba", await AiHelper.Go("ds-a", "abc"));
+            var ex = await Assert.ThrowsAsync<HttpRequestException>(() => AiHelper.Go("无此模型", "abc"));
+            Assert.Contains("model '无此模型' not found", ex.Message);
+        }
+    }
+}
