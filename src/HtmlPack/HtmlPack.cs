@@ -10,7 +10,6 @@ using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Net.Http;
-using 网页自动化助手.循环操作;
 
 
 using HtmlAgilityPack;
