@@ -28,6 +28,7 @@ namespace SharpBrowser
 
             Controls.Add(标签页);
             Controls.Add(状态栏);
+            Controls.Add(创建缓存管理工具栏());
         }
 
         /// <summary>
@@ -48,5 +49,45 @@ namespace SharpBrowser
             标签页.TabPages.Add(页);
             标签页.SelectedTab = 页;
         }
+
+        #region 浏览器配置：缓存管理 → 独立缓存与代理的浏览器标签
+        private ToolStrip 创建缓存管理工具栏()
+        {
+            var 工具栏 = new ToolStrip();
+            工具栏.Items.Add("缓存管理", null, (s, e) => 打开缓存管理());
+            return 工具栏;
+        }
+
+        /// <summary>
+        /// 在缓存管理中选定缓存名称、代理与指纹后，以该缓存目录和代理打开浏览器标签
+        /// </summary>
+        public void 打开缓存管理()
+        {
+            using (var 窗口 = new MyChrom.Plugins.缓存管理())
+            {
+                if (窗口.ShowDialog(this) != DialogResult.OK) return;
+                var 代理 = 窗口.SelectedProxy;
+                打开浏览器标签("about:blank", System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cache", 窗口.CacheName), 代理 == null ? null : $"{代理.Host}:{代理.Port}");
+            }
+        }
+
+        /// <summary>
+        /// 以新标签页打开浏览器：缓存目录为浏览器的缓存路径，代理为 host:port
+        /// </summary>
+        public CefSharp.WinForms.ChromiumWebBrowser 打开浏览器标签(string 网址, string 缓存目录, string 代理)
+        {
+            var 上下文 = new CefSharp.RequestContext(new CefSharp.RequestContextSettings { CachePath = 缓存目录 });
+            if (!string.IsNullOrEmpty(代理))
+                上下文.SetPreference("proxy", new System.Collections.Generic.Dictionary<string, object> { ["mode"] = "fixed_servers", ["server"] = 代理 }, out _);
+            var 浏览器 = new CefSharp.WinForms.ChromiumWebBrowser(网址, 上下文) { Dock = DockStyle.Fill };
+            var 地址栏 = new TextBox { Dock = DockStyle.Top, Text = 网址 };
+            地址栏.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) 浏览器.Load(地址栏.Text); };
+            var 面板 = new Panel();
+            面板.Controls.Add(浏览器);
+            面板.Controls.Add(地址栏);
+            AddNewCotrlTab(面板, System.IO.Path.GetFileName(缓存目录));
+            return 浏览器;
+        }
+        #endregion
     }
 }

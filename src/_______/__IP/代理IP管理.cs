@@ -88,7 +88,8 @@ namespace 网页自动化助手.代理IP
                 }
                 保存代理(已有);
                 加载列表();
-                MessageBox.Show($"导入完成：成功 {窗口.Lines.Count - 失败} 条，无法解析 {失败} 条。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                if (失败 > 0)
+                    MessageBox.Show($"已导入 {窗口.Lines.Count - 失败} 条，{失败} 行无法解析已跳过（格式：IP|端口|账号|密码）。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 
