@@ -1,0 +1,393 @@
+// Stand-in for CefSharp.WinForms on Debian's Chromium: a headless /usr/bin/chromium per control, driven over the DevTools protocol and shown as screenshots.
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Dynamic;
+using System.Net.Http;
+using System.Net.WebSockets;
+using System.Text;
+using CefSharp.DevTools;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace CefSharp.WinForms
+{
+    public class ChromiumWebBrowser : Control, IWebBrowser
+    {
+        static readonly JsonSerializerSettings 忽略空值 = new() { NullValueHandling = NullValueHandling.Ignore };
+        readonly RequestContext _context;
+        readonly object _lock = new();
+        readonly ClientWebSocket _ws = new();
+        readonly SemaphoreSlim _sendLock = new(1, 1);
+        readonly ConcurrentDictionary<int, TaskCompletionSource<JObject>> _calls = new();
+        readonly List<TaskCompletionSource<WaitForNavigationAsyncResponse>> _navWaiters = new();
+        Task _ready;
+        Process _proc;
+        string _tempDir, _host, _targetId, _title;
+        int _nextId, _painting;
+        bool _paintAgain, _disposed;
+        volatile bool _jsReady;
+        Browser _browser;
+        Request _pendingRequest;
+        Bitmap _shot;
+
+        public ChromiumWebBrowser(string address = "", RequestContext requestContext = null)
+        {
+            Address = address;
+            _context = requestContext;
+        }
+
+        public string Address { get; private set; }
+        public bool CanExecuteJavascriptInMainFrame => _jsReady;
+        public IContextMenuHandler MenuHandler { get; set; }
+        public event EventHandler<AddressChangedEventArgs> AddressChanged;
+        public event EventHandler<TitleChangedEventArgs> TitleChanged;
+        public event EventHandler<LoadingStateChangedEventArgs> LoadingStateChanged;
+        public event EventHandler<FrameLoadEndEventArgs> FrameLoadEnd;
+
+        internal string DevToolsFrontendUrl => $"http://{_host}/devtools/inspector.html?ws={_host}/devtools/page/{_targetId}";
+
+        /// <summary>浏览器进程就绪前为 null。</summary>
+        public IBrowser GetBrowser() { Ready(); return _browser; }
+        public IFrame GetMainFrame() => GetBrowser()?.MainFrame;
+        public DevToolsClient GetDevToolsClient() { Ready(); return new DevToolsClient(this); }
+
+        public void Load(string url)
+        {
+            Address = url;
+            _ = NavigateAsync(url);
+        }
+
+        public async Task<JavascriptResponse> EvaluateScriptAsync(string script)
+        {
+            JObject r;
+            try { r = await SendAsync("Runtime.evaluate", new { expression = script, returnByValue = true, awaitPromise = true }).ConfigureAwait(false); }
+            catch (DevToolsClientException ex) { return new JavascriptResponse { Success = false, Message = ex.Message }; }
+            if (r["exceptionDetails"] is JObject ex2)
+                return new JavascriptResponse { Success = false, Message = (string)ex2["exception"]?["description"] ?? (string)ex2["text"] };
+            return new JavascriptResponse { Success = true, Result = ToClr(r["result"]?["value"]) };
+        }
+
+        public async Task<string> GetSourceAsync() =>
+            (await EvaluateScriptAsync("document.documentElement ? document.documentElement.outerHTML : ''").ConfigureAwait(false)).Result as string ?? "";
+
+        /// <summary>等待下一次页面加载完成（Page.loadEventFired）或导航失败。</summary>
+        public Task<WaitForNavigationAsyncResponse> WaitForNavigationAsync(TimeSpan? timeout = null)
+        {
+            var tcs = new TaskCompletionSource<WaitForNavigationAsyncResponse>(TaskCreationOptions.RunContinuationsAsynchronously);
+            lock (_navWaiters) _navWaiters.Add(tcs);
+            if (timeout.HasValue)
+                Task.Delay(timeout.Value).ContinueWith(_ => tcs.TrySetResult(new WaitForNavigationAsyncResponse(CefErrorCode.TimedOut)));
+            Ready();
+            return tcs.Task;
+        }
+
+        internal async void LoadRequest(Request req)
+        {
+            try
+            {
+                await SendAsync("Fetch.enable", new { patterns = new[] { new { urlPattern = "*", resourceType = "Document", requestStage = "Request" } } }).ConfigureAwait(false);
+                _pendingRequest = req;
+                Address = req.Url;
+                await NavigateAsync(req.Url).ConfigureAwait(false);
+            }
+            catch { 导航结束(CefErrorCode.Failed); }
+        }
+
+        async Task NavigateAsync(string url)
+        {
+            try
+            {
+                var r = await SendAsync("Page.navigate", new { url }).ConfigureAwait(false);
+                if (!string.IsNullOrEmpty((string)r["errorText"])) 导航结束(CefErrorCode.Failed);
+            }
+            catch { 导航结束(CefErrorCode.Failed); }
+        }
+
+        void 导航结束(CefErrorCode code)
+        {
+            TaskCompletionSource<WaitForNavigationAsyncResponse>[] waiters;
+            lock (_navWaiters) { waiters = _navWaiters.ToArray(); _navWaiters.Clear(); }
+            foreach (var w in waiters) w.TrySetResult(new WaitForNavigationAsyncResponse(code));
+        }
+
+        internal async Task<JObject> SendAsync(string method, object prms = null)
+        {
+            await Ready().ConfigureAwait(false);
+            return await Call(method, prms).ConfigureAwait(false);
+        }
+
+        Task Ready()
+        {
+            lock (_lock)
+                return _disposed ? Task.FromException(new ObjectDisposedException(nameof(ChromiumWebBrowser))) : _ready ??= Task.Run(StartAsync);
+        }
+
+        async Task StartAsync()
+        {
+            string dir = _context?.CachePath;
+            if (string.IsNullOrEmpty(dir)) dir = _tempDir = Path.Combine(Path.GetTempPath(), "chromium-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string args = "--headless --no-sandbox --disable-gpu --no-first-run --disable-background-networking --disable-component-update --disable-sync --remote-debugging-port=0"
+                + $" \"--user-data-dir={dir}\"" + (string.IsNullOrEmpty(_context?.ProxyServer) ? "" : $" \"--proxy-server={_context.ProxyServer}\"") + " about:blank";
+            var listening = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
+            var proc = new Process
+            {
+                StartInfo = new ProcessStartInfo("/usr/bin/chromium", args) { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true },
+                EnableRaisingEvents = true
+            };
+            proc.ErrorDataReceived += (s, e) =>
+            {
+                const string 前缀 = "DevTools listening on ";
+                if (e.Data != null && e.Data.StartsWith(前缀)) listening.TrySetResult(e.Data.Substring(前缀.Length).Trim());
+            };
+            proc.OutputDataReceived += (s, e) => { };
+            proc.Exited += (s, e) => listening.TrySetException(new InvalidOperationException("chromium 已退出"));
+            lock (_lock)
+            {
+                if (_disposed) throw new ObjectDisposedException(nameof(ChromiumWebBrowser));
+                proc.Start();
+                _proc = proc;
+            }
+            proc.BeginErrorReadLine();
+            proc.BeginOutputReadLine();
+            if (await Task.WhenAny(listening.Task, Task.Delay(30000)).ConfigureAwait(false) != listening.Task)
+                throw new TimeoutException("chromium 未报告 DevTools 地址");
+            _host = new Uri(await listening.Task.ConfigureAwait(false)).Authority;
+
+            JToken page = null;
+            using (var http = new HttpClient(new HttpClientHandler { UseProxy = false }))
+                for (int i = 0; page == null; i++)
+                {
+                    page = JArray.Parse(await http.GetStringAsync($"http://{_host}/json/list").ConfigureAwait(false)).FirstOrDefault(t => (string)t["type"] == "page");
+                    if (page == null && i > 50) throw new InvalidOperationException("chromium 没有页面");
+                    if (page == null) await Task.Delay(100).ConfigureAwait(false);
+                }
+            _targetId = (string)page["id"];
+            _ws.Options.Proxy = null;
+            await _ws.ConnectAsync(new Uri((string)page["webSocketDebuggerUrl"]), CancellationToken.None).ConfigureAwait(false);
+            _ = Task.Run(ReceiveLoop);
+            await Call("Page.enable").ConfigureAwait(false);
+            await Call("Runtime.enable").ConfigureAwait(false);
+            _browser = new Browser(this);
+            Fit();
+            if (!string.IsNullOrEmpty(Address)) _ = Call("Page.navigate", new { url = Address });
+        }
+
+        async Task<JObject> Call(string method, object prms = null)
+        {
+            int id = Interlocked.Increment(ref _nextId);
+            var tcs = new TaskCompletionSource<JObject>(TaskCreationOptions.RunContinuationsAsynchronously);
+            _calls[id] = tcs;
+            var bytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new { id, method, @params = prms ?? new { } }, 忽略空值));
+            await _sendLock.WaitAsync().ConfigureAwait(false);
+            try { await _ws.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None).ConfigureAwait(false); }
+            catch { _calls.TryRemove(id, out _); throw; }
+            finally { _sendLock.Release(); }
+            return await tcs.Task.ConfigureAwait(false);
+        }
+
+        async Task ReceiveLoop()
+        {
+            var buf = new byte[1 << 16];
+            var ms = new MemoryStream();
+            try
+            {
+                while (_ws.State == WebSocketState.Open)
+                {
+                    var r = await _ws.ReceiveAsync(new ArraySegment<byte>(buf), CancellationToken.None).ConfigureAwait(false);
+                    if (r.MessageType == WebSocketMessageType.Close) break;
+                    ms.Write(buf, 0, r.Count);
+                    if (!r.EndOfMessage) continue;
+                    var reader = new JsonTextReader(new StringReader(Encoding.UTF8.GetString(ms.ToArray()))) { DateParseHandling = DateParseHandling.None };
+                    ms.SetLength(0);
+                    var msg = JObject.Load(reader);
+                    if (msg["id"] != null && _calls.TryRemove((int)msg["id"], out var tcs))
+                    {
+                        if (msg["error"] is JObject err) tcs.TrySetException(new DevToolsClientException((string)err["message"]));
+                        else tcs.TrySetResult(msg["result"] as JObject ?? new JObject());
+                    }
+                    else if (msg["method"] != null)
+                    {
+                        try { OnEvent((string)msg["method"], msg["params"] as JObject ?? new JObject()); } catch { }
+                    }
+                }
+            }
+            catch { }
+            foreach (var id in _calls.Keys)
+                if (_calls.TryRemove(id, out var tcs)) tcs.TrySetException(new InvalidOperationException("浏览器连接已断开"));
+        }
+
+        void OnEvent(string method, JObject p)
+        {
+            switch (method)
+            {
+                case "Page.frameNavigated" when (p["frame"]?["parentId"]) == null:
+                    Address = (string)p["frame"]["url"];
+                    Raise(() => AddressChanged?.Invoke(this, new AddressChangedEventArgs(Address)));
+                    break;
+                case "Page.frameStartedLoading" when (string)p["frameId"] == _targetId:
+                    Raise(() => LoadingStateChanged?.Invoke(this, new LoadingStateChangedEventArgs(true)));
+                    break;
+                case "Page.loadEventFired":
+                    Raise(() => LoadingStateChanged?.Invoke(this, new LoadingStateChangedEventArgs(false)));
+                    Raise(() => FrameLoadEnd?.Invoke(this, new FrameLoadEndEventArgs(_browser?.MainFrame, Address)));
+                    导航结束(CefErrorCode.None);
+                    _ = 更新标题();
+                    Repaint();
+                    break;
+                case "Runtime.executionContextCreated" when ((bool?)p["context"]?["auxData"]?["isDefault"]) == true && (string)p["context"]["auxData"]["frameId"] == _targetId:
+                    _jsReady = true;
+                    break;
+                case "Runtime.executionContextsCleared":
+                    _jsReady = false;
+                    break;
+                case "Fetch.requestPaused":
+                    var req = Interlocked.Exchange(ref _pendingRequest, null);
+                    string requestId = (string)p["requestId"];
+                    if (req == null) { _ = Call("Fetch.continueRequest", new { requestId }); break; }
+                    var headers = ((JObject)p["request"]["headers"]).Properties().Where(h => req.Headers[h.Name] == null)
+                        .Select(h => new { name = h.Name, value = (string)h.Value })
+                        .Concat(req.Headers.AllKeys.Select(k => new { name = k, value = req.Headers[k] })).ToArray();
+                    var body = req.Elements.SelectMany(e => e.Bytes ?? new byte[0]).ToArray();
+                    _ = Call("Fetch.continueRequest", new { requestId, method = req.Method, headers, postData = body.Length > 0 ? Convert.ToBase64String(body) : null })
+                        .ContinueWith(_ => Call("Fetch.disable"));
+                    break;
+            }
+        }
+
+        async Task 更新标题()
+        {
+            var r = await EvaluateScriptAsync("document.title").ConfigureAwait(false);
+            if (r.Result is string t && t != _title) { _title = t; Raise(() => TitleChanged?.Invoke(this, new TitleChangedEventArgs(t))); }
+        }
+
+        void Raise(Action a)
+        {
+            try
+            {
+                if (IsHandleCreated && !IsDisposed) BeginInvoke(a);
+                else a();
+            }
+            catch { }
+        }
+
+        // ── 画面与输入 ─────────────────────────────────────────
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            if (!DesignMode) _ = Ready();
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (_shot != null) e.Graphics.DrawImage(_shot, 0, 0, _shot.Width, _shot.Height);
+        }
+
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            Fit();
+        }
+
+        async void Fit()
+        {
+            if (_browser == null || Width <= 0 || Height <= 0) return;
+            try { await Call("Emulation.setDeviceMetricsOverride", new { width = Width, height = Height, deviceScaleFactor = 1, mobile = false }); } catch { }
+            Repaint();
+        }
+
+        async void Repaint()
+        {
+            if (_browser == null || !IsHandleCreated) return;
+            if (Interlocked.Exchange(ref _painting, 1) == 1) { _paintAgain = true; return; }
+            try
+            {
+                do
+                {
+                    _paintAgain = false;
+                    // 导航中途的截图可能永不返回，超时后放弃这一张
+                    var shot = Call("Page.captureScreenshot", new { format = "png" });
+                    if (await Task.WhenAny(shot, Task.Delay(5000)).ConfigureAwait(false) != shot) continue;
+                    var bmp = new Bitmap(new MemoryStream(Convert.FromBase64String((string)(await shot.ConfigureAwait(false))["data"])));
+                    BeginInvoke(new Action(() => { var old = _shot; _shot = bmp; old?.Dispose(); Invalidate(); }));
+                } while (_paintAgain);
+            }
+            catch { }
+            finally { _painting = 0; }
+        }
+
+        protected override async void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            await 转发鼠标("mousePressed", e);
+        }
+
+        protected override async void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            await 转发鼠标("mouseReleased", e);
+            if (e.Button == MouseButtons.Right && _browser != null)
+                MenuHandler?.RunContextMenu(this, _browser, _browser.MainFrame, new ContextMenuParams(e.X, e.Y));
+            await Task.Delay(300);
+            Repaint();
+        }
+
+        protected override async void OnMouseWheel(MouseEventArgs e)
+        {
+            base.OnMouseWheel(e);
+            if (_browser == null) return;
+            try { await Call("Input.dispatchMouseEvent", new { type = "mouseWheel", x = e.X, y = e.Y, deltaX = 0, deltaY = -e.Delta }); } catch { }
+            await Task.Delay(100);
+            Repaint();
+        }
+
+        async Task 转发鼠标(string type, MouseEventArgs e)
+        {
+            if (_browser == null || (e.Button != MouseButtons.Left && e.Button != MouseButtons.Right)) return;
+            try { await Call("Input.dispatchMouseEvent", new { type, x = e.X, y = e.Y, button = e.Button == MouseButtons.Left ? "left" : "right", clickCount = 1 }); } catch { }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            lock (_lock) _disposed = true;
+            if (disposing)
+            {
+                try { _ws.Abort(); } catch { }
+                try { _proc?.Kill(); _proc?.WaitForExit(5000); } catch { }
+                if (_tempDir != null) try { Directory.Delete(_tempDir, true); } catch { }
+                _shot?.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>CefSharp 的换算：对象为 IDictionary&lt;string, object&gt;（可 dynamic 访问），数组为 List&lt;object&gt;，整数为 int，其余数字为 double。</summary>
+        static object ToClr(JToken t)
+        {
+            switch (t)
+            {
+                case JObject o:
+                    IDictionary<string, object> d = new ExpandoObject();
+                    foreach (var p in o.Properties()) d[p.Name] = ToClr(p.Value);
+                    return d;
+                case JArray a:
+                    return a.Select(ToClr).ToList();
+                case JValue v when v.Type == JTokenType.Integer:
+                    long l = (long)v;
+                    return l >= int.MinValue && l <= int.MaxValue ? (object)(int)l : (double)l;
+                case JValue v:
+                    return v.Value;
+                default:
+                    return null;
+            }
+        }
+
+        class ContextMenuParams : IContextMenuParams
+        {
+            public ContextMenuParams(int x, int y) { XCoord = x; YCoord = y; }
+            public int XCoord { get; }
+            public int YCoord { get; }
+        }
+    }
+}

@@ -1,0 +1,78 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using CefSharp.WinForms;
+
+namespace WebAutomationHelper.Tests
+{
+    public class 浏览器Tests
+    {
+        const string 页面 = "<html><body><p id=a>你好</p><ul><li>1</li><li>2</li><li>3</li></ul></body></html>";
+
+        static HttpListener 启动页面服务(out string url)
+        {
+            var t = new TcpListener(IPAddress.Loopback, 0);
+            t.Start();
+            url = $"http://127.0.0.1:{((IPEndPoint)t.LocalEndpoint).Port}/";
+            t.Stop();
+            var 服务 = new HttpListener();
+            服务.Prefixes.Add(url);
+            服务.Start();
+            Task.Run(async () =>
+            {
+                while (true)
+                {
+                    var c = await 服务.GetContextAsync();
+                    var b = Encoding.UTF8.GetBytes(页面);
+                    c.Response.ContentType = "text/html; charset=utf-8";
+                    c.Response.OutputStream.Write(b, 0, b.Length);
+                    c.Response.Close();
+                }
+            });
+            return 服务;
+        }
+
+        static ChromiumWebBrowser 新浏览器(string url)
+        {
+            // Mono 的 Control 构造会换掉 xunit 的同步上下文，之后的 await 便无人接续
+            var 上下文 = SynchronizationContext.Current;
+            var 浏览器 = new ChromiumWebBrowser(url);
+            SynchronizationContext.SetSynchronizationContext(上下文);
+            return 浏览器;
+        }
+
+        [Fact]
+        public async Task 加载本机页面并用EvaluateScriptAsync读值()
+        {
+            var 服务 = 启动页面服务(out var url);
+            using var 浏览器 = 新浏览器(url);
+            try
+            {
+                Assert.Equal(CefSharp.CefErrorCode.None, (await 浏览器.WaitForNavigationAsync(TimeSpan.FromSeconds(30))).ErrorCode);
+                var r = await 浏览器.EvaluateScriptAsync("({ t: document.getElementById('a').textContent, n: document.querySelectorAll('li').length })");
+                Assert.True(r.Success, r.Message);
+                var d = Assert.IsAssignableFrom<IDictionary<string, object>>(r.Result);
+                Assert.Equal("你好", d["t"]);
+                Assert.Equal(3, d["n"]);
+            }
+            finally { 服务.Stop(); }
+        }
+
+        [Fact]
+        public async Task 用DevToolsClient查询本机页面节点()
+        {
+            var 服务 = 启动页面服务(out var url);
+            using var 浏览器 = 新浏览器(url);
+            try
+            {
+                await 浏览器.WaitForNavigationAsync(TimeSpan.FromSeconds(30));
+                var dom = 浏览器.GetDevToolsClient().DOM;
+                var 根 = (await dom.GetDocumentAsync()).Root.NodeId;
+                Assert.Equal(3, (await dom.QuerySelectorAllAsync(根, "li")).NodeIds.Length);
+                Assert.NotEqual(0, (await dom.QuerySelectorAsync(根, "#a")).NodeId);
+                Assert.Equal(0, (await dom.QuerySelectorAsync(根, "#无")).NodeId);
+            }
+            finally { 服务.Stop(); }
+        }
+    }
+}
