@@ -102,7 +102,7 @@ namespace WebAutomationHelper.Tests
                     else if (步 == 4 && 顶 is 代理IP管理 && 顶.Controls.OfType<ListView>().Single().Items.Count == 1) { 顶.Controls.OfType<ListView>().Single().Items[0].Selected = true; 点(按钮(顶, "选择")); }
                     else if (步 == 5 && 顶 is 缓存管理) { 找(顶, "textBox1").Text = "配置测试"; 点(找(顶, "button1")); }
                     else if (步 == 6 && 顶 is MainForm && FindBrowser(主窗) is ChromiumWebBrowser 浏览器) 浏览器.Load("http://profile.test/");
-                    else if (步 == 7 && 请求行.Any(l => l.Contains("profile.test"))) 主窗.Close();
+                    else if (步 == 7 && 请求行.Any(l => l.Contains("profile.test"))) { 驱动.Dispose(); 主窗.Close(); }
                     else return;
                     步++;
                 };

@@ -18,6 +18,11 @@ namespace WebAutomationHelper.Tests
             {
                 try
                 {
+                    // Mono 的 WindowsFormsSynchronizationContext 只投递到最先的界面线程；本线程的 await 改投到本线程
+                    var 投递 = new Control();
+                    WindowsFormsSynchronizationContext.AutoInstall = false;
+                    投递.CreateControl();
+                    SynchronizationContext.SetSynchronizationContext(new 线程同步上下文(投递));
                     var 窗体 = 创建();
                     var 计时器 = new System.Windows.Forms.Timer { Interval = 200 };
                     int 消息后次数 = 0;
@@ -45,6 +50,15 @@ namespace WebAutomationHelper.Tests
             Assert.True(线程.Join(超时毫秒), "窗体未在限定时间内关闭");
             if (错误 != null) throw new Exception("界面线程异常", 错误);
             return 消息;
+        }
+
+        class 线程同步上下文 : SynchronizationContext
+        {
+            readonly Control 控件;
+            public 线程同步上下文(Control 控件) => this.控件 = 控件;
+            public override void Post(SendOrPostCallback d, object state) => 控件.BeginInvoke(d, state);
+            public override void Send(SendOrPostCallback d, object state) => 控件.Invoke(d, state);
+            public override SynchronizationContext CreateCopy() => this;
         }
     }
 }
