@@ -28,6 +28,29 @@ namespace SharpBrowser
 
             Controls.Add(标签页);
             Controls.Add(状态栏);
+
+            VersionLabel.Text = WebAutomationHelper.AppVersion.Display;
+            Shown += async (s, e) => await WebAutomationHelper.UpdateChecker.CheckForUpdateAsync(this);
+        }
+
+        /// <summary>
+        /// 启动程序目录下的升级程序（Updater.exe，参数为清单地址），随后关闭主窗口（程序随之退出）以便替换文件
+        /// </summary>
+        public void LaunchUpdater(string manifestUrl)
+        {
+            var 升级程序 = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Updater.exe");
+            if (!System.IO.File.Exists(升级程序))
+            {
+                MessageBox.Show(this, "未找到升级程序：" + 升级程序, "升级", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(升级程序, "\"" + manifestUrl + "\"")
+            {
+                UseShellExecute = false,
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory
+            });
+            Close();
         }
 
         /// <summary>

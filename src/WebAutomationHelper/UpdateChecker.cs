@@ -6,7 +6,15 @@ namespace WebAutomationHelper;
 
 public static class UpdateChecker
 {
-    const string ManifestUrl = "http://updates.example/Data/myscriptdata/soft/update-manifest.json";
+    // 清单地址可在 Data\Config.ini 的 [update] manifesturl 中改写
+    static string ManifestUrl
+    {
+        get
+        {
+            var url = 网页自动化助手.Tool.IniConfig.IniReadValue("update", "manifesturl");
+            return string.IsNullOrWhiteSpace(url) ? "http://updates.example/Data/myscriptdata/soft/update-manifest.json" : url;
+        }
+    }
 
     public static async Task CheckForUpdateAsync(SharpBrowser.MainForm mainForm)
     {
@@ -19,7 +27,7 @@ public static class UpdateChecker
 
             if (!AppVersion.HasUpdate(manifest.LatestVersion)) return;
 
-            mainForm.Invoke(() =>
+            mainForm.Invoke(new Action(() =>
             {
                 mainForm.VersionLabel.Text = $"{AppVersion.Display} ⚠️ 发现新版本 v{manifest.LatestVersion}，点击升级";
                 mainForm.VersionLabel.ForeColor = Color.OrangeRed;
@@ -29,7 +37,7 @@ public static class UpdateChecker
                 {
                     mainForm.LaunchUpdater(ManifestUrl);
                 }
-            });
+            }));
         }
         catch { }
     }
