@@ -16,12 +16,13 @@ namespace WebAutomationHelper.Tests
             var 消息 = 界面Helper.运行(() => 窗口 = new CefRuntimeUpdateForm());
 
             Assert.Equal(DialogResult.Cancel, 窗口.DialogResult);
-            Assert.Contains(消息, m => m.Contains("动态密钥"));
+            Assert.Contains(消息, m => m.Contains("无法连接到授权服务器"));
         }
 
         [Fact]
         public void 登录被授权服务器拒绝()
         {
+            using var 服务器 = new 拒绝的授权服务器();
             Login 窗口 = null;
             var 消息 = 界面Helper.运行(() => 窗口 = new Login(), 窗体 =>
             {

@@ -18,6 +18,10 @@ namespace WebAutomationHelper.Tests
             {
                 try
                 {
+                    // Mono 的 WindowsFormsSynchronizationContext 把 await 的后续都送往一个静态控件所在的线程：让它落在本线程上
+                    var 控件 = new Control();
+                    控件.CreateControl();
+                    typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, 控件);
                     var 窗体 = 创建();
                     var 计时器 = new System.Windows.Forms.Timer { Interval = 200 };
                     int 消息后次数 = 0;

@@ -24,6 +24,12 @@ public static class RuntimeBootstrapper
     {
         浏览器日志.信息("开始确保运行时环境");
 
+        var gate = await ApiNetworkGate.CheckCanUseAppAsync(cancellationToken).ConfigureAwait(false);
+        if (!gate.Ok)
+        {
+            return new RuntimeBootstrapResult { Success = false, Message = gate.UserMessage ?? string.Empty };
+        }
+
         var baseDir = AppDomain.CurrentDomain.BaseDirectory;
         var manifestPath = Path.Combine(baseDir, ManifestFileName);
 
