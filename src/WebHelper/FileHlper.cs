@@ -94,7 +94,7 @@ namespace WebHelper
                 object val = p.GetValue(obj, null);
                 // One file per property, named after the property, in UTF-8 with a trailing
                 // newline; only files written without error are listed in the result.
-                if (WriteFileNoAppen2(cpnamepath + "\\" + key + ".txt", Convert.ToString(val)))
+                if (WriteFileNoAppen2(Path.Combine(cpnamepath, key + ".txt"), Convert.ToString(val)))
                 {
                     stb.Append(key + "创建成功!\r\n");
                 }
@@ -185,13 +185,13 @@ namespace WebHelper
                     if (p.PropertyType == typeof(List<string>))
                     {
                         //对于list类型
-                        p.SetValue(obj, ReadFileToList(temppath + "\\" + key + ".txt"));
+                        p.SetValue(obj, ReadFileToList(Path.Combine(temppath, key + ".txt")));
                     }
                     else
                     {
                         // A missing file does not throw here: ReadFile returns its not-found
                         // message, which then becomes the property value.
-                        p.SetValue(obj, ReadFile(temppath + "\\" + key + ".txt"));
+                        p.SetValue(obj, ReadFile(Path.Combine(temppath, key + ".txt")));
                     }
                 }
             }

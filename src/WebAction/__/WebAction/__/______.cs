@@ -4,7 +4,7 @@ using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-namespace WebAction.流程.WebAction.流程
+namespace WebAction.流程
 {
     /// <summary>
     /// 步骤序列化工具 - JSON 序列化/反序列化
