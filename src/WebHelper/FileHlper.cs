@@ -93,8 +93,9 @@ namespace WebHelper
 
                 object val = p.GetValue(obj, null);
                 // One file per property, named after the property, in UTF-8 with a trailing
-                // newline; only files written without error are listed in the result.
-                if (WriteFileNoAppen2(cpnamepath + "\\" + key + ".txt", Convert.ToString(val)))
+                // newline; a List<string> is written one item a line, as GetTxtString reads it back;
+                // only files written without error are listed in the result.
+                if (WriteFileNoAppen2(Path.Combine(cpnamepath, key + ".txt"), val is List<string> list ? string.Join(Environment.NewLine, list) : Convert.ToString(val)))
                 {
                     stb.Append(key + "创建成功!\r\n");
                 }
@@ -180,18 +181,18 @@ namespace WebHelper
                     string key = p.Name;
                     object val = p.GetValue(obj, null);
                     // Only List<string> properties are filled line by line (UTF-8, blank lines
-                    // dropped); every other property gets the whole file text read as gb2312, so
-                    // it must be string-typed or SetValue throws.
+                    // dropped); every other property gets the whole file text, so it must be
+                    // string-typed or SetValue throws.
                     if (p.PropertyType == typeof(List<string>))
                     {
                         //对于list类型
-                        p.SetValue(obj, ReadFileToList(temppath + "\\" + key + ".txt"));
+                        p.SetValue(obj, ReadFileToList(Path.Combine(temppath, key + ".txt")));
                     }
                     else
                     {
                         // A missing file does not throw here: ReadFile returns its not-found
                         // message, which then becomes the property value.
-                        p.SetValue(obj, ReadFile(temppath + "\\" + key + ".txt"));
+                        p.SetValue(obj, ReadFile(Path.Combine(temppath, key + ".txt")));
                     }
                 }
             }
@@ -435,9 +436,8 @@ namespace WebHelper
             }
             else
             {
-                // Read as gb2312, while the writers in this class use UTF-8, so non-ASCII text
-                // written by them may not read back the same.
-                StreamReader sr = new StreamReader(Path, Encoding.GetEncoding("gb2312"));
+                // Read as UTF-8, the encoding the writers in this class use.
+                StreamReader sr = new StreamReader(Path, Encoding.UTF8);
                 Rn = sr.ReadToEnd();
                 sr.Close();
                 sr.Dispose();
@@ -991,9 +991,9 @@ namespace WebHelper
                     weburl = "http://" + weburl;
                 }
                 var myUri = new Uri(weburl);
-                if (myUri.Port == 80)
+                if (myUri.IsDefaultPort)
                 {
-                    return myUri.Scheme + "://" + myUri.Host + "/" + myUri.LocalPath;
+                    return myUri.Scheme + "://" + myUri.Host + "/";
                 }
                 return myUri.Scheme + "://" + myUri.Host + ":" + myUri.Port.ToString() + "/";
             }

@@ -35,7 +35,7 @@ namespace WebHelper
             var matchResult = regexObj.Matches(reString);
             for (var counter = 0; counter < matchResult.Count; ++counter)
             {
-                var reString1 = matchResult[counter].Groups[counter].Value;
+                var reString1 = matchResult[counter].Groups[1].Value;
                 // Empty captures are dropped, so the list can be shorter than the match count.
                 if (!string.IsNullOrEmpty(reString1))
                     stringList1.Add(reString1);

@@ -565,14 +565,13 @@ namespace MyChrom.Tool {
             }
 
             byte[] btResult = null;
-            string[] astr = value.Split ( new[] {"%"}, StringSplitOptions.RemoveEmptyEntries );
-            var lstByt = new List<byte> ();
-            for ( var i = 0; i < astr.Length; i++ ) {
-                if ( astr[i].Length == 1 ) {
+            string[] astr = value.Split ( new[] {"%"}, StringSplitOptions.None );
+            var lstByt = new List<byte> ( e.GetBytes ( astr[0] ) );
+            for ( var i = 1; i < astr.Length; i++ ) {
+                if ( astr[i].Length < 2 ) {
                     lstByt.AddRange ( e.GetBytes ( astr[i] ) );
-                } else if ( astr[i].Length == 2 ) {
-                    lstByt.Add ( byte.Parse ( astr[i], System.Globalization.NumberStyles.AllowHexSpecifier ) );
                 } else {
+                    lstByt.Add ( byte.Parse ( astr[i].Substring ( 0, 2 ), System.Globalization.NumberStyles.AllowHexSpecifier ) );
                     lstByt.AddRange ( e.GetBytes ( astr[i].Substring ( 2, astr[i].Length - 2 ) ) );
                 }
             }

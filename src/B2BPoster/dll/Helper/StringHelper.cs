@@ -1,0 +1,26 @@
+using System.Text;
+using System.Web;
+
+namespace B2BPoster.dll.Helper
+{
+    public class StringHelper
+    {
+        /// <summary>
+        /// UTF-8 网址编码（小写十六进制，与提交数据中的占位符一致）
+        /// </summary>
+        public static string EncodUrl(string str)
+        {
+            return HttpUtility.UrlEncode(str ?? "", Encoding.UTF8);
+        }
+
+        /// <summary>
+        /// 截取前 length 个字符
+        /// </summary>
+        public static string SubString(string str, int length)
+        {
+            if (string.IsNullOrEmpty(str))
+                return string.Empty;
+            return str.Length > length ? str.Substring(0, length) : str;
+        }
+    }
+}
