@@ -6,11 +6,11 @@ using System.Threading;
 namespace WebAutomationHelper.Tests
 {
     /// <summary>
-    /// 在 STA 线程上运行窗体，自动关闭弹出的消息框并记下其内容
+    /// 在 STA 线程上运行窗体，自动关闭弹出的消息框（可按给定的回答）并记下其内容
     /// </summary>
     static class 界面Helper
     {
-        public static List<string> 运行(Func<Form> 创建, Action<Form> 显示后 = null, int 超时毫秒 = 60000)
+        public static List<string> 运行(Func<Form> 创建, Action<Form> 显示后 = null, int 超时毫秒 = 60000, DialogResult 回答 = DialogResult.None)
         {
             var 消息 = new List<string>();
             Exception 错误 = null;
@@ -34,6 +34,7 @@ namespace WebAutomationHelper.Tests
                             if (!打开的.GetType().Name.Contains("MessageBox")) continue;
                             var 字段 = 打开的.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                             消息.Add(字段?.GetValue(打开的) as string);
+                            if (回答 != DialogResult.None) 打开的.DialogResult = 回答;
                             打开的.Close();
                         }
                     };

@@ -121,6 +121,38 @@ namespace WebAutomationHelper.Tests
         }
 
         [Fact]
+        public void 未授权时循环执行与数量超限被拒绝()
+        {
+            Assert.False(FeatureLicenseChecker.CanUseLoopExecution().Allowed);
+            Assert.True(FeatureLicenseChecker.CanAddProduct(0).Allowed);
+            Assert.False(FeatureLicenseChecker.CanAddProduct(1).Allowed);
+            Assert.False(FeatureLicenseChecker.CanAddArticle(1).Allowed);
+        }
+
+        [Fact]
+        public void 授权限制提示选是打开授权窗口()
+        {
+            string[] 文字 = null;
+            var 消息 = 界面Helper.运行(() => new Form(), 窗体 =>
+            {
+                var 计时器 = new System.Windows.Forms.Timer { Interval = 100 };
+                计时器.Tick += (s, e) =>
+                {
+                    var 授权窗口 = Application.OpenForms.OfType<LicenseForm>().FirstOrDefault(f => f.Visible);
+                    if (授权窗口 == null) return;
+                    计时器.Dispose();
+                    文字 = 授权窗口.Controls.Cast<Control>().Select(c => c.Text).ToArray();
+                    授权窗口.Close();
+                };
+                计时器.Start();
+                FeatureLicenseChecker.ShowLicenseLimitMessage(FeatureLicenseChecker.CanUseLoopExecution().Message);
+                窗体.Close();
+            }, 回答: DialogResult.Yes);
+            Assert.Contains(消息, m => m.StartsWith("循环执行功能需要激活授权") && m.EndsWith("是否前往激活授权？"));
+            Assert.Contains(LicenseManager.Instance.GetMachineCode(), 文字);
+        }
+
+        [Fact]
         public void 授权窗口显示机器码与未登录状态()
         {
             string[] 文字 = null;
