@@ -11,8 +11,8 @@ namespace 网页自动化助手.Tool.DLL
         public static string _clientId() => "00000000000000000000000000000000";
         public static string _ClientIdHeaderName() => "X-Client-Id";
         public static string _encryptKey() => new string('0', 32);
-        public static string DES_FIXED_KEY() => Convert.ToBase64String(new byte[8]);
-        public static string DES_FIXED_IV() => Convert.ToBase64String(new byte[8]);
+        public static string DES_FIXED_KEY() => "c3R1YmtleTg=";
+        public static string DES_FIXED_IV() => "c3R1Yml2Xzg=";
 
         public static string _ApiGetEncryptKeyUrl() => _apiBaseUrl() + "/api/auth/key";
         public static string _ApiLoginUrl() => _apiBaseUrl() + "/api/auth/login";
