@@ -639,17 +639,5 @@ namespace IxriNor
                 MessageBox.Show("打开HTML源码查看器时发生错误：\n" + ex.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
-
-        // 释放资源
-        protected override void Dispose(bool disposing)
-        {
-            // components holds designer-created objects. It may be null when the designer added
-            // none.
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
     }
 }

@@ -28,6 +28,11 @@ namespace SharpBrowser
 
             Controls.Add(标签页);
             Controls.Add(状态栏);
+
+            // 网站模板（产品与标题）：在新标签页打开
+            var 模板工具栏 = new ToolStrip();
+            模板工具栏.Items.Add("网站模板", null, (s, e) => AddNewCotrlTab(new IxriNor.网站模板(), "网站模板"));
+            Controls.Add(模板工具栏);
         }
 
         /// <summary>
