@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using WebAction.右键菜单;
-using WebAction.实体类.数据获取;
 
 namespace WebAction.实体类;
 

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using WebAction.实体类;
-using WebAction.实体类.数据输入;
 using WebAction.数据处理;
 using CefSharp;
 using CefSharp.WinForms;

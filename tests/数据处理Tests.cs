@@ -1,0 +1,44 @@
+using Newtonsoft.Json;
+using WebAction.数据处理;
+using WebAction.流程;
+
+namespace WebAutomationHelper.Tests
+{
+    public class 数据处理Tests
+    {
+        [Theory]
+        [InlineData("字符替换", "{\"替换前\":\"a\",\"替换后\":\"b\"}", "aXa", "bXb")]
+        [InlineData("字符截取", "{\"截取长度\":3}", "abcdef", "abc")]
+        [InlineData("长度限制", "{\"最大长度\":2}", "abcdef", "ab")]
+        [InlineData("字符前追加", "{\"追加文字\":\"<\"}", "x", "<x")]
+        [InlineData("字符后追加", "{\"追加文字\":\">\"}", "x", "x>")]
+        [InlineData("每一行前追加", "{\"追加文字\":\"- \"}", "a\nb", "- a\n- b")]
+        [InlineData("每一行后追加", "{\"追加文字\":\";\"}", "a\nb", "a;\nb;")]
+        [InlineData("字符正则表达式提取", "{\"表达式\":\"id=(\\\\d+)\",\"取第几项\":0}", "id=12 id=34", "12\n34")]
+        [InlineData("批量过滤", "{\"过滤词集合\":[\"广告\",\"推广\"]}", "好文 广告 推广 内容", "好文 内容")]
+        [InlineData("分词去重复", "{\"分词集合\":[\"苹果\",\"香蕉\",\"西瓜\"]}", "苹果香蕉苹果梨香蕉", "苹果香蕉梨")]
+        [InlineData("HTML过滤", "{\"过滤标签序号\":\"0,4\"}", "<p><a href='x'>链接</a>文字</p><b>粗</b>", "链接文字<b>粗</b>")]
+        [InlineData("条件映射", "{\"条件列表\":[{\"判断条件\":\"包含\",\"判断值\":\"缺货\",\"返回值\":\"0\",\"否则返回值\":\"1\"}]}", "本商品缺货", "0")]
+        [InlineData("条件映射", "{\"条件列表\":[{\"判断条件\":\"包含\",\"判断值\":\"缺货\",\"返回值\":\"0\",\"否则返回值\":\"1\"}]}", "有货", "1")]
+        [InlineData("转大写", "", "abc", "ABC")]
+        [InlineData("提取连接", "", "见 https://a.com/x 和 http://b.cn", "https://a.com/x\nhttp://b.cn")]
+        [InlineData("不存在的规则", "", "原样", "原样")]
+        public void 规则按名称加载并处理文本(string 规则名称, string 参数JSON, string 输入, string 期望)
+        {
+            var 规则 = 数据处理执行器.从存储对象加载(new List<规则存储对象> { new 规则存储对象 { 规则名称 = 规则名称, 参数JSON = 参数JSON } });
+            Assert.Equal(期望, 数据处理执行器.执行(规则, 输入).Replace(Environment.NewLine, "\n"));
+        }
+
+        [Fact]
+        public void 规则链随步骤保存后按顺序执行()
+        {
+            var 设置 = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Objects, Converters = { new 数据处理规则集合转换器Json() } };
+            var 原 = new 数据处理规则集合();
+            原.规则列表.Add(new 规则存储对象 { 规则名称 = "字符替换", 参数JSON = "{\"替换前\":\"a\",\"替换后\":\"b\"}" });
+            原.规则列表.Add(new 规则存储对象 { 规则名称 = "转大写" });
+            var 读回 = JsonConvert.DeserializeObject<数据处理规则集合>(JsonConvert.SerializeObject(原, 设置), 设置);
+            Assert.Equal("字符替换 → 转大写", 读回.ToString());
+            Assert.Equal("BXB", 数据处理执行器.执行(数据处理执行器.从存储对象加载(读回.规则列表), "aXa"));
+        }
+    }
+}
