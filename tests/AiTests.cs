@@ -2,6 +2,8 @@ using System.Net.Http;
 using AiServer;
 using MyChrom.Tool.Ai;
 using WebAction.实体类.数据获取;
+using Newtonsoft.Json;
+using WebAction.数据处理;
 using 网页自动化助手.Tool;
 using 网页自动化助手.插件.Ai;
 
@@ -99,6 +101,21 @@ namespace WebAutomationHelper.Tests
             Assert.Equal("ds-a:cba", await AiHelper.Go("ds-a", "abc"));
             var ex = await Assert.ThrowsAsync<HttpRequestException>(() => AiHelper.Go("无此模型", "abc"));
             Assert.Contains("model '无此模型' not found", ex.Message);
+        }
+
+        [Fact]
+        public void 字符AI处理规则按接口调用DeepSeek或本地AI()
+        {
+            using var 服务 = new AiStandInServer(密钥, "deepseek-chat", "qwen");
+            IniConfig.IniWriteValue("deepseekapi", "baseurl", 服务.Url);
+            IniConfig.IniWriteValue("deepseekapi", "apikey", 密钥);
+            Environment.SetEnvironmentVariable("OLLAMA_HOST", 服务.Url);
+            string 运行(string 接口) => 数据处理执行器.执行(数据处理执行器.从存储对象加载(new List<规则存储对象>
+            {
+                new 规则存储对象 { 规则名称 = "字符AI处理", 参数JSON = JsonConvert.SerializeObject(new { AI接口 = 接口, AI指令 = "译" }) }
+            }), "a\nb");
+            Assert.Equal("deepseek-chat:b a 译", 运行("deepseek-chat"));
+            Assert.Equal("qwen:b a 译", 运行("qwen"));
         }
     }
 }
