@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using WebAction.数据处理;
-using WebAction.流程;
 
 namespace WebAutomationHelper.Tests
 {
@@ -32,7 +31,8 @@ namespace WebAutomationHelper.Tests
         [Fact]
         public void 规则链随步骤保存后按顺序执行()
         {
-            var 设置 = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Objects, Converters = { new 数据处理规则集合转换器Json() } };
+            // 与步骤序列化器相同的类型名设置
+            var 设置 = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Objects };
             var 原 = new 数据处理规则集合();
             原.规则列表.Add(new 规则存储对象 { 规则名称 = "字符替换", 参数JSON = "{\"替换前\":\"a\",\"替换后\":\"b\"}" });
             原.规则列表.Add(new 规则存储对象 { 规则名称 = "转大写" });
