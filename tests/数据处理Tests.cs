@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using WebAction.实体类;
 using WebAction.数据处理;
 
 namespace WebAutomationHelper.Tests
@@ -39,6 +40,33 @@ namespace WebAutomationHelper.Tests
             var 读回 = JsonConvert.DeserializeObject<数据处理规则集合>(JsonConvert.SerializeObject(原, 设置), 设置);
             Assert.Equal("字符替换 → 转大写", 读回.ToString());
             Assert.Equal("BXB", 数据处理执行器.执行(数据处理执行器.从存储对象加载(读回.规则列表), "aXa"));
+        }
+
+        private class 编辑窗口 : 网页自动化助手.动作.ActionForm.数据处理
+        {
+            public 编辑窗口() : base(new List<规则存储对象>()) { }
+
+            public 规则存储对象 用面板建规则(string 规则名称, Action<Control> 填写)
+            {
+                OnShowParamPanel(规则名称);
+                填写(Controls.Find("规则框", true)[0].Controls[0]);
+                return OnBuildRule();
+            }
+
+            public void 点击(Control 按钮) => InvokeOnClick(按钮, EventArgs.Empty);
+        }
+
+        [Fact]
+        public void 编辑器经分词面板建规则后执行()
+        {
+            using var 窗口 = new 编辑窗口();
+            var 规则 = 窗口.用面板建规则("分词去重复", 面板 =>
+            {
+                面板.Controls["txt分词"].Text = "我来到北京清华大学";
+                窗口.点击(面板.Controls["btn分词"]);
+            });
+            Assert.Contains("清华大学", JsonConvert.DeserializeObject<参数_分词去重>(规则.参数JSON).分词集合);
+            Assert.Equal("清华大学在北京", 数据处理执行器.执行(数据处理执行器.从存储对象加载(new List<规则存储对象> { 规则 }), "清华大学在北京清华大学"));
         }
     }
 }
