@@ -160,7 +160,8 @@ namespace WebAutomationHelper.Tests
             using var 标签 = new Label();
             using var 文本框 = new RichTextBox();
             using var 表格 = new DataGridView { AllowUserToAddRows = false, ColumnCount = 2, RowCount = 1 };
-            _ = 标签.Handle; _ = 文本框.Handle; _ = 表格.Handle;
+            using var 日志框 = new Sunny.UI.UIRichTextBox();
+            _ = 标签.Handle; _ = 文本框.Handle; _ = 表格.Handle; _ = 日志框.Handle;
             LableShow.LogError("错", 标签);
             Assert.Equal(Color.Red, 标签.ForeColor);
             LogShow.LogInfo("好", 标签);
@@ -170,6 +171,9 @@ namespace WebAutomationHelper.Tests
             RowShow.LogInfo("完成", 表格, 1, 1);
             Assert.Equal("完成", 表格.Rows[0].Cells[1].Value);
             Assert.Equal(Color.Green, 表格.Rows[0].Cells[1].Style.ForeColor);
+            TextLogShow.LogMessage("第一行", 日志框);
+            TextLogShow.LogError("第二行", 日志框);
+            Assert.Equal("第一行\n第二行\n", 日志框.Text.Replace("\r", ""));
         }
     }
 }
