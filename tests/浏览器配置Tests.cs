@@ -33,19 +33,10 @@ namespace WebAutomationHelper.Tests
             {
                 var 列表 = 窗体.Controls.Find("listView1", true).OfType<ListView>().Single();
                 foreach (ListViewItem 项 in 列表.Items) 项.Checked = 项.SubItems[1].Text != "丙";
-                // 确认框答「是」
-                var 计时器 = new System.Windows.Forms.Timer { Interval = 20 };
-                计时器.Tick += (s, e) =>
-                {
-                    foreach (var 框 in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToArray())
-                        框.DialogResult = DialogResult.Yes;
-                };
-                计时器.Start();
                 列表.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "删除全部勾选项").PerformClick();
-                计时器.Dispose();
                 剩余.AddRange(列表.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
                 窗体.Close();
-            });
+            }, 回答: DialogResult.Yes);
 
             Assert.False(Directory.Exists(Path.Combine(根, "甲")) || Directory.Exists(Path.Combine(根, "乙")));
             Assert.Contains("丙", 剩余);
@@ -95,7 +86,7 @@ namespace WebAutomationHelper.Tests
                 驱动.Tick += (s, e) =>
                 {
                     var 顶 = Application.OpenForms.Cast<Form>().Last();
-                    if (步 == 0) 主窗.BeginInvoke(new Action(() => 主窗.Controls.OfType<ToolStrip>().Single(t => !(t is StatusStrip)).Items[0].PerformClick()));
+                    if (步 == 0) 主窗.BeginInvoke(new Action(() => 主窗.Controls.OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>()).Single(i => i.Text == "缓存管理").PerformClick()));
                     else if (步 == 1 && 顶 is 缓存管理) { ((CheckBox)找(顶, "chk代理IP")).Checked = true; 点(找(顶, "btn选择代理")); }
                     else if (步 == 2 && 顶 is 代理IP管理) 点(按钮(顶, "导入代理"));
                     else if (步 == 3 && 顶 is 导入代理) { 找(顶, "txtContent").Text = $"127.0.0.1|{((IPEndPoint)代理.LocalEndpoint).Port}"; 点(找(顶, "btnOK")); }

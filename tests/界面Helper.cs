@@ -6,11 +6,11 @@ using System.Threading;
 namespace WebAutomationHelper.Tests
 {
     /// <summary>
-    /// 在 STA 线程上运行窗体，自动关闭弹出的消息框并记下其内容
+    /// 在 STA 线程上运行窗体，自动关闭弹出的消息框（可按给定的回答）并记下其内容
     /// </summary>
     static class 界面Helper
     {
-        public static List<string> 运行(Func<Form> 创建, Action<Form> 显示后 = null, int 超时毫秒 = 60000)
+        public static List<string> 运行(Func<Form> 创建, Action<Form> 显示后 = null, int 超时毫秒 = 60000, DialogResult 回答 = DialogResult.None)
         {
             var 消息 = new List<string>();
             Exception 错误 = null;
@@ -18,11 +18,10 @@ namespace WebAutomationHelper.Tests
             {
                 try
                 {
-                    // Mono 的 WindowsFormsSynchronizationContext 只投递到最先的界面线程；本线程的 await 改投到本线程
-                    var 投递 = new Control();
-                    WindowsFormsSynchronizationContext.AutoInstall = false;
-                    投递.CreateControl();
-                    SynchronizationContext.SetSynchronizationContext(new 线程同步上下文(投递));
+                    // Mono 的 WindowsFormsSynchronizationContext 把 await 的后续都送往一个静态控件所在的线程：让它落在本线程上
+                    var 控件 = new Control();
+                    控件.CreateControl();
+                    typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, 控件);
                     var 窗体 = 创建();
                     var 计时器 = new System.Windows.Forms.Timer { Interval = 200 };
                     int 消息后次数 = 0;
@@ -35,6 +34,7 @@ namespace WebAutomationHelper.Tests
                             if (!打开的.GetType().Name.Contains("MessageBox")) continue;
                             var 字段 = 打开的.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                             消息.Add(字段?.GetValue(打开的) as string);
+                            if (回答 != DialogResult.None) 打开的.DialogResult = 回答;
                             打开的.Close();
                         }
                     };
@@ -50,15 +50,6 @@ namespace WebAutomationHelper.Tests
             Assert.True(线程.Join(超时毫秒), "窗体未在限定时间内关闭");
             if (错误 != null) throw new Exception("界面线程异常", 错误);
             return 消息;
-        }
-
-        class 线程同步上下文 : SynchronizationContext
-        {
-            readonly Control 控件;
-            public 线程同步上下文(Control 控件) => this.控件 = 控件;
-            public override void Post(SendOrPostCallback d, object state) => 控件.BeginInvoke(d, state);
-            public override void Send(SendOrPostCallback d, object state) => 控件.Invoke(d, state);
-            public override SynchronizationContext CreateCopy() => this;
         }
     }
 }
