@@ -81,7 +81,7 @@ namespace WebAction.执行方式.执行器
                 return;
 
             var 触发事件 = 触发动作.触发事件;
-            if (触发事件 == 输入后触发事件类型.无操作)
+            if (触发事件 == 输入后触发事件类型.不触发)
                 return;
 
             // Trigger failures never change the result. Errors are swallowed, so the action still

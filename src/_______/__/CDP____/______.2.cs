@@ -11,70 +11,6 @@ namespace 网页自动化助手.动作.CDP触发事件
     public static class 组合事件序列
     {
         /// <summary>
-        /// Splits "selector||index" into its parts. On a blank input, a missing "||", or a
-        /// non-numeric or negative index, the whole raw string comes back as the selector with no
-        /// index. Text after a second "||" is ignored.
-        /// </summary>
-        static (string selector, int? index) ParseSelectorWithIndex(string raw)
-        {
-            if (string.IsNullOrWhiteSpace(raw))
-                return (raw, null);
-
-            // 支持格式：selector||index
-            var parts = raw.Split(new[] { "||" }, StringSplitOptions.None);
-
-            if (parts.Length < 2)
-                return (raw, null);
-
-            string selector = parts[0];
-            string indexPart = parts[1].Trim();
-
-            // 去掉可能的 + 符号
-            if (indexPart.StartsWith("+"))
-                indexPart = indexPart.Substring(1);
-
-            // "+2" and " 2 " both give 2. "-1" fails the check below and falls through.
-            if (int.TryParse(indexPart, out int index))
-            {
-                if (index >= 0)
-                    return (selector, index);
-            }
-
-            return (raw, null);
-        }
-
-        /// <summary>
-        /// Returns null when nothing matches. Without an index, the first match is taken; with one,
-        /// the zero-based match in document order.
-        /// </summary>
-        static async Task<int?> FindNodeIdBySelector(DevToolsClient client, int rootNodeId, string rawSelector)
-        {
-            // ① 拆索引
-            var (selector, index) = ParseSelectorWithIndex(rawSelector);
-
-            // ② 无索引（单个匹配）
-            if (index == null)
-            {
-                var result = await client.DOM.QuerySelectorAsync(rootNodeId, selector).ConfigureAwait(false);
-                // QuerySelector reports no match as node id 0 rather than an error.
-                if (result.NodeId == 0) return null;
-                return result.NodeId;
-            }
-
-            // ③ 有索引 —— 多匹配
-            var all = await client.DOM.QuerySelectorAllAsync(rootNodeId, selector).ConfigureAwait(false);
-            var ids = all.NodeIds;
-
-            // Guards against a null list and an index past the last match, so a short list gives
-            // null instead of throwing.
-            if (ids != null && index.Value >= 0 && index.Value < ids.Length)
-                return ids[index.Value];
-
-            return null;
-        }
-
-
-        /// <summary>
         /// 完整输入事件序列（focus → Enter（可选） → blur（可选））
         /// </summary>
         public static async Task 触发完整输入事件序列(DevToolsClient devToolsClient, int nodeId, bool triggerBlur = true, bool triggerEnter = false, int delayMs = 30)
@@ -121,7 +57,7 @@ namespace 网页自动化助手.动作.CDP触发事件
             // Fetches a fresh document root on every call, because node ids from an earlier
             // request may no longer be valid after the page changes.
             var docRes = await devToolsClient.DOM.GetDocumentAsync().ConfigureAwait(false);
-            var nodeId = await FindNodeIdBySelector(devToolsClient,docRes.Root.NodeId, cssSelector).ConfigureAwait(false);
+            var nodeId = await MyChrom.Tool.ScriptLogic.DevToolHelper.FindNodeIdBySelector(devToolsClient,docRes.Root.NodeId, cssSelector).ConfigureAwait(false);
             // An element that is missing is an error here, not a silent no-op, so callers know the
             // key never reached its target.
             if (nodeId == null) throw new Exception("未找到元素：" + cssSelector);
@@ -137,7 +73,7 @@ namespace 网页自动化助手.动作.CDP触发事件
         public static async Task 在元素上触发Tab键(DevToolsClient devToolsClient, string cssSelector, int delayMs = 30)
         {
             var docRes = await devToolsClient.DOM.GetDocumentAsync().ConfigureAwait(false);
-            var nodeId = await FindNodeIdBySelector(devToolsClient,docRes.Root.NodeId, cssSelector).ConfigureAwait(false);
+            var nodeId = await MyChrom.Tool.ScriptLogic.DevToolHelper.FindNodeIdBySelector(devToolsClient,docRes.Root.NodeId, cssSelector).ConfigureAwait(false);
             if (nodeId == null) throw new Exception("未找到元素：" + cssSelector);
 
             await DOM事件.触发Focus事件(devToolsClient, nodeId.Value);
@@ -150,7 +86,7 @@ namespace 网页自动化助手.动作.CDP触发事件
         public static async Task 在元素上触发Space键(DevToolsClient devToolsClient, string cssSelector, int delayMs = 30)
         {
             var docRes = await devToolsClient.DOM.GetDocumentAsync().ConfigureAwait(false);
-            var nodeId = await FindNodeIdBySelector(devToolsClient,docRes.Root.NodeId, cssSelector).ConfigureAwait(false);
+            var nodeId = await MyChrom.Tool.ScriptLogic.DevToolHelper.FindNodeIdBySelector(devToolsClient,docRes.Root.NodeId, cssSelector).ConfigureAwait(false);
             if (nodeId == null) throw new Exception("未找到元素：" + cssSelector);
 
             await DOM事件.触发Focus事件(devToolsClient, nodeId.Value);
@@ -163,7 +99,7 @@ namespace 网页自动化助手.动作.CDP触发事件
         public static async Task 在元素上触发Backspace键(DevToolsClient devToolsClient, string cssSelector, int delayMs = 30)
         {
             var docRes = await devToolsClient.DOM.GetDocumentAsync().ConfigureAwait(false);
-            var nodeId = await FindNodeIdBySelector(devToolsClient,docRes.Root.NodeId, cssSelector).ConfigureAwait(false);
+            var nodeId = await MyChrom.Tool.ScriptLogic.DevToolHelper.FindNodeIdBySelector(devToolsClient,docRes.Root.NodeId, cssSelector).ConfigureAwait(false);
             if (nodeId == null) throw new Exception("未找到元素：" + cssSelector);
 
             await DOM事件.触发Focus事件(devToolsClient, nodeId.Value);
@@ -176,7 +112,7 @@ namespace 网页自动化助手.动作.CDP触发事件
         public static async Task 在元素上触发Escape键(DevToolsClient devToolsClient, string cssSelector, int delayMs = 30)
         {
             var docRes = await devToolsClient.DOM.GetDocumentAsync().ConfigureAwait(false);
-            var nodeId = await FindNodeIdBySelector(devToolsClient,docRes.Root.NodeId, cssSelector).ConfigureAwait(false);
+            var nodeId = await MyChrom.Tool.ScriptLogic.DevToolHelper.FindNodeIdBySelector(devToolsClient,docRes.Root.NodeId, cssSelector).ConfigureAwait(false);
             if (nodeId == null) throw new Exception("未找到元素：" + cssSelector);
 
             await DOM事件.触发Focus事件(devToolsClient, nodeId.Value);
@@ -189,7 +125,7 @@ namespace 网页自动化助手.动作.CDP触发事件
         public static async Task 在元素上触发Delete键(DevToolsClient devToolsClient, string cssSelector, int delayMs = 30)
         {
             var docRes = await devToolsClient.DOM.GetDocumentAsync().ConfigureAwait(false);
-            var nodeId = await FindNodeIdBySelector(devToolsClient,docRes.Root.NodeId, cssSelector).ConfigureAwait(false);
+            var nodeId = await MyChrom.Tool.ScriptLogic.DevToolHelper.FindNodeIdBySelector(devToolsClient,docRes.Root.NodeId, cssSelector).ConfigureAwait(false);
             if (nodeId == null) throw new Exception("未找到元素：" + cssSelector);
 
             await DOM事件.触发Focus事件(devToolsClient, nodeId.Value);
