@@ -191,11 +191,7 @@ return getSelection().toString(); })()");
                     bool 打开 = 指令.动作类型 == "打开URL";
                     if (打开 && string.IsNullOrWhiteSpace(指令.数据值)) throw new Exception("URL地址为空");
                     var 导航 = ctx.浏览器.WaitForNavigationAsync(timeout: TimeSpan.FromMilliseconds(30000));
-                    if (打开)
-                    {
-                        var nav = await client.Page.NavigateAsync(指令.数据值);
-                        if (!string.IsNullOrEmpty(nav?.ErrorText)) throw new Exception("打开URL失败：" + nav.ErrorText);
-                    }
+                    if (打开) ctx.浏览器.Load(指令.数据值);
                     else await client.Page.ReloadAsync();
                     var 结果 = await 导航;
                     if (结果.ErrorCode != CefErrorCode.None) throw new Exception("页面加载失败：" + 结果.ErrorCode);

@@ -17,7 +17,7 @@ namespace 网页自动化助手.动作.CDP触发事件
         static async Task 按键(DevToolsClient client, int 键码, string code, string key, string text = null, int modifiers = 0, int delayMs = 30)
         {
             await client.Input.DispatchKeyEventAsync(type: text == null ? DispatchKeyEventType.RawKeyDown : DispatchKeyEventType.KeyDown,
-                modifiers: modifiers, text: text, unmodifiedText: text, code: code, key: key, windowsVirtualKeyCode: 键码).ConfigureAwait(false);
+                modifiers: modifiers, text: text, code: code, key: key, windowsVirtualKeyCode: 键码).ConfigureAwait(false);
             if (delayMs > 0) await Task.Delay(delayMs).ConfigureAwait(false);
             await client.Input.DispatchKeyEventAsync(type: DispatchKeyEventType.KeyUp,
                 modifiers: modifiers, code: code, key: key, windowsVirtualKeyCode: 键码).ConfigureAwait(false);

@@ -24,10 +24,10 @@ namespace 网页自动化助手.动作.CDP触发事件
             }
             await 触发鼠标移动事件(devToolsClient, x, y, delayMs);
             await devToolsClient.Input.DispatchMouseEventAsync(DispatchMouseEventType.MousePressed, x, y,
-                button: MouseButton.Left, buttons: 1, clickCount: 1).ConfigureAwait(false);
+                button: MouseButton.Left, clickCount: 1).ConfigureAwait(false);
             if (delayMs > 0) await Task.Delay(delayMs).ConfigureAwait(false);
             await devToolsClient.Input.DispatchMouseEventAsync(DispatchMouseEventType.MouseReleased, x, y,
-                button: MouseButton.Left, buttons: 0, clickCount: 1).ConfigureAwait(false);
+                button: MouseButton.Left, clickCount: 1).ConfigureAwait(false);
         }
 
         /// <summary>鼠标移到 (x, y)，触发 mouseover / mouseenter（悬停）</summary>
