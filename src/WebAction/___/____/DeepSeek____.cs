@@ -5,7 +5,6 @@ using System.Drawing.Text;
 using System.Text.Json;
 using System.Text.Encodings.Web;
 using WebAction.右键菜单;
-using WebAction.核心;
 using WebAction.数据处理;
 
 namespace WebAction.实体类.数据获取

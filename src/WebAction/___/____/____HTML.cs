@@ -3,14 +3,7 @@ using System.Windows.Forms;
 using HtmlAgilityPack;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using SunnyUI;
-using WebAction.浏览器;
-using WebAction.数据存储;
-using WebAction.数据获取;
-using WebAction.数据模型;
 using WebAction.数据处理;
-using WebAction.标签上下文;
-using WebAction.窗体汇总;
 
 namespace WebAction.实体类.数据获取
 {

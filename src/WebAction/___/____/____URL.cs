@@ -1,11 +1,5 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using WebAction.浏览器;
-using WebAction.面板;
-using WebAction.任务.模板.引擎;
-using WebAction.数据存储;
-using WebAction.数据获取;
-using WebAction.数据模型;
 using WebAction.数据处理;
 
 namespace WebAction.实体类.数据获取

@@ -4,7 +4,6 @@ using System.Drawing.Design;
 using WebAction.实体类.鼠标操作;
 using WebAction.右键菜单;
 using WebAction.数据处理;
-using WebAction.核心;
 
 namespace WebAction.实体类.数据获取
 {

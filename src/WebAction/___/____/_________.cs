@@ -1,9 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using Newtonsoft.Json;
-using WebAction.浏览器;
-using WebAction.数据存储;
-using WebAction.窗体汇总;
 
 namespace WebAction.实体类.弹窗处理
 {
