@@ -63,7 +63,7 @@ namespace WebAction.右键菜单
             var (text, start, len) = 安全读取(tb.Text, tb.SelectionStart, tb.SelectionLength);
             // The selected range is replaced by the tag. For example, text "abcd", start 1, len 2,
             // tag "X" gives "aXd" with the caret at 2.
-            tb.Text = text[..start] + tag + text[(start + len)..];
+            tb.Text = text.Substring(0, start) + tag + text.Substring(start + len);
             tb.SelectionStart = start + tag.Length;
             tb.SelectionLength = 0;
             // Only this SunnyUI box is explicitly redrawn after its Text changes.
@@ -73,7 +73,7 @@ namespace WebAction.右键菜单
         private static void 插入到UIEdit(Sunny.UI.UIEdit edit, string tag)
         {
             var (text, start, len) = 安全读取(edit.Text, edit.SelectionStart, edit.SelectionLength);
-            edit.Text = text[..start] + tag + text[(start + len)..];
+            edit.Text = text.Substring(0, start) + tag + text.Substring(start + len);
             edit.SelectionStart = start + tag.Length;
             edit.SelectionLength = 0;
         }
@@ -81,7 +81,7 @@ namespace WebAction.右键菜单
         private static void 插入到UIRichTextBox(Sunny.UI.UIRichTextBox rtb, string tag)
         {
             var (text, start, len) = 安全读取(rtb.Text, rtb.SelectionStart, rtb.SelectionLength);
-            rtb.Text = text[..start] + tag + text[(start + len)..];
+            rtb.Text = text.Substring(0, start) + tag + text.Substring(start + len);
             rtb.SelectionStart = start + tag.Length;
             rtb.SelectionLength = 0;
         }
@@ -89,7 +89,7 @@ namespace WebAction.右键菜单
         private static void 插入到TextBox(TextBox tb, string tag)
         {
             var (text, start, len) = 安全读取(tb.Text, tb.SelectionStart, tb.SelectionLength);
-            tb.Text = text[..start] + tag + text[(start + len)..];
+            tb.Text = text.Substring(0, start) + tag + text.Substring(start + len);
             tb.SelectionStart = start + tag.Length;
             tb.SelectionLength = 0;
         }
@@ -97,7 +97,7 @@ namespace WebAction.右键菜单
         private static void 插入到RichTextBox(RichTextBox rtb, string tag)
         {
             var (text, start, len) = 安全读取(rtb.Text, rtb.SelectionStart, rtb.SelectionLength);
-            rtb.Text = text[..start] + tag + text[(start + len)..];
+            rtb.Text = text.Substring(0, start) + tag + text.Substring(start + len);
             rtb.SelectionStart = start + tag.Length;
             rtb.SelectionLength = 0;
         }
@@ -127,7 +127,7 @@ namespace WebAction.右键菜单
                 var selLen = selLenProp != null ? (int)(selLenProp.GetValue(ctrl) ?? 0) : 0;
                 var (text, start, len) = 安全读取(currentText, selStart, selLen);
 
-                var newText = text[..start] + tag + text[(start + len)..];
+                var newText = text.Substring(0, start) + tag + text.Substring(start + len);
                 txtProp.SetValue(ctrl, newText);
                 // Caret properties are only written when they exist, so a Text-only control still
                 // counts as handled.
@@ -144,8 +144,8 @@ namespace WebAction.右键菜单
             var text = raw ?? "";
             // start is clamped first, so len is bounded by what remains after it. For example,
             // text length 5, start 9, len 3 gives start 5, len 0.
-            start = Math.Clamp(start, 0, text.Length);
-            len = Math.Clamp(len, 0, text.Length - start);
+            start = Math.Max(0, Math.Min(text.Length, start));
+            len = Math.Max(0, Math.Min(text.Length - start, len));
             return (text, start, len);
         }
     }
@@ -256,7 +256,7 @@ namespace WebAction.右键菜单
             var dict = new Dictionary<string, string>();
             foreach (var entries in _分组数据.Values)
                 foreach (var entry in entries)
-                    dict.TryAdd(entry.DisplayName, entry.TagValue);
+                    if (!dict.ContainsKey(entry.DisplayName)) dict.Add(entry.DisplayName, entry.TagValue);
             return dict;
         }
 
