@@ -23,7 +23,7 @@ namespace WebAutomationHelper.Tests
 <button id='btn' style='width:120px;height:40px;background:#c00;color:#fff' onclick=""document.getElementById('out').textContent='已点击'"">按钮</button>
 <div id='out'></div>
 <input id='in' onkeydown=""if(event.key=='Enter')document.getElementById('out').textContent='回车:'+this.value"">
-<p id='txt'>你好 <b>世界</b></p>
+<p id='txt' onmouseover=""document.title='悬停'"">你好 <b>世界</b></p>
 <div id='area'><a href='/a1'>甲</a><a href='/a2'>乙</a><a href='/a1'>甲</a></div>
 <select id='sel'><option value='1'>一</option><option value='2'>二</option></select>
 <input type='file' id='file'>
@@ -102,6 +102,10 @@ namespace WebAutomationHelper.Tests
             Assert.Equal("CDP降级", r.执行方式标签);
             Assert.Equal("已点击", await _页.求值("document.getElementById('out').textContent"));
 
+            r = await 执行(new 鼠标悬停 { 元素路径 = "#txt" });
+            Assert.True(r.成功, r.错误信息);
+            Assert.Equal("悬停", await _页.求值("document.title"));
+
             r = await 执行(new 鼠标滚动 { 滚动量 = 400 });
             Assert.True(r.成功, r.错误信息);
             await Task.Delay(500);
@@ -115,6 +119,12 @@ namespace WebAutomationHelper.Tests
             Assert.True(r.成功, r.错误信息);
             Assert.Equal("CDP截图匹配", r.执行方式标签);
             Assert.Equal("已点击", await _页.求值("document.getElementById('out').textContent"));
+
+            // 排除文本：含“甲”的链接不点，只剩“乙”
+            r = await 执行(new 区域指定HTML标签随机点击 { 元素路径 = "#area", HTML标签 = "a", 排除文本 = "甲", 执行方式 = 执行方式.浏览器 });
+            Assert.Equal("乙", r.返回值);
+            await Task.Delay(500);
+            Assert.Equal("/a2", await _页.求值("document.title"));
         }
 
         [Fact]
