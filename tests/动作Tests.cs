@@ -216,6 +216,17 @@ namespace WebAutomationHelper.Tests
 
             r = await 执行(new 切换标题());
             Assert.Equal("切换标题：未选择产品，请先在界面选择产品分类和产品名称", r.错误信息);
+
+            // 切换文章并删除旧文章：分类里只剩另一篇
+            string 分类 = "分类" + Guid.NewGuid().ToString("N"), 分类目录 = Path.Combine(Application.StartupPath, "Data", "文章管理", 分类, "二");
+            Directory.CreateDirectory(分类目录);
+            File.WriteAllText(Path.Combine(分类目录, "甲.txt"), "甲文");
+            File.WriteAllText(Path.Combine(分类目录, "乙.txt"), "乙文");
+            _ctx.标签上下文.文章 = new MyChrom.Entity.文章 { 文章标题 = "甲", 文章分类 = 分类, 文章分类二 = "二" };
+            r = await 执行(new 切换文章 { 执行后删除数据 = "是" });
+            Assert.Equal("乙", r.返回值);
+            Assert.False(File.Exists(Path.Combine(分类目录, "甲.txt")));
+            Assert.Equal("乙文", _ctx.标签上下文.文章.文章内容);
         }
 
         [Fact]
