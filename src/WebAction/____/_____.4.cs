@@ -144,8 +144,8 @@ namespace WebAction.右键菜单
             var text = raw ?? "";
             // start is clamped first, so len is bounded by what remains after it. For example,
             // text length 5, start 9, len 3 gives start 5, len 0.
-            start = Math.Max(0, Math.Min(text.Length, start));
-            len = Math.Max(0, Math.Min(text.Length - start, len));
+            start = Math.Max(0, Math.Min(start, text.Length));
+            len = Math.Max(0, Math.Min(len, text.Length - start));
             return (text, start, len);
         }
     }
