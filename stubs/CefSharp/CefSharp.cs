@@ -123,6 +123,14 @@ namespace CefSharp
         public string Url { get; }
     }
 
+    public class JavascriptMessageReceivedEventArgs : EventArgs
+    {
+        public JavascriptMessageReceivedEventArgs(IFrame frame, object message) { Frame = frame; Message = message; }
+        public IFrame Frame { get; }
+        /// <summary>按 EvaluateScriptAsync 的换算：对象为 IDictionary&lt;string, object&gt;</summary>
+        public object Message { get; }
+    }
+
     class Browser : IBrowser
     {
         readonly ChromiumWebBrowser _b;

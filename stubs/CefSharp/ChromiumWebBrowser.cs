@@ -13,6 +13,8 @@ namespace CefSharp.WinForms
 {
     public class ChromiumWebBrowser : Control, IWebBrowser
     {
+        const string 消息通道 = "__cefPostMessage";
+        const string 消息脚本 = "window.CefSharp = window.CefSharp || {}; CefSharp.PostMessage = function (m) { " + 消息通道 + "(JSON.stringify(m === undefined ? null : m)); };";
         static readonly JsonSerializerSettings 忽略空值 = new() { NullValueHandling = NullValueHandling.Ignore };
         readonly RequestContext _context;
         readonly object _lock = new();
@@ -43,6 +45,8 @@ namespace CefSharp.WinForms
         public event EventHandler<TitleChangedEventArgs> TitleChanged;
         public event EventHandler<LoadingStateChangedEventArgs> LoadingStateChanged;
         public event EventHandler<FrameLoadEndEventArgs> FrameLoadEnd;
+        /// <summary>页面调用 CefSharp.PostMessage(消息) 时引发（经 Runtime.addBinding），不在界面线程。</summary>
+        public event EventHandler<JavascriptMessageReceivedEventArgs> JavascriptMessageReceived;
 
         internal string DevToolsFrontendUrl => $"http://{_host}/devtools/inspector.html?ws={_host}/devtools/page/{_targetId}";
 
@@ -168,6 +172,8 @@ namespace CefSharp.WinForms
             _ = Task.Run(ReceiveLoop);
             await Call("Page.enable").ConfigureAwait(false);
             await Call("Runtime.enable").ConfigureAwait(false);
+            await Call("Runtime.addBinding", new { name = 消息通道 }).ConfigureAwait(false);
+            await Call("Page.addScriptToEvaluateOnNewDocument", new { source = 消息脚本 }).ConfigureAwait(false);
             _browser = new Browser(this);
             Fit();
             if (!string.IsNullOrEmpty(Address)) _ = Call("Page.navigate", new { url = Address });
@@ -240,6 +246,10 @@ namespace CefSharp.WinForms
                     break;
                 case "Runtime.executionContextsCleared":
                     _jsReady = false;
+                    break;
+                case "Runtime.bindingCalled" when (string)p["name"] == 消息通道:
+                    var 消息 = ToClr(JToken.Parse((string)p["payload"]));
+                    JavascriptMessageReceived?.Invoke(this, new JavascriptMessageReceivedEventArgs(_browser?.MainFrame, 消息));
                     break;
                 case "Fetch.requestPaused":
                     var req = Interlocked.Exchange(ref _pendingRequest, null);

@@ -48,6 +48,8 @@ namespace CefSharp.DevTools.DOM
             new() { NodeIds = (await _b.SendAsync("DOM.querySelectorAll", new { nodeId, selector }).ConfigureAwait(false))["nodeIds"].ToObject<int[]>() };
 
         public Task FocusAsync(int? nodeId = null) => _b.SendAsync("DOM.focus", new { nodeId });
+
+        public Task SetFileInputFilesAsync(IList<string> files, int? nodeId = null) => _b.SendAsync("DOM.setFileInputFiles", new { files, nodeId });
     }
 }
 
@@ -101,5 +103,7 @@ namespace CefSharp.DevTools.Page
             }).ConfigureAwait(false);
             return new CaptureScreenshotResponse { Data = Convert.FromBase64String((string)r["data"]) };
         }
+
+        public Task ReloadAsync(bool? ignoreCache = null) => _b.SendAsync("Page.reload", new { ignoreCache });
     }
 }

@@ -291,7 +291,7 @@ namespace WebAction.ActionForm
             int i = j.IndexOf(k); if (i < 0) return "0";
             int s = i + k.Length, e = s;
             while (e < j.Length && j[e] != ',' && j[e] != '}') e++;
-            return j[s..e].Trim();
+            return j.Substring(s, e - s).Trim();
         }
     }
 }

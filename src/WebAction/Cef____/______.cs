@@ -15,4 +15,11 @@ namespace WebAction.Cef页面菜单
         /// <summary>预填参数（如文本输入需要同时预填选择器和文本值）</summary>
         public Dictionary<string, object> 预填参数 { get; set; }
     }
+
+    /// <summary>菜单动作的添加方式：一键写入当前项目，或打开动作编辑窗口</summary>
+    public enum 添加模式
+    {
+        一键添加,
+        打开编辑器
+    }
 }

@@ -4,7 +4,6 @@ using CefSharp.WinForms;
 using MyChrom.Entity;
 using MyChrom.Hanld;
 using WebAction.实体类;
-using WebAction.部件工具类;
 using WebAction.流程;
 using WinForm = System.Windows.Forms;
 
@@ -50,7 +49,7 @@ namespace WebAction.Cef页面菜单
             {
                 string 静态源码 = "";
                 // A failed or empty source fetch still opens the window, with empty source text.
-                if (t.IsCompletedSuccessfully && !string.IsNullOrEmpty(t.Result))
+                if (t.Status == TaskStatus.RanToCompletion && !string.IsNullOrEmpty(t.Result))
                     静态源码 = t.Result;
 
                 // 回到UI线程，预创建HtmlPack再弹窗

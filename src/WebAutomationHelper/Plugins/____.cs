@@ -17,7 +17,6 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text.Json;
 using System.Windows.Forms;
-using WeifenLuo.WinFormsUI.Docking;
 using WebAutomationHelper;
 
 

@@ -22,8 +22,7 @@ namespace WebAction.实体类.数据获取
         public override 执行方式[] 支持的执行方式 => new[] { 执行方式.DeepSeek };
 
         /// <summary>
-        /// The list summary shows the model name, which is hidden from the grid and defaults to
-        /// deepseek-chat.
+        /// The list summary shows the model name, which defaults to deepseek-chat.
         /// </summary>
         public override string 获取路径摘要() => this.AI模型;
 
@@ -36,7 +35,8 @@ namespace WebAction.实体类.数据获取
         [ReadOnly(true)]
         public override 执行方式 执行方式 { get; set; } = 执行方式.DeepSeek;
   
-        [Browsable(false)]
+        [Category("动作参数"), DisplayName("AI模型"), Description("DeepSeek 账户可用的模型，点击选择")]
+        [Editor(typeof(DeepSeekModelEditor), typeof(UITypeEditor))]
         public string AI模型 { get; set; } = "deepseek-chat";
 
         [Category("动作参数")]

@@ -88,6 +88,7 @@ namespace WebAction.实体类.系统操作
         public string 保存类型 { get; set; } = "独立文件";
 
         [Category("动作参数"), DisplayName("保存内容"), Description("要写入的内容，支持标签插值；留空则写入 [临时变量1]～[临时变量10] 中非空的值，每个一行")]
+        [Editor(typeof(内容模板编辑器), typeof(UITypeEditor))]
         [TagEditor]
         public string 保存内容 { get; set; } = "";
 
