@@ -29,7 +29,6 @@ namespace 网页自动化助手.动作
     /// </summary>
     public partial class 执行器 : UserControl
     {
-
         private readonly ChromiumWebBrowser _浏览器;
         private readonly 标签上下文 _标签上下文 = new 标签上下文();
         private List<步骤包装> _步骤列表 = new List<步骤包装>();
@@ -161,7 +160,7 @@ namespace 网页自动化助手.动作
             var 项目 = 获取当前项目(true);
             _行列表.Clear();
             _步骤列表 = 项目 == null ? new List<步骤包装>()
-                : 步骤存储Api.加载步骤(项目.项目一级分类, 项目.项目二级分类, 项目.项目名称);
+                : 步骤存储Api.加载全部(项目.项目一级分类, 项目.项目二级分类, 项目.项目名称);
             if (项目 == null) return;
             foreach (var 项 in 步骤存储Api.加载列表(项目.项目一级分类, 项目.项目二级分类, 项目.项目名称))
                 _行列表.Add(脚本列表行.从步骤列表项(项));
@@ -247,7 +246,7 @@ namespace 网页自动化助手.动作
                     return;
                 }
             }
-            await 执行脚本(次数);
+            await 开始执行(次数);
         }
 
         /// <summary>程序化停止（停止按钮与调度器共用）：当前动作结束后不再继续</summary>
@@ -259,7 +258,7 @@ namespace 网页自动化助手.动作
         /// <summary>
         /// 执行当前脚本 次数 遍（批量执行的授权检查在 Start执行_Click）；全部执行完返回 true
         /// </summary>
-        public async Task<bool> 执行脚本(int 次数 = 1)
+        public async Task<bool> 开始执行(int 次数 = 1)
         {
             if (正在执行) return false;
             var (通过, 提示) = 标签预检器.预检(_步骤列表, _当前产品, _当前标题, _当前文章);
@@ -421,7 +420,8 @@ namespace 网页自动化助手.动作
                 if (动作 is I支持执行前等待 前等待 && 前等待.启用等待稳定 && !await 等待条件(前等待, 动作, ctx, 取消))
                     return 执行结果.Fail("执行前等待超时");
 
-                结果 = await 执行器工厂.获取默认().执行(动作, ctx);
+                var 执行者 = 动作.执行方式 == 执行方式.智能 ? 执行器工厂.获取默认() : 执行器工厂.获取(动作.执行方式);
+                结果 = await 执行者.执行(动作, ctx);
                 if (!结果.成功) return 结果;
 
                 if (动作 is I支持后处理 后处理 && 后处理.后处理规则?.规则列表?.Count > 0)
@@ -632,10 +632,6 @@ namespace 网页自动化助手.动作
         private Sunny.UI.UIComboBox 脚本分类;
         private Sunny.UI.UIGroupBox uiGroupBox2;
         private Label lbl授权提示;
-            panel1.SuspendLayout();
-            panel5.SuspendLayout();
-            tabControl3.SuspendLayout();
-            tabPage5.SuspendLayout();
 
         #endregion
     }
