@@ -169,7 +169,7 @@ namespace 网页自动化助手.动作
         private void 快速添加项目_Click(object sender, EventArgs e)
         {
             using var 窗口 = new 添加项目();
-            if (窗口.ShowDialog(this) != DialogResult.OK) return;
+            if (窗口.ShowDialog(FindForm()) != DialogResult.OK) return;
             填充(项目类型, 项目管理Api.GetAll一级分类());
             选中(项目类型, 窗口.添加的一级分类);
             选中(脚本分类, 窗口.添加的二级分类);
@@ -542,7 +542,7 @@ namespace 网页自动化助手.动作
                 刷新变量表();
             });
             _变量查看器.FormClosed += (s, e) => _变量查看器 = null;
-            _变量查看器.Show(this);
+            _变量查看器.Show(FindForm());
         }
 
         #endregion
