@@ -1,7 +1,6 @@
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using CefSharp.WinForms;
 using MyChrom.Entity;
 using WebAction.实体类;
@@ -80,7 +79,6 @@ namespace WebAutomationHelper.Tests
                 return 窗体;
             }, async 窗体 =>
             {
-                new 窗体同步上下文(窗体).安装();
                 var 执行器 = 控件<执行器>(窗体, "执行器");
                 控件<ComboBox>(执行器, "项目类型").SelectedItem = 一级;
                 控件<ComboBox>(执行器, "脚本分类").SelectedItem = 二级;
@@ -88,18 +86,6 @@ namespace WebAutomationHelper.Tests
                 try { await 操作(执行器); }
                 finally { 窗体.Close(); }
             });
-        }
-
-        /// <summary>
-        /// Mono 的 WindowsFormsSynchronizationContext 把回调都投到最先用它的线程；每个测试的窗体在自己的线程上，await 之后须回到该窗体
-        /// </summary>
-        sealed class 窗体同步上下文 : SynchronizationContext
-        {
-            readonly Form _窗体;
-            public 窗体同步上下文(Form 窗体) => _窗体 = 窗体;
-            public void 安装() => SetSynchronizationContext(this);
-            public override void Post(SendOrPostCallback d, object state) =>
-                _窗体.BeginInvoke(new Action(() => { 安装(); d(state); }));
         }
 
         static List<string> 状态(执行器 执行器) =>

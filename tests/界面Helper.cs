@@ -18,6 +18,8 @@ namespace WebAutomationHelper.Tests
             {
                 try
                 {
+                    WindowsFormsSynchronizationContext.AutoInstall = false;
+                    SynchronizationContext.SetSynchronizationContext(new 线程同步上下文());
                     var 窗体 = 创建();
                     var 计时器 = new System.Windows.Forms.Timer { Interval = 200 };
                     int 消息后次数 = 0;
@@ -45,6 +47,17 @@ namespace WebAutomationHelper.Tests
             Assert.True(线程.Join(超时毫秒), "窗体未在限定时间内关闭");
             if (错误 != null) throw new Exception("界面线程异常", 错误);
             return 消息;
+        }
+
+        /// <summary>
+        /// Mono 的 WindowsFormsSynchronizationContext 把 await 之后的回调都投到最先用它的线程；每个窗体线程改用自己的
+        /// </summary>
+        sealed class 线程同步上下文 : SynchronizationContext
+        {
+            readonly Control _投递 = new Control();
+            public 线程同步上下文() => _投递.CreateControl();
+            public override void Post(SendOrPostCallback d, object state) => _投递.BeginInvoke(d, state);
+            public override void Send(SendOrPostCallback d, object state) => _投递.Invoke(d, state);
         }
     }
 }
