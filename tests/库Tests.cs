@@ -89,7 +89,7 @@ namespace WebAutomationHelper.Tests
             Assert.Equal(new[] { "http://b.com/xx", "http://a.com/x" }, RegxHelper.GetRegexStr21(html, RegexString.HttpTag, "url", "text", "b"));
             var 键值 = RegxHelper.GetRegexStr2("a=1&b=2&a=3", RegexString.postsplite, "key", "val");
             Assert.Equal("1", 键值["a"]);
-            Assert.Equal(new[] { "a1", "b2", "a3" }, RegxHelper.GetRegexArges("a=1&b=2&a=3", RegexString.postsplite, "key", "val").Select(a => a.Key + a.Val));
+            Assert.Equal(new[] { "a1", "b2", "a3" }, RegxHelper.GetRegexArges("a=1&b=2&a=3", RegexString.postsplite, "key", "val").Select(a => a.Key + a.Value));
         }
 
         [Fact]
