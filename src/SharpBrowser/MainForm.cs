@@ -76,5 +76,20 @@ namespace SharpBrowser
             标签页.TabPages.Add(页);
             标签页.SelectedTab = 页;
         }
+
+        // ── 页面菜单（一键入库 / 打开编辑器）所用：浏览器所在标签页中的脚本执行器；标签页的浏览器与执行器由主窗口提供 ──
+        public 网页自动化助手.动作.执行器 Get当前执行器(CefSharp.IWebBrowser browser)
+        {
+            for (var 容器 = (browser as Control)?.Parent; 容器 != null; 容器 = 容器.Parent)
+            {
+                var 执行器 = 子控件(容器).OfType<网页自动化助手.动作.执行器>().FirstOrDefault();
+                if (执行器 != null || 容器 is TabPage) return 执行器;
+            }
+            return null;
+        }
+
+        private static IEnumerable<Control> 子控件(Control 容器) =>
+            容器.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(子控件(c)));
+        // ── 页面菜单 ──
     }
 }
