@@ -133,7 +133,7 @@ namespace WebAction.ActionForm
     }
 
     /// <summary>
-    /// 属性网格中的必填包装：必填项的显示名前加 ★，其余属性与编辑器照旧取自动作
+    /// 属性网格中包在动作外层的必填包装：必填项的显示名前加 ★；属性、编辑器与取值照旧交给动作
     /// </summary>
     internal class 必填包装代理 : CustomTypeDescriptor, I必填包装代理
     {
@@ -143,7 +143,7 @@ namespace WebAction.ActionForm
 
         public object GetInner() => _动作;
 
-        public override object GetPropertyOwner(PropertyDescriptor pd) => _动作;
+        public override object GetPropertyOwner(PropertyDescriptor pd) => this;
 
         public override PropertyDescriptorCollection GetProperties() => GetProperties(null);
 
@@ -151,16 +151,16 @@ namespace WebAction.ActionForm
         {
             var 列表 = new List<PropertyDescriptor>();
             foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(_动作, attributes))
-                列表.Add(p.Attributes[typeof(必填Attribute)] != null ? new 必填属性描述符(p) : p);
+                列表.Add(new 代理属性描述符(p));
             return new PropertyDescriptorCollection(列表.ToArray());
         }
 
-        private class 必填属性描述符 : PropertyDescriptor
+        private class 代理属性描述符 : PropertyDescriptor
         {
             private readonly PropertyDescriptor _inner;
-            public 必填属性描述符(PropertyDescriptor inner) : base(inner) => _inner = inner;
+            public 代理属性描述符(PropertyDescriptor inner) : base(inner) => _inner = inner;
             private static object 真实(object c) => c is I必填包装代理 w ? w.GetInner() : c;
-            public override string DisplayName => "★ " + _inner.DisplayName;
+            public override string DisplayName => (_inner.Attributes[typeof(必填Attribute)] != null ? "★ " : "") + _inner.DisplayName;
             public override Type ComponentType => _inner.ComponentType;
             public override bool IsReadOnly => _inner.IsReadOnly;
             public override Type PropertyType => _inner.PropertyType;
