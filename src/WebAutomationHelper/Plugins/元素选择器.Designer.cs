@@ -20,17 +20,17 @@ namespace WebAutomationHelper.Plugins
             // 元素路径
             groupBox1 = new GroupBox { Text = "元素路径", Dock = DockStyle.Top, Height = 96 };
             panel1 = new Panel { Dock = DockStyle.Fill };
-            txtSelectedSelector = new Sunny.UI.UITextBox { Location = new Point(6, 4), Width = 300, Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right };
-            btnTestSelector = new Sunny.UI.UIButton { Text = "测试", Size = new Size(60, 26), Location = new Point(6, 36), Enabled = false };
-            btnCopySelector = new Sunny.UI.UIButton { Text = "复制", Size = new Size(60, 26), Location = new Point(72, 36), Enabled = false };
-            xyporint = new Sunny.UI.UITextBox { Location = new Point(140, 38), Width = 120 };
+            txtSelectedSelector = new Sunny.UI.UITextBox { Name = "txtSelectedSelector", Location = new Point(6, 4), Width = 300, Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right };
+            btnTestSelector = new Sunny.UI.UIButton { Name = "btnTestSelector", Text = "测试", Size = new Size(60, 26), Location = new Point(6, 36) };
+            btnCopySelector = new Sunny.UI.UIButton { Text = "复制", Size = new Size(60, 26), Location = new Point(72, 36) };
+            xyporint = new Sunny.UI.UITextBox { Name = "xyporint", Location = new Point(140, 38), Width = 120 };
             panel1.Controls.AddRange(new Control[] { txtSelectedSelector, btnTestSelector, btnCopySelector, xyporint });
             groupBox1.Controls.Add(panel1);
 
             // 备用路径
             groupBox2 = new GroupBox { Text = "备用路径", Dock = DockStyle.Top, Height = 96 };
             panel5 = new Panel { Dock = DockStyle.Fill };
-            txtSyfSelector = new Sunny.UI.UITextBox { Location = new Point(6, 4), Width = 300, Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right };
+            txtSyfSelector = new Sunny.UI.UITextBox { Name = "txtSyfSelector", Location = new Point(6, 4), Width = 300, Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right };
             btnTestSyfSelector = new Sunny.UI.UIButton { Text = "测试", Size = new Size(60, 26), Location = new Point(6, 36) };
             btnCopySyfSelector = new Sunny.UI.UIButton { Text = "复制", Size = new Size(60, 26), Location = new Point(72, 36) };
             uiButton1 = new Sunny.UI.UIButton { Text = "使用备用路径", Size = new Size(110, 26), Location = new Point(138, 36) };
