@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using CefSharp;
+using CefSharp.WinForms;
 
 namespace SharpBrowser
 {
@@ -11,6 +13,7 @@ namespace SharpBrowser
     {
         private readonly TabControl 标签页;
         private readonly StatusStrip 状态栏;
+        private readonly ToolStrip 工具栏;
 
         public ToolStripStatusLabel VersionLabel { get; }
 
@@ -26,17 +29,18 @@ namespace SharpBrowser
             状态栏 = new StatusStrip();
             状态栏.Items.Add(VersionLabel);
 
+            工具栏 = new ToolStrip();
+            工具栏.Items.Add("新建浏览器", null, (s, e) => 打开浏览器标签("about:blank", null, null));
+            工具栏.Items.Add("缓存管理", null, (s, e) => 打开缓存管理());
+            // 网站模板（产品与标题）：在新标签页打开
+            工具栏.Items.Add("网站模板", null, (s, e) => AddNewCotrlTab(new IxriNor.网站模板(), "网站模板"));
+
             Controls.Add(标签页);
+            Controls.Add(工具栏);
             Controls.Add(状态栏);
 
             VersionLabel.Text = WebAutomationHelper.AppVersion.Display;
             Shown += async (s, e) => await WebAutomationHelper.UpdateChecker.CheckForUpdateAsync(this);
-
-            // 网站模板（产品与标题）：在新标签页打开
-            var 模板工具栏 = new ToolStrip();
-            模板工具栏.Items.Add("网站模板", null, (s, e) => AddNewCotrlTab(new IxriNor.网站模板(), "网站模板"));
-            Controls.Add(模板工具栏);
-            Controls.Add(创建缓存管理工具栏());
         }
 
         /// <summary>
@@ -78,14 +82,6 @@ namespace SharpBrowser
             标签页.SelectedTab = 页;
         }
 
-        #region 浏览器配置：缓存管理 → 独立缓存与代理的浏览器标签
-        private ToolStrip 创建缓存管理工具栏()
-        {
-            var 工具栏 = new ToolStrip();
-            工具栏.Items.Add("缓存管理", null, (s, e) => 打开缓存管理());
-            return 工具栏;
-        }
-
         /// <summary>
         /// 在缓存管理中选定缓存名称、代理与指纹后，以该缓存目录和代理打开浏览器标签
         /// </summary>
@@ -100,22 +96,70 @@ namespace SharpBrowser
         }
 
         /// <summary>
-        /// 以新标签页打开浏览器：缓存目录为浏览器的缓存路径，代理为 host:port
+        /// 以新标签页打开浏览器（地址栏、页面、下方脚本执行器）：缓存目录为浏览器的缓存路径（空则临时目录），代理为 host:port
         /// </summary>
-        public CefSharp.WinForms.ChromiumWebBrowser 打开浏览器标签(string 网址, string 缓存目录, string 代理)
+        public ChromiumWebBrowser 打开浏览器标签(string 网址, string 缓存目录, string 代理)
         {
-            var 上下文 = new CefSharp.RequestContext(new CefSharp.RequestContextSettings { CachePath = 缓存目录 });
-            if (!string.IsNullOrEmpty(代理))
-                上下文.SetPreference("proxy", new System.Collections.Generic.Dictionary<string, object> { ["mode"] = "fixed_servers", ["server"] = 代理 }, out _);
-            var 浏览器 = new CefSharp.WinForms.ChromiumWebBrowser(网址, 上下文) { Dock = DockStyle.Fill };
+            RequestContext 上下文 = null;
+            if (!string.IsNullOrEmpty(缓存目录) || !string.IsNullOrEmpty(代理))
+            {
+                上下文 = new RequestContext(new RequestContextSettings { CachePath = 缓存目录 });
+                if (!string.IsNullOrEmpty(代理))
+                    上下文.SetPreference("proxy", new Dictionary<string, object> { ["mode"] = "fixed_servers", ["server"] = 代理 }, out _);
+            }
+
+            var 浏览器 = new ChromiumWebBrowser(网址, 上下文) { Dock = DockStyle.Fill, MenuHandler = new 页面菜单处理(this) };
+            浏览器.JavascriptMessageReceived += MyChrom.Hanld.JsEvent.Browser_JavascriptMessageReceived;
             var 地址栏 = new TextBox { Dock = DockStyle.Top, Text = 网址 };
             地址栏.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) 浏览器.Load(地址栏.Text); };
+            var 执行器 = new 网页自动化助手.动作.执行器(浏览器, string.IsNullOrEmpty(缓存目录) ? null : System.IO.Path.GetFileName(缓存目录)) { Dock = DockStyle.Bottom, Height = 290 };
+
             var 面板 = new Panel();
             面板.Controls.Add(浏览器);
             面板.Controls.Add(地址栏);
-            AddNewCotrlTab(面板, System.IO.Path.GetFileName(缓存目录));
+            面板.Controls.Add(执行器);
+            AddNewCotrlTab(面板, "新标签页");
+            var 页 = 标签页.SelectedTab;
+            浏览器.AddressChanged += (s, e) => 界面执行(() => 地址栏.Text = e.Address);
+            浏览器.TitleChanged += (s, e) => 界面执行(() => 页.Text = e.Title.Length > 20 ? e.Title.Substring(0, 20) + "..." : e.Title);
             return 浏览器;
         }
-        #endregion
+
+        private void 界面执行(Action 操作)
+        {
+            if (IsDisposed) return;
+            if (InvokeRequired) BeginInvoke(操作); else 操作();
+        }
+
+        /// <summary>
+        /// 页面右键：在鼠标处弹出页面菜单
+        /// </summary>
+        private sealed class 页面菜单处理 : IContextMenuHandler
+        {
+            private readonly MainForm _主窗口;
+            public 页面菜单处理(MainForm 主窗口) => _主窗口 = 主窗口;
+
+            public bool RunContextMenu(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IContextMenuParams parameters)
+            {
+                WebAction.Cef页面菜单.页面菜单Strip构建器.Build(chromiumWebBrowser, browser, parameters, _主窗口).Show(Cursor.Position);
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// 浏览器所在标签页中的脚本执行器（页面菜单的一键入库 / 打开编辑器所用）
+        /// </summary>
+        public 网页自动化助手.动作.执行器 Get当前执行器(IWebBrowser browser)
+        {
+            for (var 容器 = (browser as Control)?.Parent; 容器 != null; 容器 = 容器.Parent)
+            {
+                var 执行器 = 子控件(容器).OfType<网页自动化助手.动作.执行器>().FirstOrDefault();
+                if (执行器 != null || 容器 is TabPage) return 执行器;
+            }
+            return null;
+        }
+
+        private static IEnumerable<Control> 子控件(Control 容器) =>
+            容器.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(子控件(c)));
     }
 }
