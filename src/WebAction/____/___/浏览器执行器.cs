@@ -27,7 +27,6 @@ namespace WebAction.执行方式.执行器
     public class 浏览器执行器 : I动作执行器
     {
         private static readonly HTTP执行器 _HTTP执行器 = new();
-        private static readonly Random _rng = new();
 
         /// <summary>元素找不到（查找超时）</summary>
         private sealed class 未找到元素Exception : Exception
@@ -201,10 +200,9 @@ return getSelection().toString(); })()");
                 case "本地上传":
                 {
                     string 目录 = 指令.数据值.Replace("[软件目录]", Application.StartupPath);
-                    if (!Directory.Exists(目录)) throw new Exception("上传目录不存在：" + 目录);
                     int 数量 = Math.Max(1, 动作.GetType().GetProperty("上传数量")?.GetValue(动作) as int? ?? 1);
-                    var 文件 = Directory.GetFiles(目录).OrderBy(_ => _rng.Next()).Take(数量).ToList();
-                    if (文件.Count == 0) throw new Exception("上传目录中没有文件：" + 目录);
+                    var 文件 = ImageUploadHelper.准备上传文件(new WebAction.实体类.页面操作.上传实体 { 文件夹 = 目录, 上传数量 = 数量.ToString() }, out var 错误)
+                              ?? throw new Exception(错误);
 
                     await 元素脚本(ctx, 路径, "return 1;", 超时);
                     var doc = await client.DOM.GetDocumentAsync();
