@@ -43,12 +43,6 @@ namespace WebAutomationHelper.Tests
             Directory.Delete(Path.Combine(Application.StartupPath, "Data", "项目管理", 一级), true);
         }
 
-        class 右键参数 : IContextMenuParams
-        {
-            public int XCoord => 30;
-            public int YCoord => 20;
-        }
-
         class 上下文 : ITypeDescriptorContext
         {
             public 上下文(object 实例, PropertyDescriptor 属性) { Instance = 实例; PropertyDescriptor = 属性; }
@@ -111,22 +105,36 @@ namespace WebAutomationHelper.Tests
             Assert.Empty(消息);
         }
 
+        static ContextMenuStrip 打开的菜单() =>
+            ((List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))
+                .Select(w => w.Target).OfType<ContextMenuStrip>().LastOrDefault(m => m.Visible);
+
+        static void 点菜单(ToolStripItemCollection 项, params string[] 路径)
+        {
+            var 当前 = 项.OfType<ToolStripMenuItem>().Single(i => i.Text == 路径[0]);
+            if (路径.Length == 1) 当前.PerformClick();
+            else 点菜单(当前.DropDownItems, 路径.Skip(1).ToArray());
+        }
+
         [Fact]
-        public void 右键菜单一键添加与编辑器添加都入库并由执行器列出_编辑时带回原值()
+        public void 页面右键菜单一键添加与编辑器添加都入库并由执行器列出_编辑时带回原值()
         {
             List<步骤列表项> 列表 = null;
+            int 执行器行数 = 0;
             步骤包装 改后 = null;
             Exception 错误 = null;
             var 消息 = 界面Helper.运行(() => new SharpBrowser.MainForm(), async 主窗 =>
             {
-                var mainForm = (SharpBrowser.MainForm)主窗;
-                var 浏览器 = new ChromiumWebBrowser(_页面.Url + "/page") { Dock = DockStyle.Top, Height = 300 };
-                浏览器.JavascriptMessageReceived += MyChrom.Hanld.JsEvent.Browser_JavascriptMessageReceived;
-                var 执行器 = new 执行器(浏览器) { Dock = DockStyle.Fill };
-                var 标签内容 = new Panel();
-                标签内容.Controls.Add(执行器);
-                标签内容.Controls.Add(浏览器);
-                mainForm.AddNewCotrlTab(标签内容, "页面");
+                var 浏览器 = ((SharpBrowser.MainForm)主窗).打开浏览器标签(_页面.Url + "/page", null, null);
+                var 执行器 = ((SharpBrowser.MainForm)主窗).Get当前执行器(浏览器);
+                async Task 右键按钮(params string[] 菜单路径)
+                {
+                    var 按键 = new MouseEventArgs(MouseButtons.Right, 1, 30, 20, 0);
+                    foreach (var 方法 in new[] { "OnMouseDown", "OnMouseUp" })
+                        typeof(ChromiumWebBrowser).GetMethod(方法, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(浏览器, new object[] { 按键 });
+                    for (int i = 0; i < 50 && (打开的菜单() == null || MyChrom.Hanld.JsEvent.鼠标右键交互()?.Selector != "#btn"); i++) await Task.Delay(100);
+                    点菜单(打开的菜单().Items, 菜单路径);
+                }
                 try
                 {
                     执行器.Controls.Find("项目类型", true).OfType<ComboBox>().Single().SelectedItem = 一级;
@@ -134,27 +142,22 @@ namespace WebAutomationHelper.Tests
                     执行器.Controls.Find("执行脚本", true).OfType<ComboBox>().Single().SelectedItem = _项目;
                     await 浏览器.WaitForNavigationAsync(TimeSpan.FromSeconds(20));
 
-                    // 右键按钮：页面经 CefSharp.PostMessage 报来所点元素
-                    var 输入 = 浏览器.GetDevToolsClient().Input;
-                    await 输入.DispatchMouseEventAsync(CefSharp.DevTools.Input.DispatchMouseEventType.MousePressed, 30, 20, button: CefSharp.DevTools.Input.MouseButton.Right, clickCount: 1);
-                    await 输入.DispatchMouseEventAsync(CefSharp.DevTools.Input.DispatchMouseEventType.MouseReleased, 30, 20, button: CefSharp.DevTools.Input.MouseButton.Right, clickCount: 1);
-                    for (int i = 0; i < 50 && MyChrom.Hanld.JsEvent.鼠标右键交互()?.Selector != "#btn"; i++) await Task.Delay(100);
-
-                    页面菜单命令处理.执行命令(new 菜单命令 { 动作类型 = "点击", 模式 = 添加模式.一键添加 }, 浏览器, 浏览器.GetBrowser(), new 右键参数(), mainForm);
-                    页面菜单命令处理.执行命令(new 菜单命令 { 动作类型 = "设置数据", 模式 = 添加模式.打开编辑器, 预填参数 = new Dictionary<string, object> { ["数据值"] = "abc" } },
-                        浏览器, 浏览器.GetBrowser(), new 右键参数(), mainForm);
-                    await Task.Delay(500);
+                    // 一键添加；再经编辑器添加：页面报来的元素路径已带入，填上数据值后保存
+                    await 右键按钮("🖱 鼠标操作", "🖱 点击");
+                    await 右键按钮("⌨ 数据输入", "📝 设置数据", "");
+                    for (int i = 0; i < 50 && 动作编辑窗口.当前实例 == null; i++) await Task.Delay(100);
+                    var 对象 = 找<PropertyGrid>(动作编辑窗口.当前实例).SelectedObject;
+                    TypeDescriptor.GetProperties(对象)["数据值"].SetValue(对象, "abc");
                     找<Button>(动作编辑窗口.当前实例, "保存").PerformClick();
                     列表 = 步骤存储Api.加载列表(一级, 二级, _项目);
+                    var 脚本列表 = 执行器.Controls.Find("脚本列表", true).OfType<DataGridView>().Single();
+                    执行器行数 = 脚本列表.Rows.Count;
 
                     // 执行器的"编辑"：窗口带回原值，改后保存覆盖原步骤
-                    var 脚本列表 = 执行器.Controls.Find("脚本列表", true).OfType<DataGridView>().Single();
-                    var 编辑列 = 脚本列表.Columns["btn编辑列"];
                     typeof(DataGridView).GetMethod("OnCellContentClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                        .Invoke(脚本列表, new object[] { new DataGridViewCellEventArgs(编辑列.Index, 1) });
+                        .Invoke(脚本列表, new object[] { new DataGridViewCellEventArgs(脚本列表.Columns["btn编辑列"].Index, 1) });
                     await Task.Delay(500);
-                    var 网格 = 找<PropertyGrid>(动作编辑窗口.当前实例);
-                    var 动作 = (设置数据)((I必填包装代理)网格.SelectedObject).GetInner();
+                    var 动作 = (设置数据)((I必填包装代理)找<PropertyGrid>(动作编辑窗口.当前实例).SelectedObject).GetInner();
                     Assert.Equal(("#btn", "abc"), (动作.元素路径, 动作.数据值));
                     动作.数据值 = "xyz";
                     找<Button>(动作编辑窗口.当前实例, "保存修改").PerformClick();
@@ -166,10 +169,11 @@ namespace WebAutomationHelper.Tests
             Assert.Null(错误);
             Assert.Empty(消息);
             Assert.Equal(new[] { ("点击", "#btn", ""), ("设置数据", "#btn", "abc") }, 列表.Select(s => (s.动作类型, s.路径摘要, s.数据摘要)));
+            Assert.Equal(2, 执行器行数);
             Assert.Equal(2, 改后.序号);
             Assert.Equal("xyz", ((设置数据)改后.动作).数据值);
         }
-    
+
         [Fact]
         public void 标签编辑器_对话框的文本写回属性()
         {
@@ -199,8 +203,7 @@ namespace WebAutomationHelper.Tests
                 var 对象 = 网格对象(动作, 步骤列表: new List<步骤列表项> { new 步骤列表项 { 序号 = 1, 数据摘要 = "[临时变量1]" } });
                 编辑(对象, "结果保存变量", () =>
                 {
-                    var 菜单 = ((List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))
-                        .Select(w => w.Target).OfType<ContextMenuStrip>().LastOrDefault(m => m.Visible);
+                    var 菜单 = 打开的菜单();
                     if (菜单 == null) return false;
                     var 项 = ((ToolStripMenuItem)菜单.Items[0]).DropDownItems.Cast<ToolStripItem>().ToList();
                     一号可选 = 项.Single(i => i.Text.StartsWith("临时变量1 ")).Enabled;
