@@ -74,5 +74,38 @@ namespace WebAutomationHelper.Tests
             }
             finally { 服务.Stop(); }
         }
+
+        [Fact]
+        public void 主窗口标签页加载本机页面_右键菜单查看源码打开源码标签()
+        {
+            using var 服务 = new 页面服务().添加("/", 页面);
+            string 源码 = null, 标签 = null;
+            界面Helper.运行(() => new SharpBrowser.MainForm(), async 主窗 =>
+            {
+                try
+                {
+                    var 浏览器 = ((SharpBrowser.MainForm)主窗).打开浏览器标签(服务.Url + "/", null, null);
+                    await 浏览器.WaitForNavigationAsync(TimeSpan.FromSeconds(20));
+
+                    var 按键 = new MouseEventArgs(MouseButtons.Right, 1, 20, 10, 0);
+                    foreach (var 方法 in new[] { "OnMouseDown", "OnMouseUp" })
+                        typeof(ChromiumWebBrowser).GetMethod(方法, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(浏览器, new object[] { 按键 });
+                    ContextMenuStrip 菜单 = null;
+                    for (int i = 0; i < 50 && (菜单 = 打开的菜单()) == null; i++) await Task.Delay(100);
+                    菜单.Items.OfType<ToolStripMenuItem>().Single(m => m.Text.Contains("查看源码")).PerformClick();
+
+                    var 标签页 = 主窗.Controls.OfType<TabControl>().Single();
+                    for (int i = 0; i < 50 && (源码 = 标签页.SelectedTab.Controls.OfType<HtmlPack.HtmlPack>().FirstOrDefault()?.Controls.Find("Html", true).FirstOrDefault()?.Text) is not { Length: > 0 }; i++) await Task.Delay(100);
+                    标签 = 标签页.SelectedTab.Text;
+                }
+                finally { 主窗.Close(); }
+            });
+            Assert.StartsWith("源码 - " + 服务.Url, 标签);
+            Assert.Contains("<p id=\"a\">你好</p>", 源码);
+        }
+
+        static ContextMenuStrip 打开的菜单() =>
+            ((List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))
+                .Select(w => w.Target).OfType<ContextMenuStrip>().LastOrDefault(m => m.Visible);
     }
 }

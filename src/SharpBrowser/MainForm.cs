@@ -121,7 +121,7 @@ namespace SharpBrowser
             AddNewCotrlTab(面板, "新标签页");
             var 页 = 标签页.SelectedTab;
             浏览器.AddressChanged += (s, e) => 界面执行(() => 地址栏.Text = e.Address);
-            浏览器.TitleChanged += (s, e) => 界面执行(() => 页.Text = e.Title.Length > 20 ? e.Title.Substring(0, 20) + "..." : e.Title);
+            浏览器.TitleChanged += (s, e) => { if (!string.IsNullOrEmpty(e.Title)) 界面执行(() => 页.Text = e.Title.Length > 20 ? e.Title.Substring(0, 20) + "..." : e.Title); };
             return 浏览器;
         }
 
