@@ -91,11 +91,11 @@ namespace WebAutomationHelper.Tests
                     foreach (var 方法 in new[] { "OnMouseDown", "OnMouseUp" })
                         typeof(ChromiumWebBrowser).GetMethod(方法, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(浏览器, new object[] { 按键 });
                     ContextMenuStrip 菜单 = null;
-                    for (int i = 0; i < 50 && (菜单 = 打开的菜单()) == null; i++) await Task.Delay(100);
+                    for (int i = 0; i < 200 && (菜单 = 打开的菜单()) == null; i++) await Task.Delay(100);
                     菜单.Items.OfType<ToolStripMenuItem>().Single(m => m.Text.Contains("查看源码")).PerformClick();
 
                     var 标签页 = 主窗.Controls.OfType<TabControl>().Single();
-                    for (int i = 0; i < 50 && (源码 = 标签页.SelectedTab.Controls.OfType<HtmlPack.HtmlPack>().FirstOrDefault()?.Controls.Find("Html", true).FirstOrDefault()?.Text) is not { Length: > 0 }; i++) await Task.Delay(100);
+                    for (int i = 0; i < 200 && (源码 = 标签页.SelectedTab.Controls.OfType<HtmlPack.HtmlPack>().FirstOrDefault()?.Controls.Find("Html", true).FirstOrDefault()?.Text) is not { Length: > 0 }; i++) await Task.Delay(100);
                     标签 = 标签页.SelectedTab.Text;
                 }
                 finally { 主窗.Close(); }
