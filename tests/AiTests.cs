@@ -1,6 +1,9 @@
 using System.Net.Http;
 using AiServer;
+using MyChrom.Entity;
 using MyChrom.Tool.Ai;
+using WebAction.流程;
+using 网页自动化助手.动作;
 using WebAction.实体类.数据获取;
 using Newtonsoft.Json;
 using WebAction.数据处理;
@@ -116,6 +119,50 @@ namespace WebAutomationHelper.Tests
             }), "a\nb");
             Assert.Equal("deepseek-chat:b a 译", 运行("deepseek-chat"));
             Assert.Equal("qwen:b a 译", 运行("qwen"));
+        }
+
+        [Fact]
+        public void 两个AI步骤在执行器中作答_无密钥时DeepSeek步骤失败()
+        {
+            string 一级 = "AI测试" + Guid.NewGuid().ToString("N").Substring(0, 6), 二级 = "AI", 项目 = "AI脚本";
+            Assert.Null(项目管理Api.Create项目WithDatabase(一级, 二级, 项目, 项目 + ".db"));
+            try
+            {
+                Assert.True(步骤存储Api.新增步骤(一级, 二级, 项目, new 步骤包装 { 序号 = 1, 动作 = new DeepSeek获取数据 { AI模型 = "ds-b", 提示词 = "你好 世界", 保存到变量 = "[临时变量1]", 延时ms = 0 } }) > 0);
+                Assert.True(步骤存储Api.新增步骤(一级, 二级, 项目, new 步骤包装 { 序号 = 2, 动作 = new 本地AI获取数据 { AI模型 = "ds-a", 提示词 = "abc", 保存到变量 = "[临时变量2]", 延时ms = 0 } }) > 0);
+                (List<string> 状态, Dictionary<string, object> 变量, string 日志) 运行()
+                {
+                    (List<string>, Dictionary<string, object>, string) 结果 = default;
+                    界面Helper.运行(() => new Form { Width = 1200, Height = 400, Controls = { new 执行器(null) { Dock = DockStyle.Fill } } }, async 窗体 =>
+                    {
+                        var e = (执行器)窗体.Controls[0];
+                        T 控件<T>(string 名称) where T : Control => (T)e.Controls.Find(名称, true).Single();
+                        控件<ComboBox>("项目类型").SelectedItem = 一级;
+                        控件<ComboBox>("脚本分类").SelectedItem = 二级;
+                        控件<ComboBox>("执行脚本").SelectedItem = 项目;
+                        try
+                        {
+                            await e.开始执行();
+                            结果 = (控件<DataGridView>("脚本列表").Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["状态"].Value).ToList(),
+                                    控件<DataGridView>("Temp_var").Rows.Cast<DataGridViewRow>().Where(r => r.Cells[0].Value != null).ToDictionary(r => (string)r.Cells[0].Value, r => r.Cells[1].Value),
+                                    控件<RichTextBox>("执行日志").Text);
+                        }
+                        finally { 窗体.Close(); }
+                    });
+                    return 结果;
+                }
+
+                var 无密钥 = 运行();
+                Assert.Equal("失败", 无密钥.状态[0]);
+                Assert.Contains("DeepSeek API Key 无效：API Key无效，请检查并更新您的API密钥", 无密钥.日志);
+
+                IniConfig.IniWriteValue("deepseekapi", "apikey", 密钥);
+                var 有密钥 = 运行();
+                Assert.Equal(new[] { "成功", "成功" }, 有密钥.状态);
+                Assert.Equal("ds-b:界世 好你", 有密钥.变量["[临时变量1]"]);
+                Assert.Equal("ds-a:cba", 有密钥.变量["[临时变量2]"]);
+            }
+            finally { Directory.Delete(Path.Combine(Application.StartupPath, "Data", "项目管理", 一级), true); }
         }
     }
 }

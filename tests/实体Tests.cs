@@ -1,5 +1,8 @@
 using MyChrom.Entity;
 using Maticsoft.DBUtility;
+using WebAction.实体类;
+using WebAction.流程;
+using WebAutomationHelper.Plugins;
 
 namespace WebAutomationHelper.Tests
 {
@@ -81,6 +84,77 @@ namespace WebAutomationHelper.Tests
             Assert.True(ArticleApi.DeleteArticle("行业", "钢材", 文章.文章标题, _基础));
             Assert.Equal(1, ArticleApi.GetArticleCount("行业", "钢材", _基础));
             Assert.NotEqual(文章.文章标题, ArticleApi.GetRandomArticle("行业", "钢材", _基础).文章标题);
+        }
+
+        [Fact]
+        public void 每种动作的步骤保存后读回同类型与属性()
+        {
+            Assert.Null(项目管理Api.Create项目WithDatabase("采集", "B2B", "全部动作", "全部动作.db", _基础));
+            var 类型 = 动作工厂.所有分类.SelectMany(动作工厂.获取动作列表).ToList();
+            var 编号 = new Dictionary<string, int>();
+            foreach (var 名称 in 类型)
+            {
+                var 动作 = 动作工厂.创建(名称);
+                Assert.True(动作 != null, 名称);
+                动作.延时ms = 名称.Length * 7;
+                // 动作自己的第一个文字属性也写入一个值
+                动作.GetType().GetProperties().FirstOrDefault(p => p.DeclaringType == 动作.GetType() && p.PropertyType == typeof(string) && p.CanWrite)?.SetValue(动作, "值" + 名称);
+                编号[名称] = 步骤存储Api.新增步骤("采集", "B2B", "全部动作", new 步骤包装 { 动作 = 动作 }, _基础);
+                Assert.True(编号[名称] > 0, 名称);
+            }
+
+            var 全部 = 步骤存储Api.加载全部("采集", "B2B", "全部动作", _基础);
+            Assert.Equal(类型, 全部.Select(s => s.动作类型));
+            foreach (var 名称 in 类型)
+            {
+                var 读回 = 步骤存储Api.加载步骤("采集", "B2B", "全部动作", 编号[名称], _基础).动作;
+                var 原 = 动作工厂.创建(名称);
+                Assert.Equal(原.GetType(), 读回.GetType());
+                Assert.Equal(名称.Length * 7, 读回.延时ms);
+                var 属性 = 读回.GetType().GetProperties().FirstOrDefault(p => p.DeclaringType == 读回.GetType() && p.PropertyType == typeof(string) && p.CanWrite);
+                if (属性 != null) Assert.Equal("值" + 名称, 属性.GetValue(读回));
+            }
+        }
+
+        [Fact]
+        public void MainForm中添加项目后执行器与项目管理Api列出该项目()
+        {
+            string 一级 = "添加测试" + Guid.NewGuid().ToString("N").Substring(0, 6), 二级 = "B2B", 项目 = "新项目";
+            string[] 选中 = null;
+            try
+            {
+                var 消息 = 界面Helper.运行(() => new SharpBrowser.MainForm(), 主窗 =>
+                {
+                    var 执行器 = ((SharpBrowser.MainForm)主窗).Get当前执行器(((SharpBrowser.MainForm)主窗).打开浏览器标签("about:blank", null, null));
+                    Control 找(Control 父, string 名称) => 父.Controls.Find(名称, true).Single();
+                    // 对话框是模态的：定时器等它打开后替用户填写并点“添加”
+                    var 定时器 = new System.Windows.Forms.Timer { Interval = 100 };
+                    定时器.Tick += (s, e) =>
+                    {
+                        var 窗口 = Application.OpenForms.OfType<添加项目>().FirstOrDefault();
+                        if (窗口 == null) return;
+                        定时器.Stop();
+                        找(窗口, "项目一级分类").Text = 一级;
+                        找(窗口, "项目二级分类").Text = 二级;
+                        找(窗口, "项目名称").Text = 项目;
+                        ((Button)找(窗口, "AddPro")).PerformClick();
+                    };
+                    定时器.Start();
+                    ((Button)找(执行器, "快速添加项目")).PerformClick();
+                    定时器.Dispose();
+                    选中 = new[] { "项目类型", "脚本分类", "执行脚本" }.Select(n => (string)((ComboBox)找(执行器, n)).SelectedItem).ToArray();
+                    主窗.Close();
+                });
+                Assert.Equal(new[] { "项目添加成功！数据库已创建并初始化。" }, 消息);
+                Assert.Equal(new[] { 一级, 二级, 项目 }, 选中);
+                Assert.Contains(一级, 项目管理Api.GetAll一级分类());
+                Assert.Equal(new[] { 项目 }, 项目管理Api.GetAll项目(一级, 二级));
+            }
+            finally
+            {
+                var 目录 = Path.Combine(Application.StartupPath, "Data", "项目管理", 一级);
+                if (Directory.Exists(目录)) Directory.Delete(目录, true);
+            }
         }
     }
 }
