@@ -131,7 +131,7 @@ namespace CefSharp.WinForms
             string dir = _context?.CachePath;
             if (string.IsNullOrEmpty(dir)) dir = _tempDir = Path.Combine(Path.GetTempPath(), "chromium-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            string args = "--headless --no-sandbox --disable-gpu --no-first-run --disable-background-networking --disable-component-update --disable-sync --remote-debugging-port=0"
+            string args = "--headless --no-sandbox --disable-gpu --no-first-run --disable-background-networking --disable-component-update --disable-sync --disable-client-side-phishing-detection --disable-default-apps --disable-extensions --no-pings --disable-domain-reliability --disable-breakpad --metrics-recording-only --safebrowsing-disable-auto-update --disable-features=Translate,MediaRouter,OptimizationHints,AutofillServerCommunication,CertificateTransparencyComponentUpdater --remote-debugging-port=0"
                 + $" \"--user-data-dir={dir}\"" + (string.IsNullOrEmpty(_context?.ProxyServer) ? "" : $" \"--proxy-server={_context.ProxyServer}\"") + " about:blank";
             var listening = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
             var proc = new Process
