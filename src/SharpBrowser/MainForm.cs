@@ -34,6 +34,7 @@ namespace SharpBrowser
             工具栏.Items.Add("缓存管理", null, (s, e) => 打开缓存管理());
             // 网站模板（产品与标题）：在新标签页打开
             工具栏.Items.Add("网站模板", null, (s, e) => AddNewCotrlTab(new IxriNor.网站模板(), "网站模板"));
+            工具栏.Items.Add("调度方案", null, (s, e) => AddNewCotrlTab(new MyChrom.调度工具.调度方案窗口(this), "调度方案"));
 
             Controls.Add(标签页);
             Controls.Add(工具栏);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using 网页自动化助手.动作;
 using 网页自动化助手.浏览器指纹;
+using 网页自动化助手.代理IP;
 using Newtonsoft.Json;
 
 namespace MyChrom.调度工具
