@@ -87,11 +87,12 @@ namespace WebAutomationHelper.Tests
                     var 浏览器 = ((SharpBrowser.MainForm)主窗).打开浏览器标签(服务.Url + "/", null, null);
                     await 浏览器.WaitForNavigationAsync(TimeSpan.FromSeconds(20));
 
+                    var 之前 = 所有菜单().ToList();
                     var 按键 = new MouseEventArgs(MouseButtons.Right, 1, 20, 10, 0);
                     foreach (var 方法 in new[] { "OnMouseDown", "OnMouseUp" })
                         typeof(ChromiumWebBrowser).GetMethod(方法, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(浏览器, new object[] { 按键 });
                     ContextMenuStrip 菜单 = null;
-                    for (int i = 0; i < 200 && (菜单 = 打开的菜单()) == null; i++) await Task.Delay(100);
+                    for (int i = 0; i < 200 && (菜单 = 所有菜单().LastOrDefault(m => m.Visible && !之前.Contains(m))) == null; i++) await Task.Delay(100);
                     菜单.Items.OfType<ToolStripMenuItem>().Single(m => m.Text.Contains("查看源码")).PerformClick();
 
                     var 标签页 = 主窗.Controls.OfType<TabControl>().Single();
@@ -104,8 +105,8 @@ namespace WebAutomationHelper.Tests
             Assert.Contains("<p id=\"a\">你好</p>", 源码);
         }
 
-        static ContextMenuStrip 打开的菜单() =>
+        static IEnumerable<ContextMenuStrip> 所有菜单() =>
             ((List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))
-                .Select(w => w.Target).OfType<ContextMenuStrip>().LastOrDefault(m => m.Visible);
+                .Select(w => w.Target).OfType<ContextMenuStrip>().ToList();
     }
 }
