@@ -154,9 +154,3 @@ namespace Sunny.UI
         private void Sync() => Visible = !string.IsNullOrEmpty(Text) && string.IsNullOrEmpty(box?.Text);
     }
 }
-
-// Some files import this namespace without using anything from it.
-namespace SunnyUI
-{
-    internal static class Namespace { }
-}
