@@ -227,6 +227,7 @@ namespace WebAutomationHelper.Tests
             Assert.Equal("乙", r.返回值);
             Assert.False(File.Exists(Path.Combine(分类目录, "甲.txt")));
             Assert.Equal("乙文", _ctx.标签上下文.文章.文章内容);
+            Directory.Delete(Path.GetDirectoryName(分类目录), true);
         }
 
         [Fact]
