@@ -22,6 +22,7 @@ namespace SharpBrowser
             Text = "网页自动化助手";
             Size = new Size(1280, 800);
             StartPosition = FormStartPosition.CenterScreen;
+            WindowState = FormWindowState.Maximized;
             Font = new Font("微软雅黑", 9F);
 
             标签页 = new TabControl { Dock = DockStyle.Fill };
@@ -88,7 +89,7 @@ namespace SharpBrowser
         /// </summary>
         public void 打开缓存管理()
         {
-            using (var 窗口 = new MyChrom.Plugins.缓存管理())
+            using (var 窗口 = new MyChrom.Plugins.缓存管理 { Font = Font })
             {
                 if (窗口.ShowDialog(this) != DialogResult.OK) return;
                 var 代理 = 窗口.SelectedProxy;

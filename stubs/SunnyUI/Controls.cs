@@ -95,6 +95,15 @@ namespace Sunny.UI
     public class UIGroupBox : GroupBox
     {
         public ContentAlignment TextAlignment { get; set; }
+        // 与 SunnyUI 一样只按 Padding 排布子控件，标题不另占位置
+        public override Rectangle DisplayRectangle => new(Padding.Left, Padding.Top, Math.Max(0, ClientSize.Width - Padding.Horizontal), Math.Max(0, ClientSize.Height - Padding.Vertical));
+
+        // WinForms 缩放时连 Padding 一起缩放，Mono 不缩放
+        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+        {
+            base.ScaleControl(factor, specified);
+            Padding = new Padding((int)Math.Round(Padding.Left * factor.Width), (int)Math.Round(Padding.Top * factor.Height), (int)Math.Round(Padding.Right * factor.Width), (int)Math.Round(Padding.Bottom * factor.Height));
+        }
     }
 
     public class UICheckBox : CheckBox { }
