@@ -12,6 +12,7 @@ using WebAction.实体类.网络请求;
 using WebAction.数据处理;
 using WebAction.流程;
 using 网页自动化助手.动作;
+using 网页自动化助手.Tool;
 
 namespace WebAutomationHelper.Tests
 {
@@ -130,6 +131,45 @@ namespace WebAutomationHelper.Tests
         }
 
         [Fact]
+        public void 后处理AI规则失败_步骤失败并按失败时继续或停止_单步执行记下原因()
+        {
+            using var 服务 = new AiServer.AiStandInServer("sk-standin-0001");
+            var 原配置 = IniConfig.path;
+            IniConfig.path = Path.GetTempFileName();
+            IniConfig.IniWriteValue("deepseekapi", "baseurl", 服务.Url); // 未配密钥
+            HTTP请求 带AI规则(string 路径, 失败处理方式 失败时)
+            {
+                var r = 请求(路径);
+                r.失败时 = 失败时;
+                r.后处理规则.规则列表.Add(new 规则存储对象 { 规则名称 = "字符AI处理", 参数JSON = "{\"AI接口\":\"deepseek-chat\"}" });
+                return r;
+            }
+            保存(请求("a"), 带AI规则("b", 失败处理方式.继续执行), 请求("c"), 带AI规则("d", 失败处理方式.停止流程), 请求("e"));
+            List<string> 状态表 = null;
+            string 日志 = null, 单步状态 = null, 单步日志 = null;
+            try
+            {
+                运行(async e =>
+                {
+                    await e.开始执行();
+                    (状态表, 日志) = (状态(e), 控件<RichTextBox>(e, "执行日志").Text);
+                    控件<RichTextBox>(e, "执行日志").Clear();
+                    var 列表 = 控件<DataGridView>(e, "脚本列表");
+                    typeof(DataGridView).GetMethod("OnCellContentClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(列表, new object[] { new DataGridViewCellEventArgs(列表.Columns["btn执行列"].Index, 1) });
+                    while (e.正在执行) await Task.Delay(50);
+                    (单步状态, 单步日志) = (状态(e)[1], 控件<RichTextBox>(e, "执行日志").Text);
+                });
+            }
+            finally { File.Delete(IniConfig.path); IniConfig.path = 原配置; }
+            Assert.Equal(new[] { "/a", "/b", "/c", "/d", "/b" }, _请求);
+            Assert.Equal(new[] { "成功", "失败", "成功", "失败", "未执行" }, 状态表);
+            Assert.Contains("[2] HTTP请求失败：后处理失败：API Key无效，请检查并更新您的API密钥", 日志);
+            Assert.Equal("失败", 单步状态);
+            Assert.Contains("[2] HTTP请求失败：后处理失败：API Key无效，请检查并更新您的API密钥", 单步日志);
+        }
+
+        [Fact]
         public void 循环开始与结束可嵌套并写循环变量()
         {
             保存(new 循环开始 { 循环次数 = 2, 循环变量名 = "2" }, 请求("a?i=[临时变量2]"),
@@ -145,6 +185,7 @@ namespace WebAutomationHelper.Tests
             慢.延时ms = 20000;
             保存(慢, 请求("t"));
             string 状态文字 = null;
+            List<string> 状态表 = null;
             运行(async e =>
             {
                 var 执行 = e.开始执行();
@@ -152,9 +193,11 @@ namespace WebAutomationHelper.Tests
                 e.Stop执行程序化();
                 await 执行;
                 状态文字 = 控件<Label>(e, "ExState").Text;
+                状态表 = 状态(e);
             });
             Assert.Equal(new[] { "/s" }, _请求);
             Assert.Equal("已停止", 状态文字);
+            Assert.Equal(new[] { "已停止", "未执行" }, 状态表);
         }
 
         [Fact]
