@@ -27,6 +27,7 @@ namespace WebAutomationHelper.Tests
 <div id='area'><a href='/a1'>甲</a><a href='/a2'>乙</a><a href='/a1'>甲</a></div>
 <select id='sel'><option value='1'>一</option><option value='2'>二</option></select>
 <input type='file' id='file'>
+<div id='box' style='margin-top:1000px;height:100px;overflow:auto'><div style='height:1000px'></div></div>
 </body></html>";
 
         readonly HttpListener _http = new();
@@ -161,6 +162,27 @@ namespace WebAutomationHelper.Tests
 
             r = await 执行(new 获取外部HTML { 元素路径 = "#没有", 执行方式 = 执行方式.浏览器, 查找超时ms = 200 });
             Assert.Equal("未找到元素：#没有", r.错误信息);
+        }
+
+        [Fact]
+        public async Task 全选获取数据_输入框有焦点时取区域文本()
+        {
+            await _页.打开();
+            await _页.求值("document.getElementById('in').focus()");
+            var r = await 执行(new 全选获取数据 { 元素路径 = "#area" });
+            Assert.Equal("甲乙甲", r.返回值);
+        }
+
+        [Fact]
+        public async Task 鼠标滚动_首屏以下的滚动框()
+        {
+            await _页.打开();
+            var r = await 执行(new 鼠标滚动 { 元素路径 = "#box", 滚动量 = 100 });
+            Assert.True(r.成功, r.错误信息);
+            await Task.Delay(500);
+            Assert.True(Convert.ToDouble(await _页.求值("document.getElementById('box').scrollTop")) > 0);
+            // 窗口只停在滚入视口处，滚轮没有再滚动窗口
+            Assert.Equal(true, await _页.求值("(function(y){ document.getElementById('box').scrollIntoView({ block: 'center', inline: 'center' }); return scrollY == y; })(scrollY)"));
         }
 
         [Theory]

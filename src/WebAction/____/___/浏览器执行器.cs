@@ -113,7 +113,7 @@ return [b.left + b.width / 2, b.top + b.height / 2, b.width, b.height, e.innerTe
                     bool 悬停 = 参数[0] == "hover";
                     string 容器 = 参数.Length > 1 ? 参数[1] : "";
                     var 视口中心 = 中心(await 页面脚本(ctx, "[innerWidth / 2, innerHeight / 2, 0, 0]"));
-                    var 元素点 = string.IsNullOrEmpty(路径) ? 视口中心 : 中心(await 元素脚本(ctx, 路径, 取位置JS(false), 超时));
+                    var 元素点 = string.IsNullOrEmpty(路径) ? 视口中心 : 中心(await 元素脚本(ctx, 路径, 取位置JS(true), 超时));
                     if (悬停) await 鼠标事件.触发鼠标移动事件(client, 元素点.x, 元素点.y);
                     var 滚动点 = string.IsNullOrEmpty(容器) ? 元素点 : 中心(await 元素脚本(ctx, 容器, 取位置JS(false), 超时));
                     await 鼠标事件.触发滚轮事件(client, 滚动点.x, 滚动点.y, 滚动量);
@@ -173,7 +173,8 @@ if (/^(INPUT|TEXTAREA)$/.test(el.tagName) || el.isContentEditable) { el.focus();
 var r = document.createRange(); r.selectNodeContents(el);
 var s = getSelection(); s.removeAllRanges(); s.addRange(r);
 return false;", 超时);
-                    if ((bool)可编辑) await 键盘事件.触发CtrlA全选事件(client);
+                    if (!(bool)可编辑) return (string)await 页面脚本(ctx, "getSelection().toString()");
+                    await 键盘事件.触发CtrlA全选事件(client);
                     return (string)await 页面脚本(ctx, @"(function(){
 var a = document.activeElement;
 if (a && /^(INPUT|TEXTAREA)$/.test(a.tagName)) return a.value.substring(a.selectionStart || 0, a.selectionEnd || 0);
