@@ -105,6 +105,30 @@ namespace WebAutomationHelper.Tests
             Assert.Contains("<p id=\"a\">你好</p>", 源码);
         }
 
+        [Fact]
+        public void 同一缓存目录的两个标签共用一个Chromium与Cookie()
+        {
+            using var 服务 = new 页面服务().添加("/set", "<script>document.cookie = 'k=v; max-age=600'</script>").添加("/get", "<p>读</p>");
+            string 缓存目录 = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cache", "共用测试");
+            if (System.IO.Directory.Exists(缓存目录)) System.IO.Directory.Delete(缓存目录, true);
+            object 甲 = null, 乙 = null;
+            界面Helper.运行(() => new SharpBrowser.MainForm(), async 主窗 =>
+            {
+                try
+                {
+                    var 一 = ((SharpBrowser.MainForm)主窗).打开浏览器标签(服务.Url + "/set", 缓存目录, null);
+                    await 一.WaitForNavigationAsync(TimeSpan.FromSeconds(20));
+                    var 二 = ((SharpBrowser.MainForm)主窗).打开浏览器标签(服务.Url + "/get", 缓存目录, null);
+                    await 二.WaitForNavigationAsync(TimeSpan.FromSeconds(20));
+                    甲 = (await 一.EvaluateScriptAsync("document.cookie")).Result;
+                    乙 = (await 二.EvaluateScriptAsync("location.pathname + ' ' + document.cookie")).Result;
+                }
+                finally { 主窗.Close(); }
+            });
+            Assert.Equal("k=v", 甲);
+            Assert.Equal("/get k=v", 乙);
+        }
+
         static IEnumerable<ContextMenuStrip> 所有菜单() =>
             ((List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))
                 .Select(w => w.Target).OfType<ContextMenuStrip>().ToList();

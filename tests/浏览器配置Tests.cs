@@ -44,9 +44,9 @@ namespace WebAutomationHelper.Tests
         }
 
         [Fact]
-        public void 缓存管理打开带独立缓存与代理的浏览器标签()
+        public void 缓存管理打开带独立缓存与代理账号的浏览器标签()
         {
-            // 回环代理：记下请求行并回一页
+            // 回环代理：要求账号 alice/secret（Basic），记下带账号的请求行并回一页
             var 请求行 = new ConcurrentQueue<string>();
             var 代理 = new TcpListener(IPAddress.Loopback, 0);
             代理.Start();
@@ -64,8 +64,10 @@ namespace WebAutomationHelper.Tests
                             var 缓冲 = new byte[4096];
                             int n;
                             while (!头.Contains("\r\n\r\n") && (n = 流.Read(缓冲, 0, 缓冲.Length)) > 0) 头 += Encoding.ASCII.GetString(缓冲, 0, n);
-                            请求行.Enqueue(头.Split('\r')[0]);
-                            var 回应 = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok");
+                            bool 有账号 = 头.Contains("Proxy-Authorization: Basic " + Convert.ToBase64String(Encoding.ASCII.GetBytes("alice:secret")));
+                            if (有账号) 请求行.Enqueue(头.Split('\r')[0]);
+                            var 回应 = Encoding.ASCII.GetBytes(有账号 ? "HTTP/1.1 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok"
+                                : "HTTP/1.1 407 Proxy Authentication Required\r\nProxy-Authenticate: Basic realm=\"p\"\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
                             流.Write(回应, 0, 回应.Length);
                         }
                     });
@@ -89,7 +91,7 @@ namespace WebAutomationHelper.Tests
                     if (步 == 0) 主窗.BeginInvoke(new Action(() => 主窗.Controls.OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>()).Single(i => i.Text == "缓存管理").PerformClick()));
                     else if (步 == 1 && 顶 is 缓存管理) { ((CheckBox)找(顶, "chk代理IP")).Checked = true; 点(找(顶, "btn选择代理")); }
                     else if (步 == 2 && 顶 is 代理IP管理) 点(按钮(顶, "导入代理"));
-                    else if (步 == 3 && 顶 is 导入代理) { 找(顶, "txtContent").Text = $"127.0.0.1|{((IPEndPoint)代理.LocalEndpoint).Port}"; 点(找(顶, "btnOK")); }
+                    else if (步 == 3 && 顶 is 导入代理) { 找(顶, "txtContent").Text = $"127.0.0.1|{((IPEndPoint)代理.LocalEndpoint).Port}|alice|secret"; 点(找(顶, "btnOK")); }
                     else if (步 == 4 && 顶 is 代理IP管理 && 顶.Controls.OfType<ListView>().Single().Items.Count == 1) { 顶.Controls.OfType<ListView>().Single().Items[0].Selected = true; 点(按钮(顶, "选择")); }
                     else if (步 == 5 && 顶 is 缓存管理) { 找(顶, "textBox1").Text = "配置测试"; 点(找(顶, "button1")); }
                     else if (步 == 6 && 顶 is MainForm && FindBrowser(主窗) is ChromiumWebBrowser 浏览器) 浏览器.Load("http://profile.test/");

@@ -91,25 +91,24 @@ namespace SharpBrowser
             using (var 窗口 = new MyChrom.Plugins.缓存管理())
             {
                 if (窗口.ShowDialog(this) != DialogResult.OK) return;
-                var 代理 = 窗口.SelectedProxy;
-                打开浏览器标签("about:blank", System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cache", 窗口.CacheName), 代理 == null ? null : $"{代理.Host}:{代理.Port}");
+                打开浏览器标签("about:blank", System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cache", 窗口.CacheName), 窗口.SelectedProxy);
             }
         }
 
         /// <summary>
-        /// 以新标签页打开浏览器（地址栏、页面、下方脚本执行器）：缓存目录为浏览器的缓存路径（空则临时目录），代理为 host:port
+        /// 以新标签页打开浏览器（地址栏、页面、下方脚本执行器）：缓存目录为浏览器的缓存路径（空则临时目录），代理的账号由请求处理器应答代理的认证
         /// </summary>
-        public ChromiumWebBrowser 打开浏览器标签(string 网址, string 缓存目录, string 代理)
+        public ChromiumWebBrowser 打开浏览器标签(string 网址, string 缓存目录, 网页自动化助手.代理IP.ProxyInfo 代理)
         {
             RequestContext 上下文 = null;
-            if (!string.IsNullOrEmpty(缓存目录) || !string.IsNullOrEmpty(代理))
+            if (!string.IsNullOrEmpty(缓存目录) || 代理 != null)
             {
                 上下文 = new RequestContext(new RequestContextSettings { CachePath = 缓存目录 });
-                if (!string.IsNullOrEmpty(代理))
-                    上下文.SetPreference("proxy", new Dictionary<string, object> { ["mode"] = "fixed_servers", ["server"] = 代理 }, out _);
+                if (代理 != null)
+                    上下文.SetPreference("proxy", new Dictionary<string, object> { ["mode"] = "fixed_servers", ["server"] = $"{代理.Host}:{代理.Port}" }, out _);
             }
 
-            var 浏览器 = new ChromiumWebBrowser(网址, 上下文) { Dock = DockStyle.Fill, MenuHandler = new 页面菜单处理(this) };
+            var 浏览器 = new ChromiumWebBrowser(网址, 上下文) { Dock = DockStyle.Fill, MenuHandler = new 页面菜单处理(this), RequestHandler = string.IsNullOrEmpty(代理?.Username) ? null : new 代理认证处理(代理) };
             浏览器.JavascriptMessageReceived += MyChrom.Hanld.JsEvent.Browser_JavascriptMessageReceived;
             var 地址栏 = new TextBox { Dock = DockStyle.Top, Text = 网址 };
             地址栏.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) 浏览器.Load(地址栏.Text); };
@@ -143,6 +142,22 @@ namespace SharpBrowser
             public bool RunContextMenu(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IContextMenuParams parameters)
             {
                 WebAction.Cef页面菜单.页面菜单Strip构建器.Build(chromiumWebBrowser, browser, parameters, _主窗口).Show(Cursor.Position);
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// 代理要求认证时以代理的账号密码应答
+        /// </summary>
+        private sealed class 代理认证处理 : IRequestHandler
+        {
+            private readonly 网页自动化助手.代理IP.ProxyInfo _代理;
+            public 代理认证处理(网页自动化助手.代理IP.ProxyInfo 代理) => _代理 = 代理;
+
+            public bool GetAuthCredentials(IWebBrowser chromiumWebBrowser, IBrowser browser, string originUrl, bool isProxy, string host, int port, string realm, string scheme, IAuthCallback callback)
+            {
+                if (!isProxy) return false;
+                callback.Continue(_代理.Username, _代理.Password);
                 return true;
             }
         }

@@ -58,6 +58,17 @@ namespace CefSharp
         bool RunContextMenu(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IContextMenuParams parameters);
     }
 
+    /// <summary>Chromium 要求认证时（代理 407 或网站 401）由 ChromiumWebBrowser 调用：返回 true 并经 callback.Continue 给出账号，否则取消。</summary>
+    public interface IRequestHandler
+    {
+        bool GetAuthCredentials(IWebBrowser chromiumWebBrowser, IBrowser browser, string originUrl, bool isProxy, string host, int port, string realm, string scheme, IAuthCallback callback);
+    }
+
+    public interface IAuthCallback
+    {
+        void Continue(string username, string password);
+    }
+
     public class JavascriptResponse
     {
         public bool Success { get; set; }

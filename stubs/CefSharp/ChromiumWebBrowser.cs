@@ -1,8 +1,7 @@
-// Stand-in for CefSharp.WinForms on Debian's Chromium: a headless /usr/bin/chromium per control, driven over the DevTools protocol and shown as screenshots.
+// Stand-in for CefSharp.WinForms on Debian's Chromium: a headless /usr/bin/chromium per cache folder (each control a page in it), driven over the DevTools protocol and shown as screencast frames.
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Dynamic;
-using System.Net.Http;
 using System.Net.WebSockets;
 using System.Text;
 using CefSharp.DevTools;
@@ -16,6 +15,7 @@ namespace CefSharp.WinForms
         const string 消息通道 = "__cefPostMessage";
         const string 消息脚本 = "window.CefSharp = window.CefSharp || {}; CefSharp.PostMessage = function (m) { " + 消息通道 + "(JSON.stringify(m === undefined ? null : m)); };";
         static readonly JsonSerializerSettings 忽略空值 = new() { NullValueHandling = NullValueHandling.Ignore };
+        static readonly Dictionary<string, 共享进程> 进程表 = new();
         readonly RequestContext _context;
         readonly object _lock = new();
         readonly ClientWebSocket _ws = new();
@@ -23,10 +23,10 @@ namespace CefSharp.WinForms
         readonly ConcurrentDictionary<int, TaskCompletionSource<JObject>> _calls = new();
         readonly List<TaskCompletionSource<WaitForNavigationAsyncResponse>> _navWaiters = new();
         Task _ready;
-        Process _proc;
+        共享进程 _进程;
         string _tempDir, _host, _targetId, _title;
-        int _nextId, _painting;
-        bool _paintAgain, _disposed;
+        int _nextId;
+        bool _disposed;
         volatile bool _jsReady;
         Browser _browser;
         Request _pendingRequest;
@@ -41,6 +41,7 @@ namespace CefSharp.WinForms
         public string Address { get; private set; }
         public bool CanExecuteJavascriptInMainFrame => _jsReady;
         public IContextMenuHandler MenuHandler { get; set; }
+        public IRequestHandler RequestHandler { get; set; }
         public event EventHandler<AddressChangedEventArgs> AddressChanged;
         public event EventHandler<TitleChangedEventArgs> TitleChanged;
         public event EventHandler<LoadingStateChangedEventArgs> LoadingStateChanged;
@@ -89,13 +90,16 @@ namespace CefSharp.WinForms
         {
             try
             {
-                await SendAsync("Fetch.enable", new { patterns = new[] { new { urlPattern = "*", resourceType = "Document", requestStage = "Request" } } }).ConfigureAwait(false);
+                await SendAsync("Fetch.enable", 拦截).ConfigureAwait(false);
                 _pendingRequest = req;
                 Address = req.Url;
                 await NavigateAsync(req.Url).ConfigureAwait(false);
             }
             catch { 导航结束(CefErrorCode.Failed); }
         }
+
+        // 有 RequestHandler 时拦截全部请求，以便应答认证（Fetch.authRequired）
+        object 拦截 => new { patterns = new[] { new { urlPattern = "*", resourceType = RequestHandler == null ? "Document" : null, requestStage = "Request" } }, handleAuthRequests = RequestHandler != null };
 
         async Task NavigateAsync(string url)
         {
@@ -130,53 +134,106 @@ namespace CefSharp.WinForms
         {
             string dir = _context?.CachePath;
             if (string.IsNullOrEmpty(dir)) dir = _tempDir = Path.Combine(Path.GetTempPath(), "chromium-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string args = "--headless --no-sandbox --disable-gpu --no-first-run --disable-background-networking --disable-component-update --disable-sync --disable-client-side-phishing-detection --disable-default-apps --disable-extensions --no-pings --disable-domain-reliability --disable-breakpad --metrics-recording-only --safebrowsing-disable-auto-update --disable-features=Translate,MediaRouter,OptimizationHints,AutofillServerCommunication,CertificateTransparencyComponentUpdater --remote-debugging-port=0"
-                + $" \"--user-data-dir={dir}\"" + (string.IsNullOrEmpty(_context?.ProxyServer) ? "" : $" \"--proxy-server={_context.ProxyServer}\"") + " about:blank";
-            var listening = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
-            var proc = new Process
-            {
-                StartInfo = new ProcessStartInfo("/usr/bin/chromium", args) { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true },
-                EnableRaisingEvents = true
-            };
-            proc.ErrorDataReceived += (s, e) =>
-            {
-                const string 前缀 = "DevTools listening on ";
-                if (e.Data != null && e.Data.StartsWith(前缀)) listening.TrySetResult(e.Data.Substring(前缀.Length).Trim());
-            };
-            proc.OutputDataReceived += (s, e) => { };
-            proc.Exited += (s, e) => listening.TrySetException(new InvalidOperationException("chromium 已退出"));
-            lock (_lock)
-            {
-                if (_disposed) throw new ObjectDisposedException(nameof(ChromiumWebBrowser));
-                proc.Start();
-                _proc = proc;
-            }
-            proc.BeginErrorReadLine();
-            proc.BeginOutputReadLine();
-            if (await Task.WhenAny(listening.Task, Task.Delay(30000)).ConfigureAwait(false) != listening.Task)
-                throw new TimeoutException("chromium 未报告 DevTools 地址");
-            _host = new Uri(await listening.Task.ConfigureAwait(false)).Authority;
-
-            JToken page = null;
-            using (var http = new HttpClient(new HttpClientHandler { UseProxy = false }))
-                for (int i = 0; page == null; i++)
+            dir = Path.GetFullPath(dir);
+            lock (进程表)
+                lock (_lock)
                 {
-                    page = JArray.Parse(await http.GetStringAsync($"http://{_host}/json/list").ConfigureAwait(false)).FirstOrDefault(t => (string)t["type"] == "page");
-                    if (page == null && i > 50) throw new InvalidOperationException("chromium 没有页面");
-                    if (page == null) await Task.Delay(100).ConfigureAwait(false);
+                    if (_disposed) throw new ObjectDisposedException(nameof(ChromiumWebBrowser));
+                    if (!进程表.TryGetValue(dir, out _进程)) 进程表[dir] = _进程 = new 共享进程(dir, _context?.ProxyServer);
+                    _进程.数++;
                 }
-            _targetId = (string)page["id"];
+            string 地址 = await _进程.地址.ConfigureAwait(false);
+            _host = new Uri(地址).Authority;
+            _targetId = (string)(await 浏览器命令(地址, "Target.createTarget", new { url = "about:blank", newWindow = true }).ConfigureAwait(false))["targetId"];
             _ws.Options.Proxy = null;
-            await _ws.ConnectAsync(new Uri((string)page["webSocketDebuggerUrl"]), CancellationToken.None).ConfigureAwait(false);
+            await _ws.ConnectAsync(new Uri($"ws://{_host}/devtools/page/{_targetId}"), CancellationToken.None).ConfigureAwait(false);
             _ = Task.Run(ReceiveLoop);
             await Call("Page.enable").ConfigureAwait(false);
             await Call("Runtime.enable").ConfigureAwait(false);
             await Call("Runtime.addBinding", new { name = 消息通道 }).ConfigureAwait(false);
             await Call("Page.addScriptToEvaluateOnNewDocument", new { source = 消息脚本 }).ConfigureAwait(false);
+            await Call("Page.startScreencast", new { format = "png" }).ConfigureAwait(false);
+            if (RequestHandler != null) await Call("Fetch.enable", 拦截).ConfigureAwait(false);
             _browser = new Browser(this);
             Fit();
             if (!string.IsNullOrEmpty(Address)) _ = Call("Page.navigate", new { url = Address });
+        }
+
+        /// <summary>一个缓存目录（或临时目录）上的 chromium：其上的控件共用它，各开一个页面；最后一个控件释放时关闭。</summary>
+        class 共享进程
+        {
+            public readonly string 目录;
+            public readonly Task<string> 地址;
+            public Process 进程;
+            public int 数;
+
+            public 共享进程(string dir, string proxy)
+            {
+                目录 = dir;
+                地址 = Task.Run(() => 启动(proxy));
+            }
+
+            async Task<string> 启动(string proxy)
+            {
+                Directory.CreateDirectory(目录);
+                string args = "--headless --no-sandbox --disable-gpu --no-first-run --disable-background-networking --disable-component-update --disable-sync --disable-client-side-phishing-detection --disable-default-apps --disable-extensions --no-pings --disable-domain-reliability --disable-breakpad --metrics-recording-only --safebrowsing-disable-auto-update --disable-features=Translate,MediaRouter,OptimizationHints,AutofillServerCommunication,CertificateTransparencyComponentUpdater --remote-debugging-port=0"
+                    + $" \"--user-data-dir={目录}\"" + (string.IsNullOrEmpty(proxy) ? "" : $" \"--proxy-server={proxy}\"") + " --no-startup-window";
+                var listening = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
+                进程 = new Process
+                {
+                    StartInfo = new ProcessStartInfo("/usr/bin/chromium", args) { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true },
+                    EnableRaisingEvents = true
+                };
+                进程.ErrorDataReceived += (s, e) =>
+                {
+                    const string 前缀 = "DevTools listening on ";
+                    if (e.Data != null && e.Data.StartsWith(前缀)) listening.TrySetResult(e.Data.Substring(前缀.Length).Trim());
+                };
+                进程.OutputDataReceived += (s, e) => { };
+                进程.Exited += (s, e) => listening.TrySetException(new InvalidOperationException("chromium 已退出"));
+                进程.Start();
+                进程.BeginErrorReadLine();
+                进程.BeginOutputReadLine();
+                if (await Task.WhenAny(listening.Task, Task.Delay(30000)).ConfigureAwait(false) != listening.Task)
+                    throw new TimeoutException("chromium 未报告 DevTools 地址");
+                return await listening.Task.ConfigureAwait(false);
+            }
+
+            public void 释放(string targetId)
+            {
+                bool 最后;
+                lock (进程表) if (最后 = --数 == 0) 进程表.Remove(目录);
+                // 最后一个控件：Browser.close 让 chromium 存好 cookie 与 localStorage 再退出，不退出才杀掉
+                try { (最后 ? 浏览器命令(地址.Result, "Browser.close") : 浏览器命令(地址.Result, "Target.closeTarget", new { targetId })).Wait(5000); } catch { }
+                if (最后) try { if (!进程.WaitForExit(10000)) 进程.Kill(); } catch { }
+            }
+        }
+
+        /// <summary>经浏览器级的 DevTools 地址发一条命令。</summary>
+        static async Task<JObject> 浏览器命令(string 地址, string method, object prms = null)
+        {
+            using var ws = new ClientWebSocket();
+            ws.Options.Proxy = null;
+            await ws.ConnectAsync(new Uri(地址), CancellationToken.None).ConfigureAwait(false);
+            await 发送(ws, 1, method, prms).ConfigureAwait(false);
+            var r = await 接收(ws).ConfigureAwait(false);
+            return r?["error"] is JObject err ? throw new DevToolsClientException((string)err["message"]) : r?["result"] as JObject;
+        }
+
+        static Task 发送(ClientWebSocket ws, int id, string method, object prms) =>
+            ws.SendAsync(new ArraySegment<byte>(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new { id, method, @params = prms ?? new { } }, 忽略空值))), WebSocketMessageType.Text, true, CancellationToken.None);
+
+        static async Task<JObject> 接收(ClientWebSocket ws)
+        {
+            var buf = new byte[1 << 16];
+            var ms = new MemoryStream();
+            while (true)
+            {
+                var r = await ws.ReceiveAsync(new ArraySegment<byte>(buf), CancellationToken.None).ConfigureAwait(false);
+                if (r.MessageType == WebSocketMessageType.Close) return null;
+                ms.Write(buf, 0, r.Count);
+                if (r.EndOfMessage) return JObject.Load(new JsonTextReader(new StringReader(Encoding.UTF8.GetString(ms.ToArray()))) { DateParseHandling = DateParseHandling.None });
+            }
         }
 
         async Task<JObject> Call(string method, object prms = null)
@@ -184,9 +241,8 @@ namespace CefSharp.WinForms
             int id = Interlocked.Increment(ref _nextId);
             var tcs = new TaskCompletionSource<JObject>(TaskCreationOptions.RunContinuationsAsynchronously);
             _calls[id] = tcs;
-            var bytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new { id, method, @params = prms ?? new { } }, 忽略空值));
             await _sendLock.WaitAsync().ConfigureAwait(false);
-            try { await _ws.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None).ConfigureAwait(false); }
+            try { await 发送(_ws, id, method, prms).ConfigureAwait(false); }
             catch { _calls.TryRemove(id, out _); throw; }
             finally { _sendLock.Release(); }
             return await tcs.Task.ConfigureAwait(false);
@@ -194,19 +250,10 @@ namespace CefSharp.WinForms
 
         async Task ReceiveLoop()
         {
-            var buf = new byte[1 << 16];
-            var ms = new MemoryStream();
             try
             {
-                while (_ws.State == WebSocketState.Open)
+                for (JObject msg; (msg = await 接收(_ws).ConfigureAwait(false)) != null;)
                 {
-                    var r = await _ws.ReceiveAsync(new ArraySegment<byte>(buf), CancellationToken.None).ConfigureAwait(false);
-                    if (r.MessageType == WebSocketMessageType.Close) break;
-                    ms.Write(buf, 0, r.Count);
-                    if (!r.EndOfMessage) continue;
-                    var reader = new JsonTextReader(new StringReader(Encoding.UTF8.GetString(ms.ToArray()))) { DateParseHandling = DateParseHandling.None };
-                    ms.SetLength(0);
-                    var msg = JObject.Load(reader);
                     if (msg["id"] != null && _calls.TryRemove((int)msg["id"], out var tcs))
                     {
                         if (msg["error"] is JObject err) tcs.TrySetException(new DevToolsClientException((string)err["message"]));
@@ -239,7 +286,6 @@ namespace CefSharp.WinForms
                     Raise(() => FrameLoadEnd?.Invoke(this, new FrameLoadEndEventArgs(_browser?.MainFrame, Address)));
                     导航结束(CefErrorCode.None);
                     _ = 更新标题();
-                    Repaint();
                     break;
                 case "Runtime.executionContextCreated" when ((bool?)p["context"]?["auxData"]?["isDefault"]) == true && (string)p["context"]["auxData"]["frameId"] == _targetId:
                     _jsReady = true;
@@ -251,8 +297,20 @@ namespace CefSharp.WinForms
                     var 消息 = ToClr(JToken.Parse((string)p["payload"]));
                     JavascriptMessageReceived?.Invoke(this, new JavascriptMessageReceivedEventArgs(_browser?.MainFrame, 消息));
                     break;
+                case "Page.screencastFrame":
+                    _ = Call("Page.screencastFrameAck", new { sessionId = (int)p["sessionId"] });
+                    var bmp = new Bitmap(new MemoryStream(Convert.FromBase64String((string)p["data"])));
+                    Raise(() => { var old = _shot; _shot = bmp; old?.Dispose(); Invalidate(); });
+                    break;
+                case "Fetch.authRequired":
+                    var 挑战 = p["authChallenge"];
+                    var 源 = new Uri((string)挑战["origin"]);
+                    var 认证 = new AuthCallback { 回答 = (response, username, password) => _ = Call("Fetch.continueWithAuth", new { requestId = (string)p["requestId"], authChallengeResponse = new { response, username, password } }) };
+                    if (RequestHandler?.GetAuthCredentials(this, _browser, (string)挑战["origin"], (string)挑战["source"] == "Proxy", 源.Host, 源.Port, (string)挑战["realm"], (string)挑战["scheme"], 认证) != true)
+                        认证.回答("CancelAuth", null, null);
+                    break;
                 case "Fetch.requestPaused":
-                    var req = Interlocked.Exchange(ref _pendingRequest, null);
+                    var req = (string)p["resourceType"] == "Document" ? Interlocked.Exchange(ref _pendingRequest, null) : null;
                     string requestId = (string)p["requestId"];
                     if (req == null) { _ = Call("Fetch.continueRequest", new { requestId }); break; }
                     var headers = ((JObject)p["request"]["headers"]).Properties().Where(h => req.Headers[h.Name] == null)
@@ -260,7 +318,7 @@ namespace CefSharp.WinForms
                         .Concat(req.Headers.AllKeys.Select(k => new { name = k, value = req.Headers[k] })).ToArray();
                     var body = req.Elements.SelectMany(e => e.Bytes ?? new byte[0]).ToArray();
                     _ = Call("Fetch.continueRequest", new { requestId, method = req.Method, headers, postData = body.Length > 0 ? Convert.ToBase64String(body) : null })
-                        .ContinueWith(_ => Call("Fetch.disable"));
+                        .ContinueWith(_ => RequestHandler == null ? Call("Fetch.disable") : null);
                     break;
             }
         }
@@ -305,27 +363,6 @@ namespace CefSharp.WinForms
         {
             if (_browser == null || Width <= 0 || Height <= 0) return;
             try { await Call("Emulation.setDeviceMetricsOverride", new { width = Width, height = Height, deviceScaleFactor = 1, mobile = false }); } catch { }
-            Repaint();
-        }
-
-        async void Repaint()
-        {
-            if (_browser == null || !IsHandleCreated) return;
-            if (Interlocked.Exchange(ref _painting, 1) == 1) { _paintAgain = true; return; }
-            try
-            {
-                do
-                {
-                    _paintAgain = false;
-                    // 导航中途的截图可能永不返回，超时后放弃这一张
-                    var shot = Call("Page.captureScreenshot", new { format = "png" });
-                    if (await Task.WhenAny(shot, Task.Delay(5000)).ConfigureAwait(false) != shot) continue;
-                    var bmp = new Bitmap(new MemoryStream(Convert.FromBase64String((string)(await shot.ConfigureAwait(false))["data"])));
-                    BeginInvoke(new Action(() => { var old = _shot; _shot = bmp; old?.Dispose(); Invalidate(); }));
-                } while (_paintAgain);
-            }
-            catch { }
-            finally { _painting = 0; }
         }
 
         protected override async void OnMouseDown(MouseEventArgs e)
@@ -340,8 +377,6 @@ namespace CefSharp.WinForms
             await 转发鼠标("mouseReleased", e);
             if (e.Button == MouseButtons.Right && _browser != null)
                 MenuHandler?.RunContextMenu(this, _browser, _browser.MainFrame, new ContextMenuParams(e.X, e.Y));
-            await Task.Delay(300);
-            Repaint();
         }
 
         protected override async void OnMouseWheel(MouseEventArgs e)
@@ -349,8 +384,6 @@ namespace CefSharp.WinForms
             base.OnMouseWheel(e);
             if (_browser == null) return;
             try { await Call("Input.dispatchMouseEvent", new { type = "mouseWheel", x = e.X, y = e.Y, deltaX = 0, deltaY = -e.Delta }); } catch { }
-            await Task.Delay(100);
-            Repaint();
         }
 
         async Task 转发鼠标(string type, MouseEventArgs e)
@@ -365,7 +398,7 @@ namespace CefSharp.WinForms
             if (disposing)
             {
                 try { _ws.Abort(); } catch { }
-                try { _proc?.Kill(); _proc?.WaitForExit(5000); } catch { }
+                _进程?.释放(_targetId);
                 if (_tempDir != null) try { Directory.Delete(_tempDir, true); } catch { }
                 _shot?.Dispose();
             }
@@ -391,6 +424,12 @@ namespace CefSharp.WinForms
                 default:
                     return null;
             }
+        }
+
+        class AuthCallback : IAuthCallback
+        {
+            public Action<string, string, string> 回答;
+            public void Continue(string username, string password) => 回答("ProvideCredentials", username, password);
         }
 
         class ContextMenuParams : IContextMenuParams

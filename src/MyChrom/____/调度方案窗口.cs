@@ -214,10 +214,8 @@ namespace MyChrom.调度工具
                     return null;
                 }
             }
-            var 代理 = 任务.代理;
             var 浏览器 = _主窗口.打开浏览器标签("about:blank",
-                任务.缓存.使用独立缓存 ? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cache", 任务.缓存.缓存名称) : null,
-                代理 == null ? null : $"{代理.Host}:{代理.Port}");
+                任务.缓存.使用独立缓存 ? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cache", 任务.缓存.缓存名称) : null, 任务.代理);
             if (Parent is TabPage 页 && 页.Parent is TabControl 标签页) 标签页.SelectedTab = 页;
             await 浏览器.WaitForNavigationAsync(TimeSpan.FromSeconds(30)); // 起始页加载完再执行脚本
             var 执行器 = _主窗口.Get当前执行器(浏览器);
