@@ -69,5 +69,36 @@ namespace WebAutomationHelper.Tests
             for (int i = 0; i < 100 && !File.Exists(升级日志); i++) Thread.Sleep(100);
             Assert.Contains("1.2.0", File.ReadAllText(升级日志));
         }
+
+        [Fact]
+        public void 稍后再说后点击版本栏再次提示升级()
+        {
+            using var 服务 = new 页面服务().添加("/new.json", "{\"latestVersion\":\"1.2.0\"}", "application/json");
+            IniConfig.IniWriteValue("update", "manifesturl", 服务.Url + "/new.json");
+            var 升级日志 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logs", "updater.log");
+            File.Delete(升级日志);
+
+            // 下一个（不是 除外 的）升级对话框出现时对它操作
+            void 等对话框(Form 除外, Action<UpdateConfirmDialog> 操作)
+            {
+                var 计时器 = new System.Windows.Forms.Timer { Interval = 200 };
+                计时器.Tick += (s, e) =>
+                {
+                    var 对话框 = Application.OpenForms.OfType<UpdateConfirmDialog>().FirstOrDefault(f => f != 除外);
+                    if (对话框 == null) return;
+                    计时器.Dispose();
+                    操作(对话框);
+                };
+                计时器.Start();
+            }
+            界面Helper.运行(() => new SharpBrowser.MainForm(), 窗体 => 等对话框(null, 首次 =>
+            {
+                首次.CancelButton.PerformClick();
+                等对话框(首次, 再次 => 再次.AcceptButton.PerformClick());
+                首次.Disposed += (s, e) => 窗体.BeginInvoke(new Action(((SharpBrowser.MainForm)窗体).VersionLabel.PerformClick));
+            }));
+            for (int i = 0; i < 100 && !File.Exists(升级日志); i++) Thread.Sleep(100);
+            Assert.Contains("1.2.0", File.ReadAllText(升级日志));
+        }
     }
 }

@@ -133,5 +133,33 @@ namespace WebAutomationHelper.Tests
             Assert.Contains(当前.CP_NowGuangChengShi, new[] { "上海", "广州" });
             Assert.Equal("304L", 当前.CP_NowPinXingHao);
         }
+
+        [Fact]
+        public void 未授权时保存第二个新产品受限_已有产品照常保存()
+        {
+            // 未授权只能有 1 个产品：产品数按 Data\产品管理 下各分类中的产品目录计
+            Assert.True(产品Api.SaveCp(new 产品 { Cp_TypeName = 分类A, CP_ChanPinMingCheng = "钢管" }));
+            Assert.Equal(1, MyChrom.Tool.LicenseSystem.FeatureLicenseChecker.GetTotalProductCount());
+
+            var 消息 = 界面Helper.运行(() => new SharpBrowser.MainForm(), 主窗口 =>
+            {
+                var 模板 = 打开模板(主窗口);
+                var 树 = 字段<TreeView>(模板, "treeView2");
+                树.SelectedNode = 节点(节点(树.Nodes, 分类A).Nodes, "钢管");
+                字段<ToolStripMenuItem>(模板, "查看ToolStripMenuItem").PerformClick();
+                字段<TextBox>(模板, "产品名称").Text = "铜管";
+                字段<Button>(模板, "Button3").PerformClick();
+                字段<TextBox>(模板, "产品名称").Text = "钢管";
+                字段<RichTextBox>(模板, "型号").Text = "304";
+                字段<Button>(模板, "Button3").PerformClick();
+                主窗口.Close();
+            });
+
+            Assert.Equal(2, 消息.Count);
+            Assert.StartsWith("未授权用户最多只能添加1个产品", 消息[0]);
+            Assert.Equal("产品已保存！", 消息[1]);
+            Assert.False(产品Api.ProductExists(分类A, "铜管"));
+            Assert.Equal("304", 产品Api.LoadCp(分类A, "钢管").CP_ChanPinXingHao);
+        }
     }
 }

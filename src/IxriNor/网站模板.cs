@@ -1,5 +1,6 @@
 using MyChrom.Entity;
 using MyChrom.Entity.TemporaryData;
+using MyChrom.Tool.LicenseSystem;
 using Sunny.UI;
 using System;
 using System.Collections.Generic;
@@ -228,6 +229,11 @@ namespace IxriNor
             if (string.IsNullOrEmpty(cp.Cp_TypeName))
             {
                 MessageBox.Show("产品分类不能为空！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            if (!产品Api.ProductExists(cp.Cp_TypeName, cp.CP_ChanPinMingCheng) && FeatureLicenseChecker.CanAddProduct() is var 授权 && !授权.Allowed)
+            {
+                FeatureLicenseChecker.ShowLicenseLimitMessage(授权.Message);
                 return;
             }
             if (!产品Api.SaveCp(cp))

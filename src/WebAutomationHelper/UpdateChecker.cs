@@ -32,11 +32,17 @@ public static class UpdateChecker
                 mainForm.VersionLabel.Text = $"{AppVersion.Display} ⚠️ 发现新版本 v{manifest.LatestVersion}，点击升级";
                 mainForm.VersionLabel.ForeColor = Color.OrangeRed;
 
-                using var dlg = new UpdateConfirmDialog(manifest.LatestVersion, manifest.UpdateRequired);
-                if (dlg.ShowDialog(mainForm) == DialogResult.OK)
+                void 提示升级()
                 {
-                    mainForm.LaunchUpdater(ManifestUrl);
+                    using var dlg = new UpdateConfirmDialog(manifest.LatestVersion, manifest.UpdateRequired);
+                    if (dlg.ShowDialog(mainForm) == DialogResult.OK)
+                    {
+                        mainForm.LaunchUpdater(ManifestUrl);
+                    }
                 }
+                // 稍后再说之后，点击版本栏再次提示升级
+                mainForm.VersionLabel.Click += (s, e) => 提示升级();
+                提示升级();
             }));
         }
         catch { }
