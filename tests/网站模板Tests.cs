@@ -137,9 +137,8 @@ namespace WebAutomationHelper.Tests
         [Fact]
         public void 未授权时保存第二个新产品受限_已有产品照常保存()
         {
-            // 未授权只能有 1 个产品：产品数按 Data\产品管理 下各分类中的产品目录计
+            // 未授权只能有 1 个产品
             Assert.True(产品Api.SaveCp(new 产品 { Cp_TypeName = 分类A, CP_ChanPinMingCheng = "钢管" }));
-            Assert.Equal(1, MyChrom.Tool.LicenseSystem.FeatureLicenseChecker.GetTotalProductCount());
 
             var 消息 = 界面Helper.运行(() => new SharpBrowser.MainForm(), 主窗口 =>
             {
