@@ -202,6 +202,13 @@ namespace WebAutomationHelper.Tests
         }
 
         [Fact]
+        public void 设置与获取属性_页面脚本收到属性名()
+        {
+            Assert.Equal("testSetAttribute(\"#a\",\"title\",\"值\")", MyChrom.Tool.ScriptLogic.Selector_WebApi.GetMethod("设置属性", "#a", "值", "title"));
+            Assert.Equal("testGetAttribute(\"#a\",\"title\")", MyChrom.Tool.ScriptLogic.Selector_WebApi.GetMethod("获取属性", "#a", "", "title"));
+        }
+
+        [Fact]
         public async Task 页面_上传打开与刷新()
         {
             await _页.打开();

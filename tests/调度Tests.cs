@@ -30,6 +30,7 @@ namespace WebAutomationHelper.Tests
             _页面.Dispose();
             调度任务存储.DeleteSchedule(_方案);
             调度任务存储.DeleteSchedule(_方案 + "改");
+            调度任务存储.DeleteSchedule(_方案 + "乙");
             Directory.Delete(Path.Combine(Application.StartupPath, "Data", "项目管理", 一级), true);
         }
 
@@ -58,7 +59,8 @@ namespace WebAutomationHelper.Tests
             List<string[]> 加载后 = null;
             List<string> 重命名后 = null, 删除后 = null;
             int 新建后 = -1;
-            界面Helper.运行(() => new SharpBrowser.MainForm(), 主窗 =>
+            保存方案(_方案 + "乙", ("乙", 2));
+            var 消息 = 界面Helper.运行(() => new SharpBrowser.MainForm(), 主窗 =>
             {
                 var 窗口 = 打开调度窗口(主窗);
                 找<ComboBox>(窗口, "项目类型").SelectedItem = 一级;
@@ -77,6 +79,9 @@ namespace WebAutomationHelper.Tests
                 var 方案列表 = 找<ListBox>(窗口, "list方案");
                 方案列表.SelectedItem = _方案;
                 加载后 = 行(窗口);
+                找<TextBox>(窗口, "txt方案名称").Text = _方案 + "乙";
+                找<Button>(窗口, "重命名").PerformClick();
+                方案列表.SelectedItem = _方案;
                 找<TextBox>(窗口, "txt方案名称").Text = _方案 + "改";
                 找<Button>(窗口, "重命名").PerformClick();
                 重命名后 = 方案列表.Items.Cast<string>().ToList();
@@ -87,6 +92,8 @@ namespace WebAutomationHelper.Tests
             }, 回答: DialogResult.Yes);
 
             Assert.Equal(0, 新建后);
+            Assert.Contains("重命名失败。", 消息);
+            Assert.Equal(2, 调度任务存储.LoadSchedule(_方案 + "乙").任务列表.Single().执行数量);
             Assert.Equal(new[] { ("甲", $"{一级}/{二级}/甲", "1"), ("乙", $"{一级}/{二级}/乙", "3") }, 加载后.Select(r => (r[0], r[1], r[7])));
             Assert.Contains(_方案 + "改", 重命名后);
             Assert.DoesNotContain(_方案, 重命名后);

@@ -126,7 +126,7 @@ namespace MyChrom.Plugins
 
         private void btn选择代理_Click(object sender, EventArgs e)
         {
-            代理IP管理 proxyForm = new 代理IP管理();
+            using 代理IP管理 proxyForm = new 代理IP管理();
             proxyForm.选择器模式 = true;
             if (proxyForm.ShowDialog() == DialogResult.OK && !string.IsNullOrEmpty(proxyForm.SelectedProxyString))
             {
@@ -144,7 +144,7 @@ namespace MyChrom.Plugins
 
         private void btn选择指纹_Click(object sender, EventArgs e)
         {
-            指纹选择窗口 fingerprintForm = new 指纹选择窗口();
+            using 指纹选择窗口 fingerprintForm = new 指纹选择窗口();
             // A cancelled dialog or one with no fingerprint selected keeps the current choice.
             if (fingerprintForm.ShowDialog() == DialogResult.OK && fingerprintForm.SelectedFingerprint != null)
             {

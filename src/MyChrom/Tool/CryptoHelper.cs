@@ -38,7 +38,7 @@ namespace MyChrom.Tool {
         /// <summary>
         /// 字段
         /// </summary>
-        private static readonly Regex _base64regex = new Regex ( "[A-Za-z0-9\\=\\/\\+]" );
+        private static readonly Regex _base64regex = new Regex ( "^[A-Za-z0-9\\=\\/\\+]+$" );
 
         /// <summary>
         /// 字段
@@ -492,7 +492,7 @@ namespace MyChrom.Tool {
         /// <param name="str">要验证的字符串</param>
         /// <returns>有效返回true，无效返回false</returns>
         public static bool IsBase64String ( string str ) {
-            return str == null || _base64regex.IsMatch ( str );
+            return str != null && _base64regex.IsMatch ( str );
         }
 
         /// <summary>

@@ -158,14 +158,17 @@ namespace MyChrom.调度工具
                 调度方案 方案 = LoadSchedule(旧名称, basePath);
                 if (方案 == null) return false;
 
+                // When the old and new names give the same path, ignoring case, deleting would
+                // remove the file just saved, so it is skipped; another plan's file is not overwritten.
+                bool 同一文件 = string.Equals(GetScheduleFilePath(旧名称, basePath), GetScheduleFilePath(新名称, basePath), StringComparison.OrdinalIgnoreCase);
+                if (!同一文件 && File.Exists(GetScheduleFilePath(新名称, basePath))) return false;
+
                 方案.方案名称 = 新名称;
                 // The new file is written before the old one is removed, so a failed save keeps
                 // the old plan.
                 if (!SaveSchedule(方案, basePath)) return false;
 
-                // When the old and new names give the same path, ignoring case, deleting would
-                // remove the file just saved, so it is skipped.
-                if (!string.Equals(GetScheduleFilePath(旧名称, basePath), GetScheduleFilePath(新名称, basePath), StringComparison.OrdinalIgnoreCase))
+                if (!同一文件)
                     DeleteSchedule(旧名称, basePath);
                 return true;
             }

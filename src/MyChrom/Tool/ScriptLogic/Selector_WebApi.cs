@@ -223,10 +223,8 @@ namespace MyChrom.Tool.ScriptLogic
             if (name == "全选获取数据") return $"testSelectAllAndGetData({J(selector)})";
             if (name == "设置HTML") return $"testSetHTMLAndActivate({J(selector)},{J(text)})";
             if (name == "设置HTML+显示光标") return $"testSetHTMLAndActivate({J(selector)},{J(text)}); (function(el){{ if(!el) return; el.focus(); var r=document.createRange(); r.selectNodeContents(el); r.collapse(false); var s=window.getSelection(); s.removeAllRanges(); s.addRange(r); }})(document.querySelector({J(selector)}));";
-            // The attribute name passed to the page is the command name itself, not a separate
-            // argument.
-            if (name == "设置属性") return $"testSetAttribute({J(selector)},{J(name)},{J(text)})";
-            if (name == "获取属性") return $"testGetAttribute({J(selector)},{J(name)})";
+            if (name == "设置属性") return $"testSetAttribute({J(selector)},{J(tag)},{J(text)})";
+            if (name == "获取属性") return $"testGetAttribute({J(selector)},{J(tag)})";
 
             // 下拉框操作
             if (name == "调试下拉框") return $"testDebugSelectOption({J(selector)})";
