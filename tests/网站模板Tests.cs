@@ -88,6 +88,27 @@ namespace WebAutomationHelper.Tests
         }
 
         [Fact]
+        public void 导入未经编码的字母数字字段_原样保存()
+        {
+            Directory.CreateDirectory(分类目录(分类B));
+            string 文件 = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(文件, "{\"CP_ChanPinMingCheng\":\"Pipe\",\"CP_ChanPinXingHao\":\"DN50\"}");
+
+            界面Helper.运行(() => new SharpBrowser.MainForm(), 主窗口 =>
+            {
+                var 模板 = 打开模板(主窗口);
+                var 树 = 字段<TreeView>(模板, "treeView2");
+                树.SelectedNode = 节点(树.Nodes, 分类B);
+                文件对话框填入(文件);
+                字段<ToolStripMenuItem>(模板, "导入产品ToolStripMenuItem").PerformClick();
+                主窗口.Close();
+            });
+
+            File.Delete(文件);
+            Assert.Equal("DN50", 产品Api.LoadCp(分类B, "Pipe").CP_ChanPinXingHao);
+        }
+
+        [Fact]
         public void 按匹配表达生成标题_编辑模板后保存()
         {
             Assert.True(产品Api.SaveCp(new 产品 { Cp_TypeName = 分类A, CP_ChanPinMingCheng = "钢管" }));

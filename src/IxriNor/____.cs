@@ -193,7 +193,9 @@ namespace IxriNor
                             {
                                 try
                                 {
-                                    decoded = CryptoHelper.Base64Decode(decoded.Trim());
+                                    // 只有解出导出用的Escape编码时才是Base64，字母数字的原文保持不变
+                                    string base64Decoded = CryptoHelper.Base64Decode(decoded.Trim());
+                                    if (CryptoHelper.IsEscaped(base64Decoded)) decoded = base64Decoded;
                                 }
                                 catch
                                 {
@@ -602,7 +604,7 @@ namespace IxriNor
             {
                 // NoWrap keeps long tab names on one line, centred in the tab. Text wider than the
                 // tab is clipped.
-                StringFormat stringFormat = new StringFormat
+                using StringFormat stringFormat = new StringFormat
                 {
                     Alignment = StringAlignment.Center,
                     LineAlignment = StringAlignment.Center,
