@@ -29,6 +29,7 @@ namespace WebAutomationHelper.Tests
         readonly 页面服务 _页面 = new 页面服务().添加("/page",
             "<html><body style='margin:0'><button id='btn' style='width:120px;height:60px'>按钮</button>" +
             "<div id='box' style='position:absolute;left:200px;top:150px;width:80px;height:80px;background:#c00'></div>" +
+            "<div id='moved' style='position:absolute;left:300px;top:300px;width:20px;height:20px;transform:translate(30px,20px)'></div>" +
             "<script>document.addEventListener('contextmenu', function (e) { CefSharp.PostMessage({ type: 'contextmenu', selector: '#' + e.target.id }); });</script></body></html>");
 
         public 步骤编辑Tests()
@@ -245,23 +246,31 @@ namespace WebAutomationHelper.Tests
         public void 坐标拾取_输入并测试路径后返回元素坐标()
         {
             object 结果 = null;
+            string 平移坐标 = null;
+            bool? 预览已释放 = null;
             运行(async 浏览器 =>
             {
                 网格对象(new 点击(), 浏览器);
-                bool 已测试 = false;
+                int 步 = 0;
+                Control 预览 = null;
                 using var 计时 = new System.Windows.Forms.Timer { Interval = 300 };
                 计时.Tick += (s, e) =>
                 {
                     var 选择器 = 窗口<元素选择器>();
                     if (选择器 == null) return;
                     var 坐标框 = 选择器.Controls.Find("xyporint", true)[0];
-                    if (!已测试)
+                    var 面板 = (Control)typeof(元素选择器).GetField("panelElementInfo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(选择器);
+                    void 测试(string 路径)
                     {
-                        选择器.Controls.Find("txtSelectedSelector", true)[0].Text = "#box";
+                        选择器.Controls.Find("txtSelectedSelector", true)[0].Text = 路径;
                         ((Button)选择器.Controls.Find("btnTestSelector", true)[0]).PerformClick();
-                        已测试 = true;
+                        步++;
                     }
-                    else if (坐标框.Text != "")
+                    // 带平移的元素，再一个找不到的元素（换下预览），最后 #box
+                    if (步 == 0) 测试("#moved");
+                    else if (步 == 1 && 坐标框.Text != "") { 平移坐标 = 坐标框.Text; 预览 = 面板.Controls[0]; 测试("#none"); }
+                    else if (步 == 2 && !面板.Controls.Contains(预览)) { 预览已释放 = 预览.IsDisposed; 测试("#box"); }
+                    else if (步 == 3 && 坐标框.Text == "200,150")
                     {
                         计时.Stop();
                         找<Button>(选择器, "确认").PerformClick();
@@ -271,6 +280,8 @@ namespace WebAutomationHelper.Tests
                 结果 = new 坐标拾取UITypeEditor().EditValue(null, null, "");
                 await Task.Yield();
             }, 带浏览器: true);
+            Assert.Equal("330,320", 平移坐标);
+            Assert.True(预览已释放);
             Assert.Equal("200,150", 结果);
         }
 

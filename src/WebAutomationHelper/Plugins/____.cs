@@ -64,7 +64,7 @@ htmlContent + "</div></body></html>";
                 // fallback TextBox or error Label before the browser is added.
                 if (browser == null)
                 {
-                    panelElementInfo.Controls.Clear();
+                    while (panelElementInfo.Controls.Count > 0) panelElementInfo.Controls[0].Dispose();
                     browser = new WebBrowser
                     {
                         Dock = DockStyle.Fill,
@@ -84,7 +84,7 @@ htmlContent + "</div></body></html>";
                 richTextBox1.Text = htmlContent;
                 // In the fallback, the raw markup is shown as read-only text in place of whatever
                 // the panel held, and the exception message goes to the status label.
-                panelElementInfo.Controls.Clear();
+                while (panelElementInfo.Controls.Count > 0) panelElementInfo.Controls[0].Dispose();
                 panelElementInfo.Controls.Add(new TextBox
                 {
                     Text = htmlContent,
@@ -179,7 +179,7 @@ htmlContent + "</div></body></html>";
             {
                 // On any failure, the panel's contents are replaced by a single red error label
                 // sized to the panel width minus a 10-pixel margin on each side.
-                panelElementInfo.Controls.Clear();
+                while (panelElementInfo.Controls.Count > 0) panelElementInfo.Controls[0].Dispose();
                 Label errorLabel = new Label
                 {
                     Text = $"显示元素信息异常: {ex.Message}",

@@ -106,7 +106,7 @@ namespace WebAutomationHelper.Plugins
                 };
 
                 // 清除之前的内容
-                panelElementInfo.Controls.Clear();
+                while (panelElementInfo.Controls.Count > 0) panelElementInfo.Controls[0].Dispose();
                 // Clearing first keeps only one info panel; with Dock Fill the box covers the
                 // whole panel, whatever its Location and Size say.
                 panelElementInfo.Controls.Add(infoTextBox);
@@ -130,7 +130,7 @@ namespace WebAutomationHelper.Plugins
 
                 // The previous panel content is replaced by the error label, in the same way as on
                 // success.
-                panelElementInfo.Controls.Clear();
+                while (panelElementInfo.Controls.Count > 0) panelElementInfo.Controls[0].Dispose();
                 panelElementInfo.Controls.Add(errorLabel);
             }
         }

@@ -15,7 +15,7 @@ namespace WebAutomationHelper.Plugins
     {
         private void InitializeElementInfoPanel()
         {
-            panelElementInfo.Controls.Clear();
+            while (panelElementInfo.Controls.Count > 0) panelElementInfo.Controls[0].Dispose();
             panelElementInfo.Controls.Add(new Label
             {
                 Text = "测试或选中元素后在此预览",

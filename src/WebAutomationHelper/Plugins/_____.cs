@@ -430,21 +430,10 @@ namespace WebAutomationHelper.Plugins
                             
                             // 🔥 获取元素坐标信息
                             function getElementAbsolutePosition(element) {{
+                                // getBoundingClientRect 已含 transform 的平移
                                 let rect = element.getBoundingClientRect();
                                 let scrollLeft = window.pageXOffset || document.documentElement.scrollLeft;
                                 let scrollTop = window.pageYOffset || document.documentElement.scrollTop;
-
-                                // 处理 transform 属性
-                                const transformMatrix = window.getComputedStyle(element).transform;
-                                if (transformMatrix !== 'none') {{
-                                    const matrix = new DOMMatrix(transformMatrix);
-                                    rect = {{
-                                        left: rect.left + matrix.m41,
-                                        top: rect.top + matrix.m42,
-                                        right: rect.right + matrix.m41,
-                                        bottom: rect.bottom + matrix.m42
-                                    }};
-                                }}
 
                                 // 如果元素在 iframe 内，需要加上所有父级 iframe 的偏移量
                                 let win = element.ownerDocument.defaultView;
@@ -516,9 +505,11 @@ namespace WebAutomationHelper.Plugins
                     }
                     catch (Microsoft.CSharp.RuntimeBinder.RuntimeBinderException ex)
                     {
-                        // Details are still shown when the coordinates could not be read.
-                        DisplayElementInfo(elementInfo, selector);
+                        // Details are still shown when the coordinates could not be read; an
+                        // element not found reports that in the status, and no earlier coordinates stay.
+                        xyporint.Text = "";
                         lblSelectorStatus.Text = "选择器测试成功，但坐标获取失败: " + ex.Message;
+                        DisplayElementInfo(elementInfo, selector);
                     }
                 }
             }
