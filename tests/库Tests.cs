@@ -145,7 +145,7 @@ namespace WebAutomationHelper.Tests
                 Assert.True(DbHelperSQLite.TableExists("步骤"));
                 Assert.Equal(1, DbHelperSQLite.ExecuteSqlReturnId("INSERT INTO 步骤 (名称) VALUES (@n)", new SQLiteParameter("@n", "点击")));
                 Assert.Equal(2, DbHelperSQLite.GetMaxID("id", "步骤"));
-                Assert.Equal(0, DbHelperSQLite.ExecuteSqlTran(new List<string> { "INSERT INTO 步骤 (名称) VALUES ('输入')", "INSERT INTO 无表 VALUES (1)" }));
+                Assert.ThrowsAny<Exception>(() => DbHelperSQLite.ExecuteSqlTran(new List<string> { "INSERT INTO 步骤 (名称) VALUES ('输入')", "INSERT INTO 无表 VALUES (1)" }));
                 Assert.Equal(1, DbHelperSQLite.GetTableCount("步骤"));
                 Assert.Equal("点击", DbHelperSQLite.QueryTable("SELECT 名称 FROM 步骤 WHERE id=@id", new SQLiteParameter("@id", 1)).Rows[0][0]);
                 DbHelperSQLite.Vacuum();

@@ -316,8 +316,7 @@ namespace Maticsoft.DBUtility
         public static int ExecuteSqlTran(List<string> sqlStringList)
         {
             // A failure while opening the connection propagates. Any failure after the transaction
-            // begins is rolled back and reported as 0, so 0 can mean either failure or no rows
-            // changed.
+            // begins is rolled back and rethrown.
             using (SQLiteConnection conn = new SQLiteConnection(ConnectionString))
             {
                 conn.Open();
@@ -346,7 +345,7 @@ namespace Maticsoft.DBUtility
                     catch
                     {
                         tran.Rollback();
-                        return 0;
+                        throw;
                     }
                 }
             }
@@ -735,8 +734,7 @@ namespace Maticsoft.DBUtility
                     }
                     catch
                     {
-                        // Unlike the List overload, a failure here rolls back and rethrows instead
-                        // of returning a value.
+                        // As in the List overload, a failure here rolls back and rethrows.
                         trans.Rollback();
                         throw;
                     }
