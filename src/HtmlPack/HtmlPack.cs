@@ -661,7 +661,7 @@ namespace HtmlPack
                 fixedJson = Regex.Replace(fixedJson, @":\s*'([^']*)'", ": \"$1\"");
 
                 // 4. 修复未加引号的属性名（如istop -> "istop"）
-                fixedJson = Regex.Replace(fixedJson, @"(\w+):", "\"$1\":");
+                fixedJson = Regex.Replace(fixedJson, @"([{,]\s*)(\w+)\s*:", "$1\"$2\":");
 
                 // 5. 修复尾随逗号
                 fixedJson = Regex.Replace(fixedJson, @",(\s*[}\]])", "$1");
