@@ -29,7 +29,7 @@ namespace WebAutomationHelper.Tests
             FileHlper.WriteTxtString(new 样品 { 名称 = "手机", 图片 = new List<string> { "a.jpg", "b.jpg" } }, 目录);
             Assert.True(File.Exists(Path.Combine(目录, "名称.txt")));
             var 读回 = FileHlper.GetTxtString(new 样品(), 目录);
-            Assert.Equal("手机", 读回.名称.TrimEnd());
+            Assert.Equal("手机", 读回.名称);
             Assert.Equal(new[] { "a.jpg", "b.jpg" }, 读回.图片);
         }
 

@@ -181,8 +181,8 @@ namespace WebHelper
                     string key = p.Name;
                     object val = p.GetValue(obj, null);
                     // Only List<string> properties are filled line by line (UTF-8, blank lines
-                    // dropped); every other property gets the whole file text, so it must be
-                    // string-typed or SetValue throws.
+                    // dropped); every other property gets the file text less the line end that
+                    // WriteTxtString adds, so it must be string-typed or SetValue throws.
                     if (p.PropertyType == typeof(List<string>))
                     {
                         //对于list类型
@@ -192,7 +192,8 @@ namespace WebHelper
                     {
                         // A missing file does not throw here: ReadFile returns its not-found
                         // message, which then becomes the property value.
-                        p.SetValue(obj, ReadFile(Path.Combine(temppath, key + ".txt")));
+                        string txt = ReadFile(Path.Combine(temppath, key + ".txt"));
+                        p.SetValue(obj, txt.EndsWith("\n") ? txt.Remove(txt.Length - (txt.EndsWith("\r\n") ? 2 : 1)) : txt);
                     }
                 }
             }
@@ -206,7 +207,7 @@ namespace WebHelper
         protected void Write_Txt(string FileName, string Content)
         {
             // These methods read and write gb2312 under a Precious folder beside the executable; a
-            // failed write is silently ignored.
+            // failed write closes the writer and throws.
             Encoding encoding = Encoding.GetEncoding("gb2312");
             string txtPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Precious", FileName + ".txt");
             string txtTexts = Content;
@@ -227,6 +228,8 @@ namespace WebHelper
             }
             catch
             {
+                writer?.Close();
+                throw;
             }
             if (writer != null)
             {
@@ -320,8 +323,9 @@ namespace WebHelper
         public static string GetPostfixStr(string filename)
         {
             // The extension is returned with its dot, e.g. "a.b.txt" gives ".txt"; a name without
-            // a dot makes LastIndexOf return -1 and Substring throw.
+            // a dot gives "".
             int start = filename.LastIndexOf(".");
+            if (start < 0) return "";
             int length = filename.Length;
             return filename.Substring(start, length - start);
         }
@@ -504,11 +508,9 @@ namespace WebHelper
         {
             try
             {
-                // This changes the process-wide current directory, so a relative NewFloder is
-                // created under OrignFolder, and later relative paths anywhere in the process also
-                // resolve against it.
-                Directory.SetCurrentDirectory(OrignFolder);
-                Directory.CreateDirectory(NewFloder);
+                // A relative NewFloder is created under OrignFolder (made too if missing); the
+                // process-wide current directory is left alone.
+                Directory.CreateDirectory(Path.Combine(OrignFolder, NewFloder));
             }
             catch
             {
@@ -718,8 +720,8 @@ namespace WebHelper
             {
                 nextDir = nextDir_loopVariable;
                 Rn = Rn + "<option value=\"" + nextDir.Name.ToString() + "\"";
-                // Selection compares only names, case-insensitively, so a file or folder with the
-                // same name at any level is also marked selected.
+                // Selection compares tplPath with the option value, case-insensitively, so a folder
+                // with the same name at any level is also marked selected.
                 if (tplPath.ToLower() == nextDir.Name.ToString().ToLower())
                 {
                     Rn += " selected ";
@@ -744,7 +746,7 @@ namespace WebHelper
                     // The option value holds only the immediate folder name plus file name, not
                     // the full relative path from the root.
                     Rn = Rn + "<option value=\"" + nextDir.Name.ToString() + "/" + fi.Name.ToString() + "\"";
-                    if (tplPath.ToLower() == fi.Name.ToString().ToLower())
+                    if (tplPath.ToLower() == (nextDir.Name.ToString() + "/" + fi.Name.ToString()).ToLower())
                     {
                         Rn += " selected ";
                     }

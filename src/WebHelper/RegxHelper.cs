@@ -129,8 +129,7 @@ namespace WebHelper
         }
 
         /// <summary>
-        /// A failure returns the exception message as if it were the result, so callers cannot tell
-        /// the two apart by type.
+        /// A failure, such as an invalid pattern, throws as in the other methods here.
         /// </summary>
         public string RegexReplace(string inputString, string pattern, string replaceStr)
         {
@@ -138,9 +137,9 @@ namespace WebHelper
             {
                 return Regex.Replace(inputString, pattern, replaceStr);
             }
-            catch (Exception ex)
+            catch
             {
-                return ex.Message;
+                throw;
             }
         }
 
