@@ -76,6 +76,18 @@ namespace WebAutomationHelper.Tests
         }
 
         [Fact]
+        public async Task DeepSeek发过请求后更新配置仍可作答()
+        {
+            IniConfig.IniWriteValue("deepseekapi", "apikey", 密钥);
+            using var api = new DeepSeekApi();
+            Assert.Equal("ds-a:cba", await api.SendMessageAsync("abc", "ds-a"));
+            var 配置 = api.GetConfig();
+            配置.Timeout = TimeSpan.FromSeconds(30);
+            api.UpdateConfig(配置);
+            Assert.Equal("ds-b:fed", await api.SendMessageAsync("def", "ds-b"));
+        }
+
+        [Fact]
         public void 模型选择器列出替身的模型()
         {
             IniConfig.IniWriteValue("deepseekapi", "apikey", 密钥);

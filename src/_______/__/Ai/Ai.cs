@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using System.Globalization;
 using System.Net.Http.Headers;
 using System.Text;
 
@@ -204,7 +205,7 @@ namespace 网页自动化助手.插件.Ai
 
     public class DeepSeekApi : IDisposable
     {
-        private readonly HttpClient _httpClient;
+        private HttpClient _httpClient;
         private readonly List<ChatMessage> _chatHistory;
         private readonly Dictionary<string, List<string>> _modelCache;
         private readonly Dictionary<string, DateTime> _cacheTimestamps;
@@ -218,8 +219,8 @@ namespace 网页自动化助手.插件.Ai
         /// </summary>
         public DeepSeekApi()
         {
-            // A single HttpClient is used for the whole life of this object. Its timeout and
-            // default headers are rewritten whenever the config changes.
+            // The HttpClient is kept while the timeout stays the same. Its default headers are
+            // rewritten whenever the config changes; a changed timeout takes a new client.
             _httpClient = new HttpClient();
             _chatHistory = new List<ChatMessage>();
             _modelCache = new Dictionary<string, List<string>>();
@@ -279,12 +280,15 @@ namespace 网页自动化助手.插件.Ai
                 // The cache holds a single entry under the key "models". It is valid for
                 // _cacheExpiry (one hour) from the time it was stored. A cache hit still counts as
                 // a successful call in the statistics.
-                if (_modelCache.ContainsKey(cacheKey) &&
-                    _cacheTimestamps.ContainsKey(cacheKey) &&
-                    DateTime.Now - _cacheTimestamps[cacheKey] < _cacheExpiry)
+                lock (_lockObject)
                 {
-                    RecordCall(true, DateTime.Now - startTime);
-                    return _modelCache[cacheKey];
+                    if (_modelCache.ContainsKey(cacheKey) &&
+                        _cacheTimestamps.ContainsKey(cacheKey) &&
+                        DateTime.Now - _cacheTimestamps[cacheKey] < _cacheExpiry)
+                    {
+                        RecordCall(true, DateTime.Now - startTime);
+                        return _modelCache[cacheKey];
+                    }
                 }
 
                 // 从API获取模型列表
@@ -397,7 +401,7 @@ namespace 网页自动化助手.插件.Ai
 
                 // 构建请求数据
                 var messages = request.IncludeHistory ?
-                    _chatHistory.ToArray() :
+                    GetChatHistory().ToArray() :
                     new[] { userMessage };
 
                 var requestData = new
@@ -535,8 +539,8 @@ namespace 网页自动化助手.插件.Ai
                     };
 
                     // A response without balance_infos gives an empty Balances list. Amounts
-                    // arrive as strings, and any amount that cannot be parsed as a decimal becomes
-                    // 0.
+                    // arrive as strings with a dot, read whatever the culture, and any amount that
+                    // cannot be parsed as a decimal becomes 0.
                     if (balanceResponse.BalanceInfos != null)
                     {
                         foreach (var balanceInfo in balanceResponse.BalanceInfos)
@@ -544,9 +548,9 @@ namespace 网页自动化助手.插件.Ai
                             result.Balances.Add(new BalanceDetail
                             {
                                 Currency = balanceInfo.Currency,
-                                TotalBalance = decimal.TryParse(balanceInfo.TotalBalance, out var total) ? total : 0,
-                                GrantedBalance = decimal.TryParse(balanceInfo.GrantedBalance, out var granted) ? granted : 0,
-                                ToppedUpBalance = decimal.TryParse(balanceInfo.ToppedUpBalance, out var toppedUp) ? toppedUp : 0
+                                TotalBalance = decimal.TryParse(balanceInfo.TotalBalance, NumberStyles.Number, CultureInfo.InvariantCulture, out var total) ? total : 0,
+                                GrantedBalance = decimal.TryParse(balanceInfo.GrantedBalance, NumberStyles.Number, CultureInfo.InvariantCulture, out var granted) ? granted : 0,
+                                ToppedUpBalance = decimal.TryParse(balanceInfo.ToppedUpBalance, NumberStyles.Number, CultureInfo.InvariantCulture, out var toppedUp) ? toppedUp : 0
                             });
                         }
                     }
@@ -602,9 +606,11 @@ namespace 网页自动化助手.插件.Ai
         public void UpdateConfig(DeepSeekConfig config)
         {
             // The order matters: the new config is validated before the client and the settings
-            // are updated from it. An invalid key throws after _config has already been replaced.
+            // are updated from it. An invalid key throws and puts the previous config back.
+            var previous = _config;
             _config = config ?? throw new ArgumentNullException(nameof(config));
-            ValidateConfig();
+            try { ValidateConfig(); }
+            catch { _config = previous; throw; }
             InitializeHttpClient();
             SaveConfig();
         }
@@ -756,7 +762,13 @@ namespace 网页自动化助手.插件.Ai
         /// </summary>
         private void InitializeHttpClient()
         {
-            _httpClient.Timeout = _config.Timeout;
+            // HttpClient refuses a new Timeout once it has sent a request, so a changed timeout
+            // takes a new client.
+            if (_httpClient.Timeout != _config.Timeout)
+            {
+                _httpClient.Dispose();
+                _httpClient = new HttpClient { Timeout = _config.Timeout };
+            }
             UpdateHttpClientHeaders();
         }
 
