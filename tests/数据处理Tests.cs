@@ -22,6 +22,9 @@ namespace WebAutomationHelper.Tests
         [InlineData("条件映射", "{\"条件列表\":[{\"判断条件\":\"包含\",\"判断值\":\"缺货\",\"返回值\":\"0\",\"否则返回值\":\"1\"}]}", "有货", "1")]
         [InlineData("转大写", "", "abc", "ABC")]
         [InlineData("提取连接", "", "见 https://a.com/x 和 http://b.cn", "https://a.com/x\nhttp://b.cn")]
+        [InlineData("去除连接", "", "<img src=\"http://a.com/x.jpg\">见 http://b.cn 文", "<img src=\"http://a.com/x.jpg\">见  文")]
+        [InlineData("提取连接", "", "<img src=\"http://a.com/x.jpg\">", "http://a.com/x.jpg")]
+        [InlineData("获取图片链接", "", "<p><img src=\"http://a.com/x.jpg\"></p>", "http://a.com/x.jpg")]
         [InlineData("不存在的规则", "", "原样", "原样")]
         public void 规则按名称加载并处理文本(string 规则名称, string 参数JSON, string 输入, string 期望)
         {
@@ -44,7 +47,7 @@ namespace WebAutomationHelper.Tests
 
         private class 编辑窗口 : 网页自动化助手.动作.ActionForm.数据处理
         {
-            public 编辑窗口() : base(new List<规则存储对象>()) { }
+            public 编辑窗口(params 规则存储对象[] 规则) : base(规则.ToList()) { }
 
             public 规则存储对象 用面板建规则(string 规则名称, Action<Control> 填写)
             {
@@ -54,6 +57,9 @@ namespace WebAutomationHelper.Tests
             }
 
             public void 点击(Control 按钮) => InvokeOnClick(按钮, EventArgs.Empty);
+
+            public void 双击行(int 行) => typeof(DataGridView).GetMethod("OnCellDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(Controls.Find("字符处理方式GridView", true)[0], new object[] { new DataGridViewCellEventArgs(0, 行) });
         }
 
         [Fact]
@@ -67,6 +73,16 @@ namespace WebAutomationHelper.Tests
             });
             Assert.Contains("清华大学", JsonConvert.DeserializeObject<参数_分词去重>(规则.参数JSON).分词集合);
             Assert.Equal("清华大学在北京", 数据处理执行器.执行(数据处理执行器.从存储对象加载(new List<规则存储对象> { 规则 }), "清华大学在北京清华大学"));
+        }
+
+        [Fact]
+        public void 编辑器_参数面板开着时双击无面板的规则_修改不改写该行()
+        {
+            using var 窗口 = new 编辑窗口(new 规则存储对象 { 规则名称 = "转大写", 参数JSON = "" });
+            窗口.用面板建规则("字符替换", 面板 => { });
+            窗口.双击行(0);
+            窗口.点击(窗口.Controls.Find("修改方式", true)[0]);
+            Assert.Equal("转大写", 窗口.结果规则列表.Single().规则名称);
         }
     }
 }

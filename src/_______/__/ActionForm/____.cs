@@ -175,7 +175,7 @@ namespace 网页自动化助手.动作.ActionForm
             if (面板 == null) return;
             _当前规则名 = 规则名称;
             _当前面板 = 面板.Value.Item2;
-            规则框.Controls.Clear();
+            while (规则框.Controls.Count > 0) 规则框.Controls[0].Dispose();
             var c = 面板.Value.Item1;
             c.Dock = DockStyle.Fill;
             规则框.Controls.Add(c);
@@ -191,13 +191,15 @@ namespace 网页自动化助手.动作.ActionForm
         protected virtual void OnGridViewDoubleClick(规则存储对象 rule)
         {
             var 面板 = 面板工厂.创建(rule.规则名称);
-            if (面板 == null) return;
+            // A rule without a panel has nothing to edit: the open panel is closed, so 修改方式 cannot
+            // write its rule over the clicked row.
+            if (面板 == null) { OnHideParams(); return; }
             _当前规则名 = rule.规则名称;
             _当前面板 = 面板.Value.Item2;
             // The stored JSON fills the panel before it is shown, so the user edits the existing
             // parameters.
             _当前面板.LoadFromJson(rule.参数JSON);
-            规则框.Controls.Clear();
+            while (规则框.Controls.Count > 0) 规则框.Controls[0].Dispose();
             var c = 面板.Value.Item1;
             c.Dock = DockStyle.Fill;
             规则框.Controls.Add(c);
@@ -216,7 +218,7 @@ namespace 网页自动化助手.动作.ActionForm
 
         protected virtual void OnHideParams()
         {
-            规则框.Controls.Clear();
+            while (规则框.Controls.Count > 0) 规则框.Controls[0].Dispose();
             // Clearing the panel and rule name makes a later confirm do nothing until a new panel
             // is opened.
             _当前面板 = null;
@@ -240,6 +242,7 @@ namespace 网页自动化助手.动作.ActionForm
         {
             if (disposing && components != null)
                 components.Dispose();
+            if (disposing) _添加菜单.Dispose();
             base.Dispose(disposing);
         }
 

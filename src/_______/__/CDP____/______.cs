@@ -10,7 +10,8 @@ namespace 网页自动化助手.动作.CDP触发事件
     public static class 文本输入事件
     {
         /// <summary>
-        /// One shared generator, so calls made close together do not draw the same delay sequence.
+        /// One shared generator, so calls made close together do not draw the same delay sequence;
+        /// Random is not thread-safe, so it is drawn from under a lock.
         /// </summary>
         private static readonly Random _rng = new();
 
@@ -39,7 +40,8 @@ namespace 网页自动化助手.动作.CDP触发事件
                     // maxDelayMs is inclusive. With 30 and 80 the delay is 30 + Next(51), so 30 to
                     // 80 ms. If min exceeds max by more than one, Next gets a negative argument
                     // and throws.
-                    var delay = minDelayMs + _rng.Next(maxDelayMs - minDelayMs + 1);
+                    int delay;
+                    lock (_rng) delay = minDelayMs + _rng.Next(maxDelayMs - minDelayMs + 1);
                     await Task.Delay(delay).ConfigureAwait(false);
                 }
             }

@@ -253,14 +253,14 @@ namespace 网页自动化助手.动作.数据处理.工具类
 
         public static List<string> 提取连接(string value)
         {
-            var regex = @"(https?://[^\s]+|www\.[^\s]+\.[^\s]+)";
+            var regex = @"(https?://[^\s""'<>]+|www\.[^\s""'<>]+\.[^\s""'<>]+)";
             var matches = Regex.Matches(value, regex).Cast<Match>().Select(m => m.Value).ToList();
             return matches;
         }
 
         public static string 去除连接(string value)
         {
-            var regex = @"(https?://[^\s]+|www\.[^\s]+\.[^\s]+)";
+            var regex = @"(https?://[^\s""'<>]+|www\.[^\s""'<>]+\.[^\s""'<>]+)";
             var matches = Regex.Matches(value, regex);
             // Matches are removed from last to first so the indices of earlier matches stay valid.
             foreach (Match match in matches.Cast<Match>().Reverse())
@@ -291,9 +291,9 @@ namespace 网页自动化助手.动作.数据处理.工具类
 
         public static List<string> 获取图片链接(string value)
         {
-            // The extension may appear anywhere in the URL followed by non-space text, so query
-            // strings and trailing characters are kept.
-            var regex = @"(https?://[^\s]+\.(jpg|jpeg|png|gif|bmp|webp)[^\s]*)";
+            // The extension may appear anywhere in the URL, so query strings and trailing characters
+            // are kept up to a space, quote or angle bracket.
+            var regex = @"(https?://[^\s""'<>]+\.(jpg|jpeg|png|gif|bmp|webp)[^\s""'<>]*)";
             var matches = Regex.Matches(value, regex).Cast<Match>().Select(m => m.Value).ToList();
             return matches;
         }
