@@ -3,6 +3,7 @@ using System.Net.Sockets;
 using System.Text;
 using CefSharp.WinForms;
 using MyChrom.Entity;
+using WebAction.ActionForm;
 using WebAction.实体类;
 using WebAction.实体类.流程控制;
 using WebAction.实体类.数据获取;
@@ -167,6 +168,27 @@ namespace WebAutomationHelper.Tests
             Assert.Contains("[2] HTTP请求失败：后处理失败：API Key无效，请检查并更新您的API密钥", 日志);
             Assert.Equal("失败", 单步状态);
             Assert.Contains("[2] HTTP请求失败：后处理失败：API Key无效，请检查并更新您的API密钥", 单步日志);
+        }
+
+        [Fact]
+        public void 变量查看器_处理线程更新变量_界面上先切换的选中项不被改写()
+        {
+            string 内容 = null, 名称 = null, 一号内容 = null;
+            界面Helper.运行(() => new 变量查看器(new Dictionary<string, string> { ["[临时变量1]"] = "a", ["[临时变量2]"] = "b" }), async 窗体 =>
+            {
+                var 列表 = 控件<ListBox>(窗体, "lstVariables");
+                // 界面上已排队的选择（切到临时变量2）先于处理线程的更新
+                窗体.BeginInvoke(new Action(() => 列表.SelectedIndex = 1));
+                var 线程 = new Thread(() => ((变量查看器)窗体).更新变量("[临时变量1]", "新值"));
+                线程.Start();
+                Thread.Sleep(300);
+                while (线程.IsAlive) await Task.Delay(50);
+                (内容, 名称) = (控件<RichTextBox>(窗体, "txtContent").Text, 控件<Label>(窗体, "lbl变量名").Text);
+                列表.SelectedIndex = 0;
+                一号内容 = 控件<RichTextBox>(窗体, "txtContent").Text;
+                窗体.Close();
+            });
+            Assert.Equal(("b", "[临时变量2]", "新值"), (内容, 名称, 一号内容));
         }
 
         [Fact]

@@ -194,6 +194,21 @@ namespace WebAutomationHelper.Tests
         }
 
         [Fact]
+        public void HTML标签_可输入列表外的自定义标签()
+        {
+            var 动作 = new 区域指定HTML标签随机点击();
+            运行(_ =>
+            {
+                // 属性网格把输入的文字经属性的转换器换成值
+                var 对象 = 网格对象(动作);
+                var 属性 = TypeDescriptor.GetProperties(对象)["HTML标签"];
+                属性.SetValue(对象, 属性.Converter.ConvertFromString("my-card"));
+                return Task.CompletedTask;
+            });
+            Assert.Equal("my-card", 动作.HTML标签);
+        }
+
+        [Fact]
         public void 变量编辑器_已被其他步骤占用的变量不可选_所选变量写回属性()
         {
             var 动作 = new HTTP请求();

@@ -267,6 +267,7 @@ namespace WebAction.ActionForm
         {
             if (string.IsNullOrEmpty(base64))
             {
+                _pb.Image?.Dispose();
                 _pb.Image = null;
                 _lblStatus.Text = "按住 ✂ 拖拽到网页元素松开截图";
                 return;
@@ -274,6 +275,7 @@ namespace WebAction.ActionForm
             try
             {
                 var bmp = 截图匹配器.FromBase64(base64);
+                _pb.Image?.Dispose();
                 _pb.Image = bmp;
                 _lblStatus.Text = bmp != null ? $"已截图 {bmp.Width}x{bmp.Height} px  |  可重新拖拽更新" : "已截图";
             }

@@ -113,11 +113,10 @@ namespace WebAction.ActionForm
         //外部刷新单个变量值（窗口打开时由处理线程调用）
         public void 更新变量(string key, string value)
         {
-            // The dictionary is written on the calling thread, while UI reads happen on the UI
-            // thread.
+            // A call from another thread runs whole on the UI thread, so the dictionary and the
+            // list are only ever touched there.
+            if (lstVariables.InvokeRequired) { lstVariables.Invoke(new Action(() => 更新变量(key, value))); return; }
             _变量数据[key] = value;
-            // Items.Contains and SelectedItem are read without marshalling, even though the
-            // updates below are marshalled.
             if (!lstVariables.Items.Contains(key))
             {
                 if (lstVariables.InvokeRequired)
@@ -201,7 +200,7 @@ namespace WebAction.ActionForm
             btn关闭.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             btn关闭.Font = new System.Drawing.Font("微软雅黑", 10F);
             btn关闭.ForeColor = System.Drawing.Color.White;
-            btn关闭.Location = new System.Drawing.Point(1195, 4);
+            btn关闭.Location = new System.Drawing.Point(805, 4);
             btn关闭.Name = "btn关闭";
             btn关闭.Size = new System.Drawing.Size(30, 28);
             btn关闭.TabIndex = 0;

@@ -163,7 +163,7 @@ namespace WebAction.右键菜单
             string 选中 = null;
             bool 等待完成 = false;
 
-            var 菜单 = new ContextMenuStrip();
+            using var 菜单 = new ContextMenuStrip();
             // The modal loop below pumps messages until the menu closes or an item is clicked;
             // either event ends the wait.
             菜单.Closed += (s, e) => 等待完成 = true;
@@ -235,6 +235,8 @@ namespace WebAction.右键菜单
         private static ContextMenuStrip 构建菜单( Action<string> onTagSelected)
         {
             var menu = new ContextMenuStrip();
+            // 菜单关闭后（点击事件处理完）释放
+            menu.Closed += (s, e) => menu.BeginInvoke(new Action(menu.Dispose));
             var 分组字典 = 标签映射表.GetAllGroups();
 
             var 一级菜单 = new System.Collections.Generic.Dictionary<string, ToolStripMenuItem>();

@@ -123,14 +123,13 @@ namespace WebAction.日志工具
                 // cut off.
                 取消令牌源.CancelAfter(5000);
 
-                // 等待写入完成
-                写入任务?.Wait(5000);
-
-                // 释放资源
-                日志队列?.Dispose();
-                // If the wait above timed out, the writer may still be running against the queue
-                // disposed just before this.
-                取消令牌源?.Dispose();
+                // 等待写入完成；写入任务仍在运行时不释放它在用的队列和令牌
+                if (写入任务 == null || 写入任务.Wait(5000))
+                {
+                    // 释放资源
+                    日志队列?.Dispose();
+                    取消令牌源?.Dispose();
+                }
 
                 已初始化 = false;
             }

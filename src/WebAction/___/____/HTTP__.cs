@@ -152,7 +152,7 @@ namespace WebAction.实体类.网络请求
             // HTTP请求（含浏览器HTTP请求）把动作对象传给工具窗口
             if (真实 is 实体类.网络请求.HTTP请求 动作对象)
             {
-                var dlg = new 网页自动化助手.动作.ActionForm.HttpAction.Http请求工具窗口(动作对象);
+                using var dlg = new 网页自动化助手.动作.ActionForm.HttpAction.Http请求工具窗口(动作对象);
                 if (dlg.ShowDialog() == DialogResult.OK)
                 {
                     // 通知属性网格 值已变化（中文摘要刷新，避免编辑时显示英文类型名）
@@ -166,7 +166,7 @@ namespace WebAction.实体类.网络请求
             }
 
             // 其他场景只按请求体打开工具窗口
-            var dlg2 = new 网页自动化助手.动作.ActionForm.HttpAction.Http请求工具窗口(旧值);
+            using var dlg2 = new 网页自动化助手.动作.ActionForm.HttpAction.Http请求工具窗口(旧值);
             if (dlg2.ShowDialog() == DialogResult.OK) return dlg2.结果请求体;
             return 旧值;
         }

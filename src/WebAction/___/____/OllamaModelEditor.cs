@@ -53,6 +53,7 @@ namespace WebAction.实体类.数据获取
         /// </summary>
         private static string? 弹出选择(List<string> models, string current)
         {
+            using var 字体 = new Font("Consolas", 10);
             using var form = new Form
             {
                 Text = "选择本地 AI 模型",
@@ -67,7 +68,7 @@ namespace WebAction.实体类.数据获取
             var listBox = new ListBox
             {
                 Dock = DockStyle.Fill,
-                Font = new Font("Consolas", 10)
+                Font = 字体
             };
             listBox.Items.AddRange(models.ToArray());
             // A current value not in the list is not added; the first model is preselected

@@ -97,7 +97,7 @@ public class 区域指定HTML标签随机点击 : 动作基类, I支持执行后
             // 期望内容 only applies to the 内容等于, 内容包含 and 内容不等于 modes.
             if (p.Name is "期望内容" && 启用等待稳定 && this.等待模式 is not(等待模式.内容等于 or 等待模式.内容包含 or 等待模式.内容不等于))
                 continue;
-            if (p.Name == "等待稳定元素路径")
+            if (p.Name is "等待稳定元素路径" or "元素路径")
                 r.Add(new 元素路径属性描述符(p));
             else
                 r.Add(p);
@@ -109,7 +109,7 @@ public class 区域指定HTML标签随机点击 : 动作基类, I支持执行后
 /// <summary>
 /// Offers common tag names as suggestions without limiting input to them.
 /// </summary>
-public class HTML标签转换器 : TypeConverter
+public class HTML标签转换器 : StringConverter
 {
     private static readonly string[] _标签列表 =
     {

@@ -68,9 +68,9 @@ public class 滚动到指定位置 : 动作基类, I支持执行后等待,I等�
                 continue;
             if (p.Name is "期望内容" && 启用等待稳定 && this.等待模式 is not(等待模式.内容等于 or 等待模式.内容包含 or 等待模式.内容不等于))
                 continue;
-            // Only the monitor path is wrapped, so it behaves like an element-path field in the
-            // grid.
-            if (p.Name == "等待稳定元素路径")
+            // The element path and the monitor path are wrapped, so they behave like
+            // element-path fields in the grid.
+            if (p.Name is "等待稳定元素路径" or "元素路径")
                 r.Add(new 元素路径属性描述符(p));
             else
                 r.Add(p);

@@ -70,9 +70,9 @@ public class 区域图片随机点击 : 动作基类, I支持执行后等待,I�
                 continue;
             if (p.Name is "期望内容" && 启用等待稳定 && this.等待模式 is not(等待模式.内容等于 or 等待模式.内容包含 or 等待模式.内容不等于))
                 continue;
-            // Wraps the monitor path so it gets the element-path descriptor's behaviour in the
-            // grid.
-            if (p.Name == "等待稳定元素路径")
+            // Wraps the element path and the monitor path so they get the element-path
+            // descriptor's behaviour in the grid.
+            if (p.Name is "等待稳定元素路径" or "元素路径")
                 r.Add(new 元素路径属性描述符(p));
             else
                 r.Add(p);

@@ -50,10 +50,11 @@ namespace WebAction.标签变数据.处理器
         {
             var match = Regex.Match(标签, @"\{(\d+),(\d+)\}(?:\*(\d+))?");
             if (!match.Success) return 标签;
-            int min = int.Parse(match.Groups[1].Value);
-            int max = int.Parse(match.Groups[2].Value);
-            int 结果 = 标签工具._rnd.Next(min, max + 1);
-            if (match.Groups[3].Success && int.TryParse(match.Groups[3].Value, out int 倍数))
+            long min = long.Parse(match.Groups[1].Value);
+            long max = long.Parse(match.Groups[2].Value);
+            if (min > max) (min, max) = (max, min);
+            long 结果 = min + (long)(标签工具._rnd.NextDouble() * (max - min + 1));
+            if (match.Groups[3].Success && long.TryParse(match.Groups[3].Value, out long 倍数))
                 结果 *= 倍数;
             return 结果.ToString();
         }

@@ -52,7 +52,11 @@ namespace WebAction.流程
                 校验类型名(JToken.Parse(json));
                 return JsonConvert.DeserializeObject<List<步骤包装>>(json, _设置) ?? new List<步骤包装>();
             }
-            catch { return new List<步骤包装>(); }
+            catch (Exception ex)
+            {
+                日志工具.数据日志.错误("步骤序列化器", $"反序列化列表失败: {ex.GetType().Name}: {ex.Message}\nJSON前300字符: {json.Substring(0, Math.Min(300, json.Length))}", ex);
+                return new List<步骤包装>();
+            }
         }
 
         private static void 校验类型名(JToken 节点)
