@@ -133,14 +133,7 @@ namespace WebHelper
         /// </summary>
         public string RegexReplace(string inputString, string pattern, string replaceStr)
         {
-            try
-            {
-                return Regex.Replace(inputString, pattern, replaceStr);
-            }
-            catch
-            {
-                throw;
-            }
+            return Regex.Replace(inputString, pattern, replaceStr);
         }
 
      

@@ -69,9 +69,6 @@ namespace MyChrom.Entity
             if (!Directory.Exists(目录)) return null;
 
             var cp = FileHlper.GetTxtString(new 产品(), 目录);
-            // 每个字段文件写入时末尾带一个换行
-            foreach (var p in typeof(产品).GetProperties())
-                p.SetValue(cp, ((string)p.GetValue(cp))?.TrimEnd('\r', '\n'));
             cp.Cp_TypeName = typename;
             cp.CP_ChanPinMingCheng = cpName;
             return cp;
