@@ -237,12 +237,12 @@ namespace WebAction.ActionForm
                 string json = r.Result.ToString() ?? "";
                 if (string.IsNullOrEmpty(json)) return string.Empty;
 
-                // A key that st cannot find comes back as "0", so a missing width or height falls
+                // A key that 取JSON字段值 cannot find comes back as "0", so a missing width or height falls
                 // through to the size check and yields an empty result.
-                double dx = double.Parse(st(json, "x"), CultureInfo.InvariantCulture);
-                double dy = double.Parse(st(json, "y"), CultureInfo.InvariantCulture);
-                double dw = double.Parse(st(json, "w"), CultureInfo.InvariantCulture);
-                double dh = double.Parse(st(json, "h"), CultureInfo.InvariantCulture);
+                double dx = double.Parse(取JSON字段值(json, "x"), CultureInfo.InvariantCulture);
+                double dy = double.Parse(取JSON字段值(json, "y"), CultureInfo.InvariantCulture);
+                double dw = double.Parse(取JSON字段值(json, "w"), CultureInfo.InvariantCulture);
+                double dh = double.Parse(取JSON字段值(json, "h"), CultureInfo.InvariantCulture);
                 // A box narrower or shorter than 2 CSS px is treated as a failed capture and
                 // returns an empty string.
                 if (dw < 2 || dh < 2) return string.Empty;
@@ -283,17 +283,17 @@ namespace WebAction.ActionForm
         }
 
         /// <summary>
-        /// This pulls the raw text after "\"f\":" up to the next ',' or '}' in a flat JSON object.
+        /// This pulls the raw text after "\"键\":" up to the next ',' or '}' in a flat JSON object.
         /// It returns "0" when the key is absent. It does not handle nested objects, or strings
         /// that contain commas.
         /// </summary>
-        internal static string st(string j, string f)
+        internal static string 取JSON字段值(string json, string 键)
         {
-            string k = "\"" + f + "\":";
-            int i = j.IndexOf(k); if (i < 0) return "0";
-            int s = i + k.Length, e = s;
-            while (e < j.Length && j[e] != ',' && j[e] != '}') e++;
-            return j.Substring(s, e - s).Trim();
+            string 键标记 = "\"" + 键 + "\":";
+            int i = json.IndexOf(键标记); if (i < 0) return "0";
+            int s = i + 键标记.Length, e = s;
+            while (e < json.Length && json[e] != ',' && json[e] != '}') e++;
+            return json.Substring(s, e - s).Trim();
         }
     }
 }

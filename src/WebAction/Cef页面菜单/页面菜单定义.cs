@@ -17,12 +17,12 @@ namespace WebAction.Cef页面菜单
                     new Dictionary<string, object> { [数据属性名] = t.TagValue }
                 )).ToList();
 
-                var параметры = 分组名.Split('/');
-                var 实际分组名 = параметры[параметры.Length - 1];
+                var 路径段 = 分组名.Split('/');
+                var 实际分组名 = 路径段[路径段.Length - 1];
 
-                if (параметры.Length > 1)
+                if (路径段.Length > 1)
                 {
-                    var 一级名 = параметры[0];
+                    var 一级名 = 路径段[0];
                     var 一级菜单 = 动态子.Find(x => x.是子菜单 && x.标题 == 一级名);
                     if (一级菜单 == null)
                     {

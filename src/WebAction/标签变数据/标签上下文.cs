@@ -53,7 +53,7 @@ namespace WebAction.标签变数据
 
     internal static class 标签工具
     {
-        internal static readonly Random _rnd = new Random();
+        internal static readonly Random 随机源 = new Random();
 
         public static int 统计出现次数(string text, string tag)
         {
@@ -83,8 +83,7 @@ namespace WebAction.标签变数据
         public static string 单值替换(string text, string tag, string value)
         {
             if (string.IsNullOrEmpty(text) || !text.Contains(tag)) return text;
-            var safe = value ?? "";
-            return text.Replace(tag, safe);
+            return text.Replace(tag, value ?? "");
         }
 
         public static List<string> 随机取N个(IList<string> source, int n)
@@ -93,7 +92,7 @@ namespace WebAction.标签变数据
             if (source == null || source.Count == 0 || n <= 0) return result;
             var pool = source.Where(s => !string.IsNullOrWhiteSpace(s)).ToList();
             if (pool.Count == 0) return result;
-            var shuffled = pool.OrderBy(_ => _rnd.Next()).ToList();
+            var shuffled = pool.OrderBy(_ => 随机源.Next()).ToList();
             for (int i = 0; i < n; i++)
                 result.Add(shuffled[i % shuffled.Count]);
             return result;

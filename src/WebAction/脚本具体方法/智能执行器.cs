@@ -69,24 +69,24 @@ namespace WebAction.脚本具体方法
             string 类型 = 动作.动作类型;
 
             // ── 专用执行器直通（不走 JS/CDP 路由）────────────────
-            if (动作 is HTTP请求) { var 结果f = await _HTTP执行器.执行(动作, ctx); 结果f.执行方式标签 = 类型 == "浏览器HTTP请求" ? "浏览器HTTP" : "HTTP"; return 结果f; }
-            if (类型 == "DeepSeek获取数据") { var 结果j = await _DeepSeek执行器.执行(动作, ctx); 结果j.执行方式标签 = "DeepSeek"; return 结果j; }
-            if (类型 == "本地AI获取数据") { var 结果k = await _本地AI执行器.执行(动作, ctx); 结果k.执行方式标签 = "本地AI"; return 结果k; }
+            if (动作 is HTTP请求) { var 结果 = await _HTTP执行器.执行(动作, ctx); 结果.执行方式标签 = 类型 == "浏览器HTTP请求" ? "浏览器HTTP" : "HTTP"; return 结果; }
+            if (类型 == "DeepSeek获取数据") { var 结果 = await _DeepSeek执行器.执行(动作, ctx); 结果.执行方式标签 = "DeepSeek"; return 结果; }
+            if (类型 == "本地AI获取数据") { var 结果 = await _本地AI执行器.执行(动作, ctx); 结果.执行方式标签 = "本地AI"; return 结果; }
             if (类型 == "切换标题" || 类型 == "切换文章" ||
                 类型 == "清空临时变量" || 类型 == "保存变量为txt")
             { var 结果 = await _系统执行器.执行(动作, ctx); 结果.执行方式标签 = "系统"; return 结果; }
 
             // 本地上传 / 刷新页面 → 浏览器执行器
             if (类型 == "本地上传" || 类型 == "刷新页面")
-            { var 结果i = await _浏览器执行器.执行(动作, ctx); 结果i.执行方式标签 = "CDP"; return 结果i; }
+            { var 结果 = await _浏览器执行器.执行(动作, ctx); 结果.执行方式标签 = "CDP"; return 结果; }
 
             // ── 识图匹配 → CDP（含截图 API）──────────────────────
-            if (动作 is 点击动作 点击2 && 点击2.定位方式 == 定位方式.截图匹配)
+            if (动作 is 点击动作 点击 && 点击.定位方式 == 定位方式.截图匹配)
             { var r = await _浏览器执行器.执行(动作, ctx); r.执行方式标签 = "CDP截图匹配"; return r; }
 
             // Hover with screenshot matching must be caught here, before the JS set check, because
             // "鼠标悬停" is also in _JS支持 and would otherwise go to JS first.
-            if (动作 is 鼠标悬停动作 悬停2 && 悬停2.定位方式 == 定位方式.截图匹配)
+            if (动作 is 鼠标悬停动作 悬停 && 悬停.定位方式 == 定位方式.截图匹配)
             { var r = await _浏览器执行器.执行(动作, ctx); r.执行方式标签 = "CDP截图匹配"; return r; }
 
             // A type may be in both sets; membership in _CDP支持 alone only matters when JS is

@@ -53,7 +53,7 @@ namespace WebAction.标签变数据.处理器
             long min = long.Parse(match.Groups[1].Value);
             long max = long.Parse(match.Groups[2].Value);
             if (min > max) (min, max) = (max, min);
-            long 结果 = min + (long)(标签工具._rnd.NextDouble() * (max - min + 1));
+            long 结果 = min + (long)(标签工具.随机源.NextDouble() * (max - min + 1));
             if (match.Groups[3].Success && long.TryParse(match.Groups[3].Value, out long 倍数))
                 结果 *= 倍数;
             return 结果.ToString();
@@ -65,7 +65,7 @@ namespace WebAction.标签变数据.处理器
             if (!match.Success) return 标签;
             double min = double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture);
             double max = double.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture);
-            double 结果 = min + 标签工具._rnd.NextDouble() * (max - min);
+            double 结果 = min + 标签工具.随机源.NextDouble() * (max - min);
             return Math.Round(结果, 2).ToString(CultureInfo.InvariantCulture);
         }
     }
