@@ -106,7 +106,7 @@ namespace WebAction.ActionForm
         {
             if (source == null || template == null)
             {
-                log?.Invoke($"[OpenCV] 失败：source 或 template 为 null");
+                log?.Invoke("[OpenCV] 失败：source 或 template 为 null");
                 return null;
             }
             // MatchTemplate needs the template to fit inside the source; the result map is
