@@ -4,7 +4,7 @@ using WebAction.实体类;
 namespace WebAction.流程;
 
 /// <summary>
-/// 脚本步骤包装（FlowEditor）：序号 + 动作基类 + 启用 + 备注
+/// 脚本步骤包装：序号 + 动作基类 + 启用 + 备注
 /// </summary>
 public class 步骤包装
 {
@@ -17,10 +17,10 @@ public class 步骤包装
     /// <summary>序号（从1开始）</summary>
     public int 序号 { get; set; } = 1;
 
-    /// <summary>是否启用（FlowEditor 勾选状态）</summary>
+    /// <summary>是否启用</summary>
     public bool 已启用 { get; set; } = true;
 
-    /// <summary>步骤备注（FlowEditor Remark 列）</summary>
+    /// <summary>步骤备注</summary>
     public string 备注 { get; set; } = "";
 
     /// <summary>动作基类（多态，Json 序列化带类型名）</summary>
@@ -52,7 +52,7 @@ public class 步骤包装
 
 
 /// <summary>
-/// FlowEditor 步骤二维表的行数据源
+/// 脚本列表（步骤二维表）的行数据源
 /// </summary>
 public class 步骤列表项
 {
