@@ -10,9 +10,9 @@ internal class 分词API
     /// </summary>
     public static List<string> GetApi(string txt, List<string> list)
     {
-        ErrorWordMatch error = ErrorWordMatch.Singleton();
-        error.LoadTrieData(list);
-        return error.MatchErrorWord(txt, true);
+        ErrorWordMatch matcher = ErrorWordMatch.Singleton();
+        matcher.LoadTrieData(list);
+        return matcher.MatchErrorWord(txt, true);
     }
 
     /// <summary>

@@ -48,10 +48,10 @@ namespace MyChrom.Tool.ScriptLogic
         /// </summary>
         public static async Task<int?> FindNodeIdBySelector(DevToolsClient client, int rootNodeId, string rawSelector)
         {
-            // ① 拆索引
+            // 拆索引
             var (selector, index) = ParseSelectorWithIndex(rawSelector);
 
-            // ② 无索引（单个匹配）
+            // 无索引（单个匹配）
             if (index == null)
             {
                 var result = await client.DOM.QuerySelectorAsync(rootNodeId, selector).ConfigureAwait(false);
@@ -60,7 +60,7 @@ namespace MyChrom.Tool.ScriptLogic
                 return result.NodeId;
             }
 
-            // ③ 有索引 —— 多匹配
+            // 有索引 —— 多匹配
             var all = await client.DOM.QuerySelectorAllAsync(rootNodeId, selector).ConfigureAwait(false);
             var ids = all.NodeIds;
 
