@@ -33,44 +33,42 @@ namespace MyChrom
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
             MinimizeBox = false;
-            Width = 0x1B8;
-            Height = 0xE6;
+            Width = 440;
+            Height = 230;
             BackColor = AppBackColor;
-            Font = new Font("微软雅黑", 9f, FontStyle.Regular, GraphicsUnit.Point, (byte)134);
+            Font = new Font("微软雅黑", 9f, FontStyle.Regular, GraphicsUnit.Point, 134);
             SetStyle(ControlStyles.AllPaintingInWmPaint
                 | ControlStyles.OptimizedDoubleBuffer, true);
 
-            UIPanel panelMain = new UIPanel
+            _panelMain = new UIPanel
             {
                 Dock = DockStyle.Fill,
                 FillColor = AppBackColor,
                 RectColor = Color.Transparent,
                 RectSides = ToolStripStatusLabelBorderSides.None
             };
-            _panelMain = panelMain;
 
             _hint = new UILabel
             {
                 Dock = DockStyle.Fill,
                 TextAlign = ContentAlignment.MiddleCenter,
-                Font = new Font("微软雅黑", 11f, FontStyle.Regular, GraphicsUnit.Point, (byte)134),
+                Font = new Font("微软雅黑", 11f, FontStyle.Regular, GraphicsUnit.Point, 134),
                 ForeColor = Color.FromArgb(0x42, 0x42, 0x42),
                 Text = "首次运行需要下载必要组件。\r\n请保持网络畅通，完成后将自动继续。",
                 Padding = new Padding(16, 12, 16, 8)
             };
 
-            UIProcessBar processBar = new UIProcessBar
+            _processBar = new UIProcessBar
             {
                 Dock = DockStyle.Bottom,
                 Height = 30,
                 Value = 0,
                 Text = "准备中…",
                 FillColor = ProcessTrackColor,
-                Font = new Font("微软雅黑", 9f, FontStyle.Regular, GraphicsUnit.Point, (byte)134),
+                Font = new Font("微软雅黑", 9f, FontStyle.Regular, GraphicsUnit.Point, 134),
                 ForeColor = AccentColor,
                 Style = UIStyle.Custom
             };
-            _processBar = processBar;
 
             _panelMain.Controls.Add(_hint);
             Controls.Add(_panelMain);

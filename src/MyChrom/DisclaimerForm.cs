@@ -79,7 +79,7 @@ namespace MyChrom
             // 
             this.txtDisclaimer.BackColor = Color.White;
             this.txtDisclaimer.BorderStyle = BorderStyle.FixedSingle;
-            this.txtDisclaimer.Font = new Font("微软雅黑", 10f, FontStyle.Regular, GraphicsUnit.Point, (byte)134);
+            this.txtDisclaimer.Font = new Font("微软雅黑", 10f, FontStyle.Regular, GraphicsUnit.Point, 134);
             this.txtDisclaimer.Location = new Point(15, 50);
             this.txtDisclaimer.Name = "txtDisclaimer";
             this.txtDisclaimer.ReadOnly = true;
@@ -91,7 +91,7 @@ namespace MyChrom
             // lblTitle
             // 
             this.lblTitle.AutoSize = true;
-            this.lblTitle.Font = new Font("微软雅黑", 14f, FontStyle.Bold, GraphicsUnit.Point, (byte)134);
+            this.lblTitle.Font = new Font("微软雅黑", 14f, FontStyle.Bold, GraphicsUnit.Point, 134);
             this.lblTitle.ForeColor = Color.FromArgb(192, 0, 0);
             this.lblTitle.Location = new Point(15, 15);
             this.lblTitle.Name = "lblTitle";
@@ -102,7 +102,7 @@ namespace MyChrom
             // chkAgree
             // 
             this.chkAgree.AutoSize = true;
-            this.chkAgree.Font = new Font("微软雅黑", 10f, FontStyle.Regular, GraphicsUnit.Point, (byte)134);
+            this.chkAgree.Font = new Font("微软雅黑", 10f, FontStyle.Regular, GraphicsUnit.Point, 134);
             this.chkAgree.Location = new Point(15, 510);
             this.chkAgree.Name = "chkAgree";
             this.chkAgree.Size = new Size(392, 24);
@@ -114,7 +114,7 @@ namespace MyChrom
             // btnAccept
             // 
             this.btnAccept.Enabled = false;
-            this.btnAccept.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, (byte)134);
+            this.btnAccept.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, 134);
             this.btnAccept.Location = new Point(500, 505);
             this.btnAccept.Name = "btnAccept";
             this.btnAccept.Size = new Size(120, 35);
@@ -125,7 +125,7 @@ namespace MyChrom
             // 
             // btnReject
             // 
-            this.btnReject.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, (byte)134);
+            this.btnReject.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, 134);
             this.btnReject.Location = new Point(645, 505);
             this.btnReject.Name = "btnReject";
             this.btnReject.Size = new Size(120, 35);
