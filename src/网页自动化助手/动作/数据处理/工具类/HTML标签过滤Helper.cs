@@ -54,13 +54,13 @@ namespace 网页自动化助手.动作.数据处理.工具类
 
             string result = html;
             
-            // 1. 执行所有基础标签移除
+            // 执行所有基础标签移除
             foreach (int index in 基础过滤序号)
             {
                 result = 应用单条规则(result, index);
             }
             
-            // 2. 执行后置清理 (空白字符处理)
+            // 执行后置清理 (空白字符处理)
             foreach (int index in 后置清理序号)
             {
                 result = 应用单条规则(result, index);

@@ -20,7 +20,7 @@ namespace 网页自动化助手.动作.数据处理.工具类
             // "\r\n" as one unit instead of leaving a stray "\r".
             if (替换前 == "\n" || 替换前 == "\r" || 替换前 == "\r\n")
             {
-                return System.Text.RegularExpressions.Regex.Replace(value, @"(\r\n|\n|\r)", 替换后);
+                return Regex.Replace(value, @"(\r\n|\n|\r)", 替换后);
             }
             return value.Replace(替换前, 替换后);
         }
@@ -254,8 +254,7 @@ namespace 网页自动化助手.动作.数据处理.工具类
         public static List<string> 提取连接(string value)
         {
             var regex = @"(https?://[^\s""'<>]+|www\.[^\s""'<>]+\.[^\s""'<>]+)";
-            var matches = Regex.Matches(value, regex).Cast<Match>().Select(m => m.Value).ToList();
-            return matches;
+            return Regex.Matches(value, regex).Cast<Match>().Select(m => m.Value).ToList();
         }
 
         public static string 去除连接(string value)
@@ -294,8 +293,7 @@ namespace 网页自动化助手.动作.数据处理.工具类
             // The extension may appear anywhere in the URL, so query strings and trailing characters
             // are kept up to a space, quote or angle bracket.
             var regex = @"(https?://[^\s""'<>]+\.(jpg|jpeg|png|gif|bmp|webp)[^\s""'<>]*)";
-            var matches = Regex.Matches(value, regex).Cast<Match>().Select(m => m.Value).ToList();
-            return matches;
+            return Regex.Matches(value, regex).Cast<Match>().Select(m => m.Value).ToList();
         }
 
         public static string 列表转换行字符串(List<string> list)
