@@ -3,9 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text;
 using WebAction.日志工具;
 
@@ -210,7 +208,6 @@ namespace WebHelper
             // failed write closes the writer and throws.
             Encoding encoding = Encoding.GetEncoding("gb2312");
             string txtPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Precious", FileName + ".txt");
-            string txtTexts = Content;
 
             StreamWriter writer = null;
             try
@@ -222,7 +219,7 @@ namespace WebHelper
                     Directory.CreateDirectory(fileDir);
                 }
                 writer = new StreamWriter(txtPath, false, encoding);
-                writer.Write(txtTexts);
+                writer.Write(Content);
                 writer.Flush();
 
             }
@@ -650,14 +647,10 @@ namespace WebHelper
         public static string ListTreeShow(DirectoryInfo theDir, int nLevel, string Rn)
         {
 
-            DirectoryInfo nextDir;
-
-
             // Output is HTML: each folder is bold with its files listed under it, indented by one
             // "│ " per nesting level; at level 0 there is no indent.
-            foreach (DirectoryInfo nextDir_loopVariable in theDir.GetDirectories())
+            foreach (DirectoryInfo nextDir in theDir.GetDirectories())
             {
-                nextDir = nextDir_loopVariable;
                 if (nLevel == 0)
                 {
                     Rn += "├";
@@ -714,11 +707,8 @@ namespace WebHelper
 
         public static string ListTreeShow(DirectoryInfo theDir, int nLevel, string Rn, string tplPath)
         {
-            DirectoryInfo nextDir;
-
-            foreach (DirectoryInfo nextDir_loopVariable in theDir.GetDirectories())
+            foreach (DirectoryInfo nextDir in theDir.GetDirectories())
             {
-                nextDir = nextDir_loopVariable;
                 Rn = Rn + "<option value=\"" + nextDir.Name.ToString() + "\"";
                 // Selection compares tplPath with the option value, case-insensitively, so a folder
                 // with the same name at any level is also marked selected.
@@ -926,8 +916,7 @@ namespace WebHelper
     public static string readFileToString(string path)
     {
         // Throws if the file is missing, unlike the other readers here.
-        var str = System.IO.File.ReadAllText(path);
-        return str;
+        return System.IO.File.ReadAllText(path);
     }
     /// <summary>
     /// 追加日志(加锁)这个会一直追加日志

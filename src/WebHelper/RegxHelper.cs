@@ -30,18 +30,18 @@ namespace WebHelper
 
         public static List<string> GetRegexStr1(string reString, string exg)
         {
-            var stringList1 = new List<string>();
+            var stringList = new List<string>();
             var regexObj = new Regex(exg);
             var matchResult = regexObj.Matches(reString);
             for (var counter = 0; counter < matchResult.Count; ++counter)
             {
-                var reString1 = matchResult[counter].Groups[1].Value;
+                var capture = matchResult[counter].Groups[1].Value;
                 // Empty captures are dropped, so the list can be shorter than the match count.
-                if (!string.IsNullOrEmpty(reString1))
-                    stringList1.Add(reString1);
+                if (!string.IsNullOrEmpty(capture))
+                    stringList.Add(capture);
             }
 
-            return stringList1;
+            return stringList;
         }
 
         /// <summary>
@@ -91,15 +91,14 @@ namespace WebHelper
         /// </summary>
         public static List<网页自动化助手.Entity.Arges> GetRegexArges(string html, string regx, string args1, string args2)
         {
-            var strDictionary = new List<网页自动化助手.Entity.Arges>();
+            var argesList = new List<网页自动化助手.Entity.Arges>();
             var regex = new Regex(regx);
             foreach (Match match in regex.Matches(html))
             {
-                var argsTemp = new 网页自动化助手.Entity.Arges(match.Groups[args1].Value, match.Groups[args2].Value);
-                strDictionary.Add(argsTemp);
+                argesList.Add(new 网页自动化助手.Entity.Arges(match.Groups[args1].Value, match.Groups[args2].Value));
             }
 
-            return strDictionary;
+            return argesList;
         }
 
         /// <summary>
@@ -194,8 +193,7 @@ namespace WebHelper
             var regexObj = new Regex(exg, RegexOptions.IgnoreCase | RegexOptions.Singleline);
             foreach (Match match in regexObj.Matches(html))
             {
-                var reString = match.Groups[i].Value.Trim();
-                return reString;
+                return match.Groups[i].Value.Trim();
             }
 
 
@@ -214,8 +212,7 @@ namespace WebHelper
             var strList = new List<string>();
             foreach (Match match in matchResult)
             {
-                var reString = match.Groups[i].Value.Trim();
-                strList.Add(reString);
+                strList.Add(match.Groups[i].Value.Trim());
             }
 
             return strList;
@@ -233,8 +230,7 @@ namespace WebHelper
         {
             foreach (Match match in regex.Matches(html))
             {
-                var reString = match.Groups[i].Value.Trim();
-                return reString;
+                return match.Groups[i].Value.Trim();
             }
 
             return "";
