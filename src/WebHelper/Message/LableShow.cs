@@ -23,8 +23,8 @@ namespace WebHelper.Message
             // levels let them propagate.
             try
             {
-                LogAppendDelegate slogText = LogAppend;
-                txt_log.Invoke(slogText, Color.Red, text, txt_log);
+                LogAppendDelegate logAppend = LogAppend;
+                txt_log.Invoke(logAppend, Color.Red, text, txt_log);
             }
             catch
             {
@@ -33,21 +33,21 @@ namespace WebHelper.Message
 
         public static void LogWarning(string text, Label txt_log)
         {
-            LogAppendDelegate slogText = LogAppend;
-            txt_log.Invoke(slogText, Color.Violet, text, txt_log);
+            LogAppendDelegate logAppend = LogAppend;
+            txt_log.Invoke(logAppend, Color.Violet, text, txt_log);
         }
 
         public static void LogMessage(string text, Label txt_log)
         {
-            LogAppendDelegate slogText = LogAppend;
-            txt_log.Invoke(slogText, Color.Black, text, txt_log);
+            LogAppendDelegate logAppend = LogAppend;
+            txt_log.Invoke(logAppend, Color.Black, text, txt_log);
         }
 
 
         public static void LogInfo(string text, Label txt_log)
         {
-            LogAppendDelegate slogText = LogAppend;
-            txt_log.Invoke(slogText, Color.Green, text, txt_log);
+            LogAppendDelegate logAppend = LogAppend;
+            txt_log.Invoke(logAppend, Color.Green, text, txt_log);
         }
     }
 }

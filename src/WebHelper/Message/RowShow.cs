@@ -27,27 +27,27 @@ namespace WebHelper.Message
         /// </summary>
         public static void LogError(string text, DataGridView grid, int row, int cell)
         {
-            LogAppendDelegate slogText = LogAppend;
-            grid.Invoke(slogText, Color.Red, text, grid, row, cell);
+            LogAppendDelegate logAppend = LogAppend;
+            grid.Invoke(logAppend, Color.Red, text, grid, row, cell);
         }
 
         public static void LogWarning(string text, DataGridView grid, int row, int cell)
         {
-            LogAppendDelegate slogText = LogAppend;
-            grid.Invoke(slogText, Color.Violet, text, grid, row, cell);
+            LogAppendDelegate logAppend = LogAppend;
+            grid.Invoke(logAppend, Color.Violet, text, grid, row, cell);
         }
 
         public static void LogMessage(string text, DataGridView grid, int row, int cell)
         {
-            LogAppendDelegate slogText = LogAppend;
-            grid.Invoke(slogText, Color.Black, text, grid, row, cell);
+            LogAppendDelegate logAppend = LogAppend;
+            grid.Invoke(logAppend, Color.Black, text, grid, row, cell);
         }
 
 
         public static void LogInfo(string text, DataGridView grid, int row, int cell)
         {
-            LogAppendDelegate slogText = LogAppend;
-            grid.Invoke(slogText, Color.Green, text, grid, row, cell);
+            LogAppendDelegate logAppend = LogAppend;
+            grid.Invoke(logAppend, Color.Green, text, grid, row, cell);
         }
     }
 }
