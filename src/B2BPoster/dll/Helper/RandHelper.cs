@@ -21,9 +21,8 @@ namespace B2BPoster.dll.Helper
             // A fresh generator seeded from a new Guid avoids repeating sequences when calls come
             // close together. end is exclusive: start == end returns start, and end < start
             // throws.
-            var _rad = new Random(Guid.NewGuid().GetHashCode());
-            int randNumber = _rad.Next(start, end);
-            return randNumber;
+            var rad = new Random(Guid.NewGuid().GetHashCode());
+            return rad.Next(start, end);
         }
 
         /// <summary>
@@ -73,9 +72,9 @@ namespace B2BPoster.dll.Helper
                 if (allList.Count <= 0) {
                     break;
                 }
-                int value = random.Next(0, allList.Count);
-                tmpList.Add(allList[value]);
-                allList.RemoveAt(value);
+                int index = random.Next(0, allList.Count);
+                tmpList.Add(allList[index]);
+                allList.RemoveAt(index);
             }
             return tmpList;
         }
