@@ -40,7 +40,7 @@ namespace WebAction.实体类.流程控制
         {
             // 0 means loop without end; any other count is shown as is, e.g. 3 gives "循环3次".
             if (循环次数 == 0)
-                return $"无限循环";
+                return "无限循环";
             return $"循环{循环次数}次";
         }
     }

@@ -182,7 +182,7 @@ namespace WebAction.实体类.网络请求
         /// <summary>
         /// One parameter per line as key, then "====", then value; FromLine reads this format back.
         /// </summary>
-        public string ToLine() => $"{Key}====" + $"{Value}";
+        public string ToLine() => $"{Key}===={Value}";
 
         public static Http请求参数条目 FromLine(string line)
         {
