@@ -61,7 +61,7 @@ public class 区域图片随机点击 : 动作基类, I支持执行后等待,I�
     /// </summary>
     protected override List<PropertyDescriptor> 过滤子类字段(PropertyDescriptorCollection all)
     {
-        List<PropertyDescriptor> r = new();
+        List<PropertyDescriptor> result = new();
         foreach (PropertyDescriptor p in all)
         {
             // && binds tighter than or, but the whole "is" pattern binds first, so this reads as
@@ -73,10 +73,10 @@ public class 区域图片随机点击 : 动作基类, I支持执行后等待,I�
             // Wraps the element path and the monitor path so they get the element-path
             // descriptor's behaviour in the grid.
             if (p.Name is "等待稳定元素路径" or "元素路径")
-                r.Add(new 元素路径属性描述符(p));
+                result.Add(new 元素路径属性描述符(p));
             else
-                r.Add(p);
+                result.Add(p);
         }
-        return r;
+        return result;
     }
 }

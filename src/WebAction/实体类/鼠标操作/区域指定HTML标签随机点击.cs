@@ -87,7 +87,7 @@ public class 区域指定HTML标签随机点击 : 动作基类, I支持执行后
     /// </summary>
     protected override List<PropertyDescriptor> 过滤子类字段(PropertyDescriptorCollection all)
     {
-        List<PropertyDescriptor> r = new();
+        List<PropertyDescriptor> result = new();
         foreach (PropertyDescriptor p in all)
         {
             // The pattern binds before &&, so this hides every wait field while waiting is
@@ -98,11 +98,11 @@ public class 区域指定HTML标签随机点击 : 动作基类, I支持执行后
             if (p.Name is "期望内容" && 启用等待稳定 && this.等待模式 is not(等待模式.内容等于 or 等待模式.内容包含 or 等待模式.内容不等于))
                 continue;
             if (p.Name is "等待稳定元素路径" or "元素路径")
-                r.Add(new 元素路径属性描述符(p));
+                result.Add(new 元素路径属性描述符(p));
             else
-                r.Add(p);
+                result.Add(p);
         }
-        return r;
+        return result;
     }
 }
 

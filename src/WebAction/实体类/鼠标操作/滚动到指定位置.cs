@@ -60,7 +60,7 @@ public class 滚动到指定位置 : 动作基类, I支持执行后等待,I等�
     /// </summary>
     protected override List<PropertyDescriptor> 过滤子类字段(PropertyDescriptorCollection all)
     {
-        List<PropertyDescriptor> r = new();
+        List<PropertyDescriptor> result = new();
         foreach (PropertyDescriptor p in all)
         {
             // The whole "is" pattern is tested first, then && !启用等待稳定.
@@ -71,10 +71,10 @@ public class 滚动到指定位置 : 动作基类, I支持执行后等待,I等�
             // The element path and the monitor path are wrapped, so they behave like
             // element-path fields in the grid.
             if (p.Name is "等待稳定元素路径" or "元素路径")
-                r.Add(new 元素路径属性描述符(p));
+                result.Add(new 元素路径属性描述符(p));
             else
-                r.Add(p);
+                result.Add(p);
         }
-        return r;
+        return result;
     }
 }
