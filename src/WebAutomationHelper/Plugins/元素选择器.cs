@@ -147,14 +147,12 @@ namespace WebAutomationHelper.Plugins
             var menu = new ContextMenuStrip();
             // 临时变量 - 独立子菜单
             var tempMenu = new ToolStripMenuItem("临时变量");
-            if (WebAction.右键菜单.标签映射表.GetAllGroups().TryGetValue("临时变量", out var cItems))
+            if (WebAction.右键菜单.标签映射表.GetAllGroups().TryGetValue("临时变量", out var tempTags))
             {
-                foreach (var e in cItems)
+                foreach (var tag in tempTags)
                 {
-                    // Copy of the loop variable, so each click handler holds its own entry.
-                    var ce = e;
-                    var it = new ToolStripMenuItem(ce.DisplayName);
-                    it.Click += (s, ev) => WebAction.右键菜单.标签插入器.InsertTag(ce.TagValue, txtSelectedSelector);
+                    var it = new ToolStripMenuItem(tag.DisplayName);
+                    it.Click += (s, ev) => WebAction.右键菜单.标签插入器.InsertTag(tag.TagValue, txtSelectedSelector);
                     tempMenu.DropDownItems.Add(it);
                 }
             }
