@@ -26,10 +26,9 @@ public class 添加项目 : Form
             // The leading empty item lets the user clear the selection; the combo box also accepts
             // typed text, so Text may not match any item.
             项目一级分类.Items.Add("");
-            var lists = 项目管理Api.GetAll一级分类();
-            foreach (var list in lists)
+            foreach (var 分类 in 项目管理Api.GetAll一级分类())
             {
-                项目一级分类.Items.Add(list);
+                项目一级分类.Items.Add(分类);
             }
         }
         catch (Exception ex)
@@ -47,10 +46,9 @@ public class 添加项目 : Form
             // With no main category there is nothing to query, so only the empty item is kept.
             if (!string.IsNullOrEmpty(一级分类名称))
             {
-                var lists = 项目管理Api.GetAll二级分类(一级分类名称);
-                foreach (var list in lists)
+                foreach (var 分类 in 项目管理Api.GetAll二级分类(一级分类名称))
                 {
-                    项目二级分类.Items.Add(list);
+                    项目二级分类.Items.Add(分类);
                 }
             }
         }
