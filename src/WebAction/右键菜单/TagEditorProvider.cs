@@ -27,11 +27,11 @@ namespace WebAction.右键菜单
             var assembly = Assembly.GetExecutingAssembly();
             foreach (var type in assembly.GetTypes())
             {
-                bool 上限 = false, 变量 = false, 元素路径 = false;
+                bool 标签 = false, 变量 = false, 元素路径 = false;
                 foreach (var prop in type.GetProperties())
                 {
                     if (prop.GetCustomAttributes(typeof(TagEditorAttribute), false).Length > 0)
-                        上限 = true;
+                        标签 = true;
                     if (prop.GetCustomAttributes(typeof(VariableEditorAttribute), false).Length > 0)
                         变量 = true;
                     if (prop.Name == "元素路径" && prop.PropertyType == typeof(string))
@@ -39,7 +39,7 @@ namespace WebAction.右键菜单
                 }
                 // A provider is added only for types that have a tag property, a variable
                 // property, or a string property named 元素路径.
-                if (上限 || 变量 || 元素路径)
+                if (标签 || 变量 || 元素路径)
                 {
                     TypeDescriptor.AddProvider(
                         new TagEditorTypeDescriptionProvider(type), type);
@@ -68,8 +68,7 @@ namespace WebAction.右键菜单
 
         public override ICustomTypeDescriptor GetTypeDescriptor(Type objectType, object instance)
         {
-            var base_td = base.GetTypeDescriptor(objectType, instance);
-            return new TagEditorTypeDescriptor(base_td);
+            return new TagEditorTypeDescriptor(base.GetTypeDescriptor(objectType, instance));
         }
     }
 
@@ -175,10 +174,10 @@ namespace WebAction.右键菜单
                 foreach (var entry in 项)
                 {
                     // 检查是否被步骤占用
-                    var m2 = System.Text.RegularExpressions.Regex.Match(entry.TagValue, @"\[临时变量(\d+)\]");
-                    bool 已占用 = m2.Success
-                        && int.TryParse(m2.Groups[1].Value, out int 编号2)
-                        && 占用集合.Contains(编号2);
+                    var m = System.Text.RegularExpressions.Regex.Match(entry.TagValue, @"\[临时变量(\d+)\]");
+                    bool 已占用 = m.Success
+                        && int.TryParse(m.Groups[1].Value, out int 编号)
+                        && 占用集合.Contains(编号);
 
                     string 显示名 = 已占用
                         ? entry.DisplayName + "  [已占用]"
@@ -190,7 +189,7 @@ namespace WebAction.右键菜单
                     if (!已占用)
                     {
                         string tagValue = entry.TagValue;
-                        item.Click += (s2, e2) => { 选中 = tagValue; 等待完成 = true; };
+                        item.Click += (s, e) => { 选中 = tagValue; 等待完成 = true; };
                     }
                     分组菜单.DropDownItems.Add(item);
                 }

@@ -40,7 +40,7 @@ namespace WebAction.右键菜单
                 { 插入到UIRichTextBox((Sunny.UI.UIRichTextBox)targetControl, tagValue); return; }
 
                 if (targetControl is TextBox tb) { 插入到TextBox(tb, tagValue); return; }
-                if (targetControl is RichTextBox rtb2) { 插入到RichTextBox(rtb2, tagValue); return; }
+                if (targetControl is RichTextBox rtb) { 插入到RichTextBox(rtb, tagValue); return; }
 
                 // This is the last resort when reflection finds no Text property path or it
                 // throws. The tag is simply appended to Text with no regard to the caret.

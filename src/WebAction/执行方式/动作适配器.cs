@@ -43,7 +43,7 @@ namespace WebAction.执行方式
                         // match by image.
                         if (定位方式 == "截图匹配")
                         {
-                            元素路径 = 截图动作.截图数据;  // ✅ 截图数据
+                            元素路径 = 截图动作.截图数据;
                             附加数据 = "__截图匹配__";    // 标记
                         }
                         else 元素路径 = 取属性("元素路径");
@@ -73,7 +73,7 @@ namespace WebAction.执行方式
                     var 容器路径 = 取属性("滚动容器路径");
                     // Packed as "hover,<container path>" or ",<container path>"; the comma is
                     // always present, even when both parts are empty.
-                    HTML标签 = (启用悬停 ? "hover" : "") + "," + 容器路径; // ✅ 追加容器路径
+                    HTML标签 = (启用悬停 ? "hover" : "") + "," + 容器路径; // 追加容器路径
                     break;
 
                 case "网页坐标点击": 元素路径 = 取属性("坐标"); break;
@@ -118,7 +118,7 @@ namespace WebAction.执行方式
                 case "检查元素是否存在": case "检查元素是否可见":
                     元素路径 = 取属性("元素路径"); break;
 
-                // ★ AI/特殊工具
+                // AI/特殊工具
                 case "本地AI获取数据": case "DeepSeek获取数据":
                     // For AI actions the path slot carries the prompt and the extra-data slot the
                     // model name.
@@ -152,7 +152,7 @@ namespace WebAction.执行方式
                     ?? 动作.GetType().GetProperty("保存到变量");
             if (prop == null) return 0;
 
-            // ✅ 直接从属性值提取，不调用 标签引擎.替换（保留原始 [临时变量3] 文本）
+            // 直接从属性值提取，不调用 标签引擎.替换（保留原始 [临时变量3] 文本）
             var 原始值 = prop.GetValue(动作)?.ToString() ?? "";
             var m = System.Text.RegularExpressions.Regex.Match(原始值, @"\[临时变量(\d+)\]");
             // E.g. "[临时变量3]" gives 3. Only the first match counts, 0 means none, and an overlong

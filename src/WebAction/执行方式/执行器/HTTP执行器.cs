@@ -55,14 +55,14 @@ namespace WebAction.执行方式.执行器
                 request.Url = url;
                 request.Method = req.请求方法.ToUpper();
 
-                // ② 设置请求头（共享会话 Cookie 自动随请求发送）
+                // 设置请求头（共享会话 Cookie 自动随请求发送）
                 var headers = new NameValueCollection();
                 // Only Content-Type is set; cookies come from the browser's own session, and 请求体
                 // Cookie or Referer values are not applied in this mode.
                 headers["Content-Type"] = req.ContentType;
                 request.Headers = headers;
 
-                // ③ 非 GET/HEAD 方法附加请求体
+                // 非 GET/HEAD 方法附加请求体
                 if (!req.请求方法.Equals("GET", StringComparison.OrdinalIgnoreCase)
                     && !req.请求方法.Equals("HEAD", StringComparison.OrdinalIgnoreCase)
                     && !string.IsNullOrEmpty(body))
@@ -73,7 +73,7 @@ namespace WebAction.执行方式.执行器
                     request.PostData.AddElement(elem);
                 }
 
-                // ④ 等待导航完成再注入 JS 读结果，防止 JS 引擎未就绪
+                // 等待导航完成再注入 JS 读结果，防止 JS 引擎未就绪
                 var navTask = ctx.浏览器.WaitForNavigationAsync(
                     timeout: TimeSpan.FromMilliseconds(req.超时ms));
                 frame.LoadRequest(request);
@@ -83,10 +83,10 @@ namespace WebAction.执行方式.执行器
                     return 执行结果.Fail($"HTTP-浏览器 导航失败：{navResponse.ErrorCode}");
 
                 // 额外等 JS 引擎报告可用
-                var js是否已准备 = DateTime.UtcNow.AddMilliseconds(req.超时ms);
+                var 截止 = DateTime.UtcNow.AddMilliseconds(req.超时ms);
                 while (!ctx.浏览器.CanExecuteJavascriptInMainFrame)
                 {
-                    if (DateTime.UtcNow >= js是否已准备)
+                    if (DateTime.UtcNow >= 截止)
                         return 执行结果.Fail("HTTP-浏览器 等待JS引擎就绪超时");
                     await Task.Delay(50);
                 }

@@ -55,10 +55,10 @@ namespace WebAction.数据处理.参数面板
         public void LoadFromJson(string json)
         {
             if (string.IsNullOrEmpty(json)) return;
-            var obj = JsonConvert.DeserializeObject<AI处理规则>(json);
-            if (obj == null) return;
-            cbo接口.Text = obj.AI接口;
-            txt指令.Text = obj.AI指令;
+            var rule = JsonConvert.DeserializeObject<AI处理规则>(json);
+            if (rule == null) return;
+            cbo接口.Text = rule.AI接口;
+            txt指令.Text = rule.AI指令;
         }
 
         public string BuildJson()

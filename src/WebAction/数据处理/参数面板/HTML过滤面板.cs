@@ -28,10 +28,10 @@ namespace WebAction.数据处理.参数面板
         public void LoadFromJson(string json)
         {
             if (string.IsNullOrEmpty(json)) return;
-            var obj = JsonConvert.DeserializeObject<HTML过滤规则>(json);
-            if (obj == null) return;
+            var rule = JsonConvert.DeserializeObject<HTML过滤规则>(json);
+            if (rule == null) return;
             // 序号字符串如 "0,4,13"，无效或越界的序号忽略
-            var 序号 = (obj.过滤标签序号 ?? "").Split(',')
+            var 序号 = (rule.过滤标签序号 ?? "").Split(',')
                 .Select(s => int.TryParse(s.Trim(), out int v) ? v : -1).ToList();
             for (int i = 0; i < 规则数量; i++)
                 lst标签.SetItemChecked(i, 序号.Contains(i));

@@ -36,9 +36,9 @@ namespace WebAction.数据处理.参数面板
         public void LoadFromJson(string json)
         {
             if (string.IsNullOrEmpty(json)) return;
-            var obj = JsonConvert.DeserializeObject<分词去重规则>(json);
-            if (obj != null)
-                txt分词.Lines = obj.分词集合.ToArray();
+            var rule = JsonConvert.DeserializeObject<分词去重规则>(json);
+            if (rule != null)
+                txt分词.Lines = rule.分词集合.ToArray();
         }
 
         public string BuildJson()

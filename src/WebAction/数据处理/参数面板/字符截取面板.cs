@@ -24,11 +24,11 @@ namespace WebAction.数据处理.参数面板
         {
             // Empty or null JSON leaves the designer default of 100 in place.
             if (string.IsNullOrEmpty(json)) return;
-            var obj = JsonConvert.DeserializeObject<字符截取规则>(json);
+            var rule = JsonConvert.DeserializeObject<字符截取规则>(json);
             // NumericUpDown throws when the value falls outside 1..99999, so a stored length of 0
             // or above 99999 fails here.
-            if (obj != null)
-                num截取长度.Value = obj.截取长度;
+            if (rule != null)
+                num截取长度.Value = rule.截取长度;
         }
 
         public string BuildJson()

@@ -26,11 +26,11 @@ namespace WebAction.数据处理.参数面板
         {
             // Empty or null JSON keeps whatever text the boxes already hold.
             if (string.IsNullOrEmpty(json)) return;
-            var obj = JsonConvert.DeserializeObject<字符替换规则>(json);
-            if (obj == null) return;
+            var rule = JsonConvert.DeserializeObject<字符替换规则>(json);
+            if (rule == null) return;
             // A null value from JSON shows as an empty box.
-            txt替换前.Text = obj.替换前;
-            txt替换后.Text = obj.替换后;
+            txt替换前.Text = rule.替换前;
+            txt替换后.Text = rule.替换后;
         }
 
         public string BuildJson()

@@ -25,10 +25,10 @@ namespace WebAction.数据处理.参数面板
         {
             // Empty or null JSON leaves the existing lines untouched.
             if (string.IsNullOrEmpty(json)) return;
-            var obj = JsonConvert.DeserializeObject<批量过滤规则>(json);
+            var rule = JsonConvert.DeserializeObject<批量过滤规则>(json);
             // Each stored word becomes one line of the box.
-            if (obj != null)
-                txt过滤词.Lines = obj.过滤词集合.ToArray();
+            if (rule != null)
+                txt过滤词.Lines = rule.过滤词集合.ToArray();
         }
 
         public string BuildJson()

@@ -50,10 +50,10 @@ namespace WebAction.数据处理.参数面板
         public void LoadFromJson(string json)
         {
             if (string.IsNullOrEmpty(json)) return;
-            var obj = JsonConvert.DeserializeObject<条件映射规则>(json);
-            if (obj == null) return;
+            var rule = JsonConvert.DeserializeObject<条件映射规则>(json);
+            if (rule == null) return;
             lst条件.Items.Clear();
-            lst条件.Items.AddRange(obj.条件列表.Cast<object>().ToArray());
+            lst条件.Items.AddRange(rule.条件列表.Cast<object>().ToArray());
         }
 
         public string BuildJson()

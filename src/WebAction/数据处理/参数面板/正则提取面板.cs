@@ -87,10 +87,10 @@ namespace WebAction.数据处理.参数面板
         public void LoadFromJson(string json)
         {
             if (string.IsNullOrEmpty(json)) return;
-            var obj = JsonConvert.DeserializeObject<正则提取规则>(json);
-            if (obj == null) return;
-            txt表达式.Text = obj.表达式;
-            num取第几项.Value = obj.取第几项;
+            var rule = JsonConvert.DeserializeObject<正则提取规则>(json);
+            if (rule == null) return;
+            txt表达式.Text = rule.表达式;
+            num取第几项.Value = rule.取第几项;
         }
 
         public string BuildJson() => JsonConvert.SerializeObject(BuildRule());

@@ -5,7 +5,7 @@ using WebAction.数据处理.规则实现;
 
 namespace WebAction.数据处理.参数面板
 {
-    /// <summary>每行前追加规则的参数面板（.NET Core 原生）</summary>
+    /// <summary>每行前追加规则的参数面板</summary>
     public class 每行前追加面板 : UserControl, IParamPanel
     {
         private IContainer components = null;
