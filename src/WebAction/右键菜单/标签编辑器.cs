@@ -373,11 +373,11 @@ namespace WebAction.右键菜单
             // Without a context instance, the dialog opens with an empty element path.
             if (ctx?.Instance != null)
             {
-                var obj = ctx.Instance;
+                var 动作 = ctx.Instance;
                 // 剥离必填包装代理，获取真实的动作实例
-                if (obj is ActionForm.I必填包装代理 dw) obj = dw.GetInner();
-                元素路径 = obj.GetType().GetProperty("元素路径", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)
-                        ?.GetValue(obj)?.ToString() ?? "";
+                if (动作 is ActionForm.I必填包装代理 代理) 动作 = 代理.GetInner();
+                元素路径 = 动作.GetType().GetProperty("元素路径", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)
+                        ?.GetValue(动作)?.ToString() ?? "";
             }
 
             using var dialog = new 标签编辑对话框(currentText, 元素路径, browser);
