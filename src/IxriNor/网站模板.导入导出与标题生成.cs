@@ -291,8 +291,7 @@ namespace IxriNor
                                 }
 
                                 // 保存产品
-                                bool ok = 产品Api.SaveCp(productToSave);
-                                if (ok)
+                                if (产品Api.SaveCp(productToSave))
                                 {
                                     successCount++;
                                     successList.Add(productToSave.CP_ChanPinMingCheng);
@@ -352,29 +351,23 @@ namespace IxriNor
         {
             // Trailing spaces would otherwise become part of the words put into titles. The length
             // check only strips spaces, so tabs would still add bytes.
-            string[] str = 用途.Lines;
-            this.用途.Lines = TrimLines(str);
-            string[] str2 = this.特性.Lines;
-            this.特性.Lines = TrimLines(str2);
-            string[] str3 = this.后缀.Lines;
-            this.后缀.Lines = TrimLines(str3);
-            string[] str4 = this.型号.Lines;
-            this.型号.Lines = TrimLines(str4);
-            string[] str7 = this.关键词.Lines;
-            this.关键词.Lines = TrimLines(str7);
-            string[] str8 = this.城市.Lines;
-            this.城市.Lines = TrimLines(str8);
+            this.用途.Lines = TrimLines(this.用途.Lines);
+            this.特性.Lines = TrimLines(this.特性.Lines);
+            this.后缀.Lines = TrimLines(this.后缀.Lines);
+            this.型号.Lines = TrimLines(this.型号.Lines);
+            this.关键词.Lines = TrimLines(this.关键词.Lines);
+            this.城市.Lines = TrimLines(this.城市.Lines);
         }
 
         // 高级模式标题生成
         private void 高级模式生成_Click(object sender, EventArgs e)
         {
             // An empty pattern does nothing and gives no message.
-            string text = this.标题匹配格式.Text;
+            string pattern = this.标题匹配格式.Text;
             // Convert.ToInt32 throws on empty or non-numeric input. Nothing here catches it, so
             // the handler stops before any title is built.
-            int num = Convert.ToInt32(生成长度.Text);
-            if (text.Length > 0)
+            int maxLength = Convert.ToInt32(生成长度.Text);
+            if (pattern.Length > 0)
             {
                 // 验证TypeName和CpName是否已填写
                 string productName = 产品名称.Text.Trim();
@@ -404,142 +397,142 @@ namespace IxriNor
                 {
                     // These are copies of the box lines. Removing used words changes only this
                     // run, not the text boxes.
-                    List<string> list = this.关键词.Lines.ToList<string>();
-                    List<string> list2 = this.用途.Lines.ToList<string>();
-                    List<string> list3 = this.城市.Lines.ToList<string>();
-                    List<string> list4 = this.特性.Lines.ToList<string>();
-                    List<string> list5 = this.后缀.Lines.ToList<string>();
-                    List<string> list6 = this.型号.Lines.ToList<string>();
-                    List<string> list7 = new List<string>();
+                    List<string> keywords = this.关键词.Lines.ToList();
+                    List<string> uses = this.用途.Lines.ToList();
+                    List<string> cities = this.城市.Lines.ToList();
+                    List<string> features = this.特性.Lines.ToList();
+                    List<string> suffixes = this.后缀.Lines.ToList();
+                    List<string> models = this.型号.Lines.ToList();
+                    List<string> titles = new List<string>();
 
                     // This loop runs amount + 1 times, not amount. Titles can be dropped by the
                     // length check or merged by Distinct, so the final count can be lower than
                     // 生成数量.
                     for (int i = 0; i < (amount + 1); i++)
                     {
-                        string text3 = text;
-                        if (text3.Contains("【关键词】"))
+                        string title = pattern;
+                        if (title.Contains("【关键词】"))
                         {
-                            if (list.Count > 0)
+                            if (keywords.Count > 0)
                             {
-                                string str = B2BPoster.dll.Helper.RandHelper.GetRandFromList(list);
+                                string word = B2BPoster.dll.Helper.RandHelper.GetRandFromList(keywords);
                                 // Only the bare word inside 【】 is replaced, so the brackets stay
                                 // in the title. The length count ignores brackets, so they never
                                 // add to it.
-                                text3 = text3.Replace("关键词", str);
+                                title = title.Replace("关键词", word);
                                 if (this.c5.Checked)
                                 {
                                     // When c5 is checked, a word is used at most once per run.
                                     // After the list runs out, later titles just drop the 【关键词】
                                     // placeholder. The same pattern applies to c1, c6, c2, c3 and
                                     // c4 for the other lists.
-                                    list.Remove(str);
+                                    keywords.Remove(word);
                                 }
                             }
                             else
                             {
                                 // An empty list removes the whole placeholder, brackets included,
                                 // so no marker is left behind.
-                                text3 = text3.Replace("【关键词】", "");
+                                title = title.Replace("【关键词】", "");
                             }
                         }
-                        if (text3.Contains("【用途】"))
+                        if (title.Contains("【用途】"))
                         {
-                            if (list2.Count > 0)
+                            if (uses.Count > 0)
                             {
-                                string item = B2BPoster.dll.Helper.RandHelper.GetRandFromList(list2);
-                                text3 = text3.Replace("用途", item);
+                                string word = B2BPoster.dll.Helper.RandHelper.GetRandFromList(uses);
+                                title = title.Replace("用途", word);
                                 if (this.c1.Checked)
                                 {
-                                    list2.Remove(item);
+                                    uses.Remove(word);
                                 }
                             }
                             else
                             {
-                                text3 = text3.Replace("【用途】", "");
+                                title = title.Replace("【用途】", "");
                             }
                         }
-                        if (text3.Contains("【城市】"))
+                        if (title.Contains("【城市】"))
                         {
-                            if (list3.Count > 0)
+                            if (cities.Count > 0)
                             {
-                                string str3 = B2BPoster.dll.Helper.RandHelper.GetRandFromList(list3);
-                                text3 = text3.Replace("城市", str3);
+                                string word = B2BPoster.dll.Helper.RandHelper.GetRandFromList(cities);
+                                title = title.Replace("城市", word);
                                 if (this.c6.Checked)
                                 {
-                                    list3.Remove(str3);
+                                    cities.Remove(word);
                                 }
                             }
                             else
                             {
-                                text3 = text3.Replace("【城市】", "");
+                                title = title.Replace("【城市】", "");
                             }
                         }
-                        if (text3.Contains("【特性】"))
+                        if (title.Contains("【特性】"))
                         {
-                            if (list4.Count > 0)
+                            if (features.Count > 0)
                             {
-                                string str2 = B2BPoster.dll.Helper.RandHelper.GetRandFromList(list4);
-                                text3 = text3.Replace("特性", str2);
+                                string word = B2BPoster.dll.Helper.RandHelper.GetRandFromList(features);
+                                title = title.Replace("特性", word);
                                 if (this.c2.Checked)
                                 {
-                                    list4.Remove(str2);
+                                    features.Remove(word);
                                 }
                             }
                             else
                             {
-                                text3 = text3.Replace("【特性】", "");
+                                title = title.Replace("【特性】", "");
                             }
                         }
-                        if (text3.Contains("【后缀】"))
+                        if (title.Contains("【后缀】"))
                         {
-                            if (list5.Count > 0)
+                            if (suffixes.Count > 0)
                             {
-                                string str4 = B2BPoster.dll.Helper.RandHelper.GetRandFromList(list5);
-                                text3 = text3.Replace("后缀", str4);
+                                string word = B2BPoster.dll.Helper.RandHelper.GetRandFromList(suffixes);
+                                title = title.Replace("后缀", word);
                                 if (this.c3.Checked)
                                 {
-                                    list5.Remove(str4);
+                                    suffixes.Remove(word);
                                 }
                             }
                             else
                             {
-                                text3 = text3.Replace("【后缀】", "");
+                                title = title.Replace("【后缀】", "");
                             }
                         }
-                        if (text3.Contains("【型号】"))
+                        if (title.Contains("【型号】"))
                         {
-                            if (list6.Count > 0)
+                            if (models.Count > 0)
                             {
-                                string str5 = B2BPoster.dll.Helper.RandHelper.GetRandFromList(list6);
-                                text3 = text3.Replace("型号", str5);
+                                string word = B2BPoster.dll.Helper.RandHelper.GetRandFromList(models);
+                                title = title.Replace("型号", word);
                                 if (this.c4.Checked)
                                 {
-                                    list6.Remove(str5);
+                                    models.Remove(word);
                                 }
                             }
                             else
                             {
-                                text3 = text3.Replace("【型号】", "");
+                                title = title.Replace("【型号】", "");
                             }
                         }
                         // Encoding.Default is UTF-8 on .NET 8, so each Chinese character counts as
                         // 3 bytes and each ASCII character as 1. The brackets and all spaces are
                         // removed before counting, so only the filled-in words add to the length.
-                        int byteCount = Encoding.Default.GetByteCount(text3.Replace("【", "").Replace("】", "").Replace(" ", "").Trim());
+                        int byteCount = Encoding.Default.GetByteCount(title.Replace("【", "").Replace("】", "").Replace(" ", "").Trim());
                         // A title is kept only when its byte count is over 45 and at most the 生成长度
                         // value. For example, with 生成长度 = 60, a title of 18 Chinese characters (54
                         // bytes) is kept, but 15 (45 bytes) or 21 (63 bytes) is dropped. Dropped
                         // titles still use up a loop pass and any word removed from its list.
-                        if (byteCount > 45 && byteCount < (num + 1))
+                        if (byteCount > 45 && byteCount < (maxLength + 1))
                         {
-                            list7.Add(text3);
+                            titles.Add(title);
                         }
                     }
                     // Distinct removes repeated titles that can come from random picks when words
                     // are not being removed. The group box caption then shows the count after that
                     // step.
-                    this.CP_ChanPinBiaoTi.Lines = list7.Distinct<string>().ToList<string>().ToArray();
+                    this.CP_ChanPinBiaoTi.Lines = titles.Distinct().ToArray();
                     this.groupBox7.Text = "标题:" + this.CP_ChanPinBiaoTi.Lines.Length.ToString();
                 }
             }
