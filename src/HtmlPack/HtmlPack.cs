@@ -645,10 +645,10 @@ namespace HtmlPack
                 // 尝试修复常见的JSON格式问题
                 string fixedJson = jsonString;
 
-                // 0. 先清理开头和结尾的多余内容
+                // 先清理开头和结尾的多余内容
                 fixedJson = fixedJson.Trim('\uFEFF', '\u200B'); // 移除BOM和零宽字符
 
-                // 1. 截取第一个起始括号到最后一个结束括号之间的内容
+                // 截取第一个起始括号到最后一个结束括号之间的内容
                 int jsonStart = fixedJson.IndexOfAny(new char[] { '{', '[' });
                 int jsonEnd = fixedJson.LastIndexOfAny(new char[] { '}', ']' });
                 if (jsonStart >= 0 && jsonEnd >= 0 && jsonEnd > jsonStart)
@@ -656,14 +656,14 @@ namespace HtmlPack
                     fixedJson = fixedJson.Substring(jsonStart, jsonEnd - jsonStart + 1);
                 }
 
-                // 3. 修复单引号为双引号
+                // 修复单引号为双引号
                 fixedJson = Regex.Replace(fixedJson, @"'([^']*)':", "\"$1\":");
                 fixedJson = Regex.Replace(fixedJson, @":\s*'([^']*)'", ": \"$1\"");
 
-                // 4. 修复未加引号的属性名（如istop -> "istop"）
+                // 修复未加引号的属性名（如istop -> "istop"）
                 fixedJson = Regex.Replace(fixedJson, @"([{,]\s*)(\w+)\s*:", "$1\"$2\":");
 
-                // 5. 修复尾随逗号
+                // 修复尾随逗号
                 fixedJson = Regex.Replace(fixedJson, @",(\s*[}\]])", "$1");
 
                 return fixedJson;
@@ -751,8 +751,7 @@ namespace HtmlPack
                 }
 
                 // 🎯 应用过滤规则并显示结果
-                string result = HTML标签过滤Helper.过滤(sourceHtml, string.Join(",", selectedIndices));
-                ResultHtml.Text = result;
+                ResultHtml.Text = HTML标签过滤Helper.过滤(sourceHtml, string.Join(",", selectedIndices));
             }
             catch (Exception ex)
             {
