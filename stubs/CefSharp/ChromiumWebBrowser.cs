@@ -31,6 +31,7 @@ namespace CefSharp.WinForms
         Browser _browser;
         Request _pendingRequest;
         Bitmap _shot;
+        int _帧数;
 
         public ChromiumWebBrowser(string address = "", RequestContext requestContext = null)
         {
@@ -286,6 +287,7 @@ namespace CefSharp.WinForms
                     Raise(() => FrameLoadEnd?.Invoke(this, new FrameLoadEndEventArgs(_browser?.MainFrame, Address)));
                     导航结束(CefErrorCode.None);
                     _ = 更新标题();
+                    _ = 补画();
                     break;
                 case "Runtime.executionContextCreated" when ((bool?)p["context"]?["auxData"]?["isDefault"]) == true && (string)p["context"]["auxData"]["frameId"] == _targetId:
                     _jsReady = true;
@@ -299,8 +301,8 @@ namespace CefSharp.WinForms
                     break;
                 case "Page.screencastFrame":
                     _ = Call("Page.screencastFrameAck", new { sessionId = (int)p["sessionId"] });
-                    var bmp = new Bitmap(new MemoryStream(Convert.FromBase64String((string)p["data"])));
-                    Raise(() => { var old = _shot; _shot = bmp; old?.Dispose(); Invalidate(); });
+                    Interlocked.Increment(ref _帧数);
+                    显示(Convert.FromBase64String((string)p["data"]));
                     break;
                 case "Fetch.authRequired":
                     var 挑战 = p["authChallenge"];
@@ -321,6 +323,22 @@ namespace CefSharp.WinForms
                         .ContinueWith(_ => RequestHandler == null ? Call("Fetch.disable") : null);
                     break;
             }
+        }
+
+        void 显示(byte[] png)
+        {
+            var bmp = new Bitmap(new MemoryStream(png));
+            Raise(() => { var old = _shot; _shot = bmp; old?.Dispose(); Invalidate(); });
+        }
+
+        // 载入后 Chromium 有时不再发 screencast 画面：半秒内没有新画面就截一张图显示
+        async Task 补画()
+        {
+            int 帧数 = _帧数;
+            await Task.Delay(500).ConfigureAwait(false);
+            if (_帧数 != 帧数) return;
+            try { 显示(Convert.FromBase64String((string)(await Call("Page.captureScreenshot", new { format = "png" }).ConfigureAwait(false))["data"])); }
+            catch { }
         }
 
         async Task 更新标题()
