@@ -337,7 +337,7 @@ namespace CefSharp.WinForms
             int 帧数 = _帧数;
             await Task.Delay(500).ConfigureAwait(false);
             if (_帧数 != 帧数) return;
-            try { 显示(Convert.FromBase64String((string)(await Call("Page.captureScreenshot", new { format = "png" }).ConfigureAwait(false))["data"])); }
+            try { 显示((await GetDevToolsClient().Page.CaptureScreenshotAsync(DevTools.Page.CaptureScreenshotFormat.Png).ConfigureAwait(false)).Data); }
             catch { }
         }
 
